@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface IUseCamera
+{	
+	Camera RenderCamera { get; set; }
+	void SetCamera();
+	void SetCamera( Camera c );
+	
+}

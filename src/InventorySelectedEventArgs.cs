@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void InventorySelectedEventHandler(object sender, InventorySelectedEventArgs eventArgs);

@@ -1,0 +1,4 @@
+using System;
+using UnityEngine;
+
+public delegate void JumpSelectedEventHandler(object sender, EventArgs args);

@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public delegate void LookDirectionChangedEventHandler(object sender, LookDirectionChangedEventArgs eventArgs);

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PlayerBitEventArgs
+{
+	private DinosaurType _dinoType;
+
+	#region Public properties
+	public DinosaurType DinoType
+	{
+		get { return _dinoType; }
+		set { _dinoType = value; }
+	}
+	#endregion
+}

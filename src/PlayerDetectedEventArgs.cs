@@ -1,0 +1,4 @@
+using System;
+using UnityEngine;
+
+public delegate void PlayerDetectedEventHandler(object sender, EventArgs eventArgs);

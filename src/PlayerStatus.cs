@@ -1,0 +1,7 @@
+public enum PlayerStatus{
+	Walking = 0,
+	Jogging,
+	Runnig,
+	UnderWater,
+	None
+};

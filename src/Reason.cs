@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum Reason 
+{
+  	PlayerDead, 
+	CaveManDead	,
+	CaveWomanDead
+};

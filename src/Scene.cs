@@ -1,0 +1,7 @@
+public enum Scene
+{
+  	SplashScene = 1,
+  	MenuScene,
+  	TransitionScene,
+  	GameScene
+};

@@ -1,0 +1,5 @@
+public enum ScreenType{
+	HelpScreen = 1,
+	SettingsScreen,
+	StatsScreen
+};

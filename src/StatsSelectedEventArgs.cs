@@ -1,0 +1,4 @@
+using System;
+using UnityEngine;
+
+public delegate void StatsSelectedEventHandler(object sender, EventArgs eventArgs);

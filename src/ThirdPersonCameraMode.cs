@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum ThirdPersonCameraMode
+{
+	 OrbitalCam = 0, 
+	 FixedCam
+}

@@ -1,0 +1,3 @@
+using System;
+
+public delegate void TimerFiredEventHandler(object sender, EventArgs args);

@@ -1,0 +1,4 @@
+using System;
+using UnityEngine;
+
+public delegate void UnderwaterModeEnteredEventHandler(object sender, EventArgs eventArgs);

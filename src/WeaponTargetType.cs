@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum WeaponTargetType 
+{
+  	Dinosaur = 1,
+  	EvilCaveMan, 
+  	CaveWoman
+};

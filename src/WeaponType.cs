@@ -1,0 +1,9 @@
+using UnityEngine;
+
+	public enum WeaponType 
+	{
+	  	StoneClub = 0,
+		Rock,  
+		Spear,
+		Bow
+	};
