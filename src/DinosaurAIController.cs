@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public delegate void DinosaurEnteredStateEventHandler(DinosaurState state);
+public delegate void DinosaurEnteredStateEventHandler(object sender, DinosaurStateEventArgs args);
 
 public class DinosaurAIController : MonoBehaviour
 {

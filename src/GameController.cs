@@ -351,7 +351,7 @@ public class GameController : MonoBehaviour {
 
         _playerController.PlayerAudioController.PlaySound (PlayerSound.CollectDinoBones);
 
-        if (eventArgs.KilledWith == WeaponType.Club)
+        if (eventArgs.KilledWith == InventoryItemType.Club)
         {
             _lastDeadDinosaurPosition = dinoController.CurrentPosition;
         }
@@ -430,7 +430,7 @@ public class GameController : MonoBehaviour {
         }
 
         if (_gameState.CurrentWeapon.ItemType == InventoryItemType.Club &&
-            eventArgs.KilledWith == WeaponType.Club && 
+            eventArgs.KilledWith == InventoryItemType.Club && 
 			_gameState.Health > 0)
         {
             _playerPositionAtDinosaurDeath = _playerController.PlayerGameObject.transform.position;

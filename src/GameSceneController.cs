@@ -178,7 +178,7 @@ public class GameSceneController : MonoBehaviour
 			_mapController.DisplayMap();
 			_hudController.HideAttackButton();
 			
-			if (_gameController.GameState.CurrentWeapon.ItemType != InventoryItemType.Hands) _hudController.HideCrossHair();			
+			if (_gameController.GameState.CurrentWeapon.ItemType != InventoryItemType.Club) _hudController.HideCrossHair();			
 			_gameController.HideWeapon();
 			StartCoroutine( UnlockMutexButtonGroup(.3f) );
 		} 
@@ -188,7 +188,7 @@ public class GameSceneController : MonoBehaviour
 			StartCoroutine("ShowHudButtons");
 			_hudController.DisplayAttackButton();
 			
-			if (_gameController.GameState.CurrentWeapon.ItemType != InventoryItemType.Hands && 
+			if (_gameController.GameState.CurrentWeapon.ItemType != InventoryItemType.Club && 
 			    _gameController.GameState.CurrentWeapon.ItemType != InventoryItemType.Spear) 
 			{
 				_hudController.ShowCrossHair();

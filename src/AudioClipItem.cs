@@ -1,0 +1,8 @@
+public enum AudioClipItem
+{
+	ButtonClick = 0,
+	GameMusic,
+	GameOver,
+	GameComplete,
+	MenuMusic
+};

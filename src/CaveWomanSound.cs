@@ -1,0 +1,6 @@
+public enum CaveWomanSound
+{
+	Idle = 0,
+	Hurt,
+	Death
+};

@@ -1,0 +1,7 @@
+public enum DeviceType
+{
+	iPad = 0,
+	AndroidPhone,
+	AndroidTablet,
+	PC
+};

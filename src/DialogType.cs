@@ -1,0 +1,4 @@
+public enum DialogType
+{
+	OK = 0
+};

@@ -1,0 +1,8 @@
+public enum DinosaurType
+{
+	Compsognathus = 0,
+	Pterodactyl,
+	Stegosaurus,
+	TRex,
+	Velociraptor
+};

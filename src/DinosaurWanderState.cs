@@ -1,0 +1,5 @@
+public enum DinosaurWanderState
+{
+	Walk = 0,
+	Run
+};

@@ -1,0 +1,6 @@
+public enum EnemyType
+{
+	Dinosaur = 0,
+	EvilCaveman,
+	CaveWomen
+};

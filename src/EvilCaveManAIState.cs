@@ -1,0 +1,9 @@
+public enum EvilCaveManAIState
+{
+	Idle = 0,
+	Patrol,
+	Chase,
+	ShortRangeAttack,
+	LongRangeAttack,
+	Dead
+};

@@ -1,0 +1,8 @@
+public enum EvilCavemanSound
+{
+	Idle = 0,
+	AttackBoulder,
+	AttackClub,
+	Hurt,
+	Death
+};

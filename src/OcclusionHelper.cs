@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class OcclusionHelper : MonoBehaviour
+{
+    public GameObject EnemyController;
+}

@@ -1,0 +1,186 @@
+// Stand-in for Unity's animation, audio and rendering components. Clips, textures and materials are
+// blank placeholders; Animation and AudioSource keep real playing state over the frames.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+
+    public class AnimationClip : Object
+    {
+        public float length = 1f;
+    }
+
+    public class AnimationState
+    {
+        public string name;
+        public AnimationClip clip;
+        public int layer;
+        public float speed = 1f, time, weight;
+        public bool enabled;
+        public WrapMode wrapMode;
+        public float length { get { return clip != null ? clip.length : 0f; } }
+        public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
+        public void AddMixingTransform(Transform mix) { }
+        public void AddMixingTransform(Transform mix, bool recursive) { }
+        internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
+    }
+
+    public class Animation : Behaviour, IEnumerable, IAfterClone
+    {
+        List<AnimationState> states = new List<AnimationState>();
+        List<string> queue = new List<string>();
+        public AnimationClip clip;
+        public bool playAutomatically = true;
+        public WrapMode wrapMode;
+
+        public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
+        public IEnumerator GetEnumerator() { return states.ToList().GetEnumerator(); }
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            states.RemoveAll(s => s.name == newName);
+            states.Add(new AnimationState { name = newName, clip = clip });
+        }
+        public int GetClipCount() { return states.Count; }
+        public bool isPlaying { get { return states.Any(s => s.enabled); } }
+        public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
+
+        public bool Play() { return clip != null && Play(clip.name); }
+        public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
+        public bool Play(string name, PlayMode mode)
+        {
+            AnimationState s = this[name];
+            if (s == null) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
+            foreach (AnimationState o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0; }
+            queue.Clear();
+            s.enabled = true; s.time = 0; s.weight = 1;
+            return true;
+        }
+        public void CrossFade(string name) { CrossFade(name, 0.3f); }
+        public void CrossFade(string name, float fadeLength) { CrossFade(name, fadeLength, PlayMode.StopSameLayer); }
+        public void CrossFade(string name, float fadeLength, PlayMode mode)
+        {
+            AnimationState s = this[name];
+            if (s == null) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return; }
+            if (s.enabled && s.wrapMode == WrapMode.Loop) return;
+            Play(name, mode);
+        }
+        public AnimationState PlayQueued(string name) { return PlayQueued(name, QueueMode.CompleteOthers); }
+        public AnimationState PlayQueued(string name, QueueMode mode)
+        {
+            AnimationState s = this[name];
+            if (s == null) return null;
+            if (mode == QueueMode.PlayNow || !states.Any(o => o.enabled && o.layer == s.layer)) Play(name);
+            else queue.Add(name);
+            return s;
+        }
+        public void Stop() { foreach (AnimationState s in states) { s.enabled = false; s.time = 0; } queue.Clear(); }
+        public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
+
+        internal void Tick(float dt)
+        {
+            foreach (AnimationState s in states.Where(x => x.enabled).ToList())
+            {
+                s.time += dt * s.speed;
+                WrapMode w = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
+                if (s.time < s.length || w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) continue;
+                s.enabled = false; s.time = 0;
+                string next = queue.FirstOrDefault(q => this[q].layer == s.layer);
+                if (next != null) { queue.Remove(next); Play(next); }
+            }
+        }
+        void IAfterClone.AfterClone() { states = states.Select(s => s.Copy()).ToList(); queue = new List<string>(); }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length = 1f;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop, playOnAwake, mute;
+        public float volume = 1f, pitch = 1f, time;
+        bool playing;
+        public bool isPlaying { get { return playing; } }
+        public void Play() { if (clip != null) { playing = true; time = 0; } }
+        public void Play(ulong delay) { Play(); }
+        public void Stop() { playing = false; time = 0; }
+        public void Pause() { playing = false; }
+        public void PlayOneShot(AudioClip c) { }
+        public void PlayOneShot(AudioClip c, float volumeScale) { }
+        internal void Tick(float dt)
+        {
+            if (!playing) return;
+            time += dt * pitch;
+            if (clip != null && time >= clip.length) { if (loop) time -= clip.length; else { playing = false; time = 0; } }
+        }
+    }
+
+    public class Texture : Object { public int width, height; }
+    public class Texture2D : Texture { }
+    public class Material : Object
+    {
+        public Color color = Color.white;
+        public Texture mainTexture;
+    }
+    public class Renderer : Component
+    {
+        bool _enabled = true;
+        public Material material = new Material();
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+        public bool enabled { get { return _enabled; } set { _enabled = value; } }
+        public bool isVisible { get { return _enabled && gameObject.active; } }
+    }
+    public class MeshRenderer : Renderer { }
+    public class SkinnedMeshRenderer : Renderer { }
+    public class TrailRenderer : Renderer { }
+    public class GUITexture : Behaviour
+    {
+        public Texture texture;
+        public Rect pixelInset;
+        public Color color;
+    }
+    public class ParticleEmitter : Component
+    {
+        public bool emit = true, useWorldSpace;
+    }
+    public class ParticleSystem : Component
+    {
+        public bool enableEmission = true;
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
+    public static class LayerMask
+    {
+        /// <summary>Layer names the host declares (index = layer).</summary>
+        public static readonly string[] names = new string[32];
+        public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
+        public static string LayerToName(int layer) { return names[layer] ?? ""; }
+    }
+
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
+        public bool orthographic;
+        public float orthographicSize = 5f;
+        public static Camera main { get { GameObject g = GameObject.FindGameObjectsWithTag("MainCamera").FirstOrDefault(); return g ? g.GetComponent<Camera>() : null; } }
+        public static Camera mainCamera { get { return main; } }
+        /// <summary>A ray from the camera through a screen point (origin bottom-left), by the field of view.</summary>
+        public Ray ScreenPointToRay(Vector3 p)
+        {
+            float h = Mathf.Sin(fieldOfView * Mathf.Deg2Rad / 2) / Mathf.Cos(fieldOfView * Mathf.Deg2Rad / 2);
+            float aspect = (float)Screen.width / Screen.height;
+            float nx = (p.x / Screen.width * 2 - 1) * h * aspect, ny = (p.y / Screen.height * 2 - 1) * h;
+            return new Ray(transform.position, transform.TransformDirection(new Vector3(nx, ny, 1)));
+        }
+    }
+}

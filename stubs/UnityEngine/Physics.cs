@@ -1,0 +1,302 @@
+// Stand-in for Unity's physics and navigation, done plainly: colliders are axis-aligned boxes in
+// world space (rotation ignored), a flat ground plane at y = 0 stands in for the terrain, and a
+// NavMeshAgent walks straight toward its destination on that plane.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
+    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+    public class Collider : Component
+    {
+        public bool enabled = true, isTrigger;
+        public Vector3 center;
+        public Rigidbody attachedRigidbody { get { return gameObject.rigidbody; } }
+        /// <summary>Half the box's size in local units.</summary>
+        internal virtual Vector3 LocalExtents { get { return new Vector3(0.5f, 0.5f, 0.5f); } }
+        internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
+        internal Vector3 WorldExtents
+        {
+            get { Vector3 s = transform.lossyScale, e = LocalExtents; return new Vector3(Math.Abs(e.x * s.x), Math.Abs(e.y * s.y), Math.Abs(e.z * s.z)); }
+        }
+    }
+    public class BoxCollider : Collider
+    {
+        public Vector3 size = Vector3.one;
+        internal override Vector3 LocalExtents { get { return size / 2; } }
+    }
+    public class SphereCollider : Collider
+    {
+        public float radius = 0.5f;
+        internal override Vector3 LocalExtents { get { return new Vector3(radius, radius, radius); } }
+    }
+    public class CapsuleCollider : Collider
+    {
+        public float radius = 0.5f, height = 2f;
+        internal override Vector3 LocalExtents { get { return new Vector3(radius, Math.Max(radius, height / 2), radius); } }
+    }
+    public class MeshCollider : Collider { }
+
+    public class CharacterController : Collider
+    {
+        public float radius = 0.5f, height = 2f, slopeLimit = 45f, stepOffset = 0.3f;
+        public bool detectCollisions = true;
+        public Vector3 velocity { get; private set; }
+        public bool isGrounded { get; private set; }
+        internal override Vector3 LocalExtents { get { return new Vector3(radius, Math.Max(radius, height / 2), radius); } }
+        public CollisionFlags Move(Vector3 motion)
+        {
+            Vector3 start = transform.position;
+            transform.position = start + motion;
+            float bottom = WorldCenter.y - WorldExtents.y;
+            isGrounded = bottom <= 0.001f;
+            if (bottom < 0) transform.position += new Vector3(0, -bottom, 0);
+            velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
+            foreach (Collider other in Physics.Overlapping(this).Where(o => !o.isTrigger))
+                Engine.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit(this, other, motion));
+            return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
+        }
+        public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
+    }
+    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity, angularVelocity;
+        public float drag, angularDrag = 0.05f, mass = 1f;
+        public bool useGravity = true, isKinematic, detectCollisions = true, freezeRotation;
+        public CollisionDetectionMode collisionDetectionMode;
+        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+        public void AddForce(Vector3 force, ForceMode mode)
+        {
+            switch (mode)
+            {
+                case ForceMode.Force: velocity += force / mass * Time.deltaTime; break;
+                case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
+                case ForceMode.Impulse: velocity += force / mass; break;
+                default: velocity += force; break;
+            }
+        }
+        internal void Integrate(float dt)
+        {
+            if (isKinematic) return;
+            if (useGravity) velocity += Physics.gravity * dt;
+            velocity *= Math.Max(0f, 1f - drag * dt);
+            transform.position += velocity * dt;
+            Collider c = collider;
+            float bottom = c != null ? c.WorldCenter.y - c.WorldExtents.y : transform.position.y;
+            if (bottom < 0)
+            {
+                transform.position += new Vector3(0, -bottom, 0);
+                velocity = Vector3.zero;
+                angularVelocity = Vector3.zero;
+            }
+        }
+    }
+
+    public class Collision
+    {
+        public Collider collider { get; internal set; }
+        public GameObject gameObject { get { return collider.gameObject; } }
+        public Transform transform { get { return collider.transform; } }
+        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+        public Vector3 relativeVelocity { get; internal set; }
+    }
+
+    public class ControllerColliderHit
+    {
+        internal ControllerColliderHit(CharacterController controller, Collider other, Vector3 motion)
+        {
+            this.controller = controller; collider = other; moveDirection = motion.normalized;
+            Vector3 d = controller.WorldCenter - other.WorldCenter;
+            point = other.WorldCenter;
+            normal = Math.Abs(d.y) >= Math.Max(Math.Abs(d.x), Math.Abs(d.z)) ? new Vector3(0, Math.Sign(d.y), 0) : new Vector3(d.x, 0, d.z).normalized;
+        }
+        public CharacterController controller { get; }
+        public Collider collider { get; }
+        public GameObject gameObject { get { return collider.gameObject; } }
+        public Transform transform { get { return collider.transform; } }
+        public Vector3 point { get; }
+        public Vector3 normal { get; }
+        public Vector3 moveDirection { get; }
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; internal set; }
+        public Vector3 normal { get; internal set; }
+        public float distance { get; internal set; }
+        public Collider collider { get; internal set; }
+        public Transform transform { get { return collider.transform; } }
+        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+    }
+
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = ~(1 << 2);
+        public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+        static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
+
+        internal static void Reset() { touching.Clear(); ignored.Clear(); }
+        static IEnumerable<Collider> Colliders()
+        {
+            return Engine.Live().Where(g => g.active).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed).ToList();
+        }
+        static bool Overlap(Collider a, Collider b)
+        {
+            Vector3 d = a.WorldCenter - b.WorldCenter, e = a.WorldExtents + b.WorldExtents;
+            return Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y && Math.Abs(d.z) <= e.z;
+        }
+        static bool Ignored(Collider a, Collider b) { return ignored.Contains((a, b)) || ignored.Contains((b, a)); }
+        static bool Moves(Collider c) { return c.attachedRigidbody != null || c is CharacterController || c.gameObject.GetComponent<CharacterController>() != null; }
+        internal static IEnumerable<Collider> Overlapping(Collider c)
+        {
+            return Colliders().Where(o => o.gameObject != c.gameObject && !Ignored(c, o) && Overlap(c, o));
+        }
+
+        public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
+        public static void IgnoreCollision(Collider a, Collider b, bool ignore)
+        {
+            if (ignore) ignored.Add((a, b)); else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
+        }
+
+        /// <summary>One physics step: bodies and agents move, then contacts raise their messages.</summary>
+        internal static void Step(float dt)
+        {
+            foreach (GameObject go in Engine.Live().Where(g => g.active))
+            {
+                go.GetComponent<Rigidbody>()?.Integrate(dt);
+                NavMeshAgent agent = go.GetComponent<NavMeshAgent>();
+                if (agent != null && agent.enabled) agent.Tick(dt);
+            }
+            List<Collider> list = Colliders().ToList();
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < list.Count; i++)
+                for (int j = i + 1; j < list.Count; j++)
+                {
+                    Collider a = list[i], b = list[j];
+                    if (a.gameObject == b.gameObject || !(Moves(a) || Moves(b)) || Ignored(a, b) || !Overlap(a, b)) continue;
+                    if (!a.isTrigger && !b.isTrigger && (a is CharacterController || b is CharacterController)) continue;
+                    now.Add((a, b));
+                }
+            foreach (var p in now)
+            {
+                bool trigger = p.Item1.isTrigger || p.Item2.isTrigger;
+                bool fresh = !touching.Contains(p);
+                if (trigger)
+                {
+                    Engine.SendToObject(p.Item1.gameObject, fresh ? "OnTriggerEnter" : "OnTriggerStay", p.Item2);
+                    Engine.SendToObject(p.Item2.gameObject, fresh ? "OnTriggerEnter" : "OnTriggerStay", p.Item1);
+                }
+                else if (fresh)
+                {
+                    Engine.SendToObject(p.Item1.gameObject, "OnCollisionEnter", new Collision { collider = p.Item2 });
+                    Engine.SendToObject(p.Item2.gameObject, "OnCollisionEnter", new Collision { collider = p.Item1 });
+                }
+            }
+            foreach (var p in touching.Where(p => !now.Contains(p) && (p.Item1.isTrigger || p.Item2.isTrigger)).ToList())
+            {
+                if (p.Item1) Engine.SendToObject(p.Item1.gameObject, "OnTriggerExit", p.Item2);
+                if (p.Item2) Engine.SendToObject(p.Item2.gameObject, "OnTriggerExit", p.Item1);
+            }
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+        /// <summary>A deactivated object leaves its contacts (Unity sends no exit for it).</summary>
+        internal static void ActiveChanged(GameObject go) { touching.RemoveWhere(p => p.Item1.gameObject == go || p.Item2.gameObject == go); }
+        internal static void Removed(Component c) { touching.RemoveWhere(p => p.Item1 == c || p.Item2 == c); }
+
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+        {
+            hitInfo = new RaycastHit();
+            float best = distance;
+            bool found = false;
+            foreach (Collider c in Colliders())
+            {
+                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                float t = Intersect(ray, c.WorldCenter - c.WorldExtents, c.WorldCenter + c.WorldExtents);
+                if (t < 0 || t > best) continue;
+                best = t; found = true;
+                hitInfo = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t), normal = -ray.direction };
+            }
+            return found;
+        }
+        static float Intersect(Ray r, Vector3 min, Vector3 max)
+        {
+            float tmin = 0, tmax = float.PositiveInfinity;
+            float[] o = { r.origin.x, r.origin.y, r.origin.z }, d = { r.direction.x, r.direction.y, r.direction.z };
+            float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
+            for (int i = 0; i < 3; i++)
+            {
+                if (Math.Abs(d[i]) < 1e-9f) { if (o[i] < lo[i] || o[i] > hi[i]) return -1; continue; }
+                float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
+                tmin = Math.Max(tmin, Math.Min(t1, t2)); tmax = Math.Min(tmax, Math.Max(t1, t2));
+                if (tmin > tmax) return -1;
+            }
+            return tmin;
+        }
+    }
+
+    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+    public class NavMeshPath
+    {
+        public NavMeshPathStatus status = NavMeshPathStatus.PathInvalid;
+        public Vector3[] corners = new Vector3[0];
+    }
+    public struct NavMeshHit
+    {
+        public Vector3 position;
+        public float distance;
+        public bool hit;
+    }
+    public static class NavMesh
+    {
+        public const int AllAreas = -1;
+        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+        {
+            hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0, sourcePosition.z), distance = Math.Abs(sourcePosition.y) };
+            hit.hit = hit.distance <= maxDistance;
+            return hit.hit;
+        }
+        public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path)
+        {
+            path.corners = new[] { new Vector3(sourcePosition.x, 0, sourcePosition.z), new Vector3(targetPosition.x, 0, targetPosition.z) };
+            path.status = NavMeshPathStatus.PathComplete;
+            return true;
+        }
+    }
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f, acceleration = 8f, angularSpeed = 120f, stoppingDistance, baseOffset;
+        public bool updateRotation = true;
+        public Vector3 velocity { get; set; }
+        public bool hasPath { get; private set; }
+        public Vector3 destination { get; private set; }
+        public float remainingDistance { get { return hasPath ? Flat(destination - transform.position).magnitude : 0f; } }
+        static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z); }
+        public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
+        public bool SetPath(NavMeshPath path)
+        {
+            if (path.status != NavMeshPathStatus.PathComplete || path.corners.Length == 0) return false;
+            return SetDestination(path.corners[path.corners.Length - 1]);
+        }
+        public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
+        public void Stop() { velocity = Vector3.zero; }
+        internal void Tick(float dt)
+        {
+            if (!hasPath || dt <= 0) { velocity = Vector3.zero; return; }
+            Vector3 to = Flat(destination - transform.position);
+            if (to.magnitude <= Math.Max(stoppingDistance, 0.05f)) { velocity = Vector3.zero; if (stoppingDistance <= 0.05f) hasPath = false; return; }
+            float step = Math.Min(speed * dt, to.magnitude - stoppingDistance);
+            velocity = to.normalized * speed;
+            transform.position += to.normalized * Math.Max(0f, step);
+            if (updateRotation) transform.rotation = Quaternion.LookRotation(to);
+        }
+    }
+}
