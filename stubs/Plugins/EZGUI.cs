@@ -122,7 +122,7 @@ public class UIPanelManager : MonoBehaviour
 {
     public enum MENU_DIRECTION { Auto, Forwards, Backwards, BackwardsOut }
     public UIPanel[] panels = new UIPanel[0];
-    int current = -1;
+    int current = 0;
     public UIPanel CurrentPanel { get { return current >= 0 && current < panels.Length ? panels[current] : null; } }
     public void BringIn(int index, MENU_DIRECTION dir) { BringInImmediate(index, dir); }
     public void BringInImmediate(int index, MENU_DIRECTION dir)

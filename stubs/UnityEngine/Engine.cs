@@ -33,8 +33,7 @@ namespace UnityEngine
         /// <summary>Marks a host-built object and its children as a prefab: kept out of the scene.</summary>
         public static GameObject Prefab(GameObject go)
         {
-            go.isPrefab = true;
-            foreach (Transform c in go.transform) Prefab(c.gameObject);
+            go.prefab = true;
             return go;
         }
 
@@ -255,7 +254,7 @@ namespace UnityEngine
         }
         static GameObject CloneTree(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelf = source.activeSelf, keep = false };
+            GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelf = source.activeSelf };
             map[source] = go;
             map[source.transform] = go.transform;
             go.transform.SetParentLocal(parent);

@@ -51,7 +51,9 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool keep, isPrefab, activeSelf = true, awake;
+        internal bool keep, prefab, activeSelf = true;
+        /// <summary>A prefab, or a child of one: kept out of the scene.</summary>
+        internal bool isPrefab { get { return prefab || (transform.parent != null && transform.parent.gameObject.isPrefab); } }
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; private set; }

@@ -152,7 +152,12 @@ namespace UnityEngine
             return Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y && Math.Abs(d.z) <= e.z;
         }
         static bool Ignored(Collider a, Collider b) { return ignored.Contains((a, b)) || ignored.Contains((b, a)); }
-        static bool Moves(Collider c) { return c.attachedRigidbody != null || c is CharacterController || c.gameObject.GetComponent<CharacterController>() != null; }
+        static bool Moves(Collider c)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+                if (t.gameObject.GetComponent<Rigidbody>() != null || t.gameObject.GetComponent<CharacterController>() != null) return true;
+            return false;
+        }
         internal static IEnumerable<Collider> Overlapping(Collider c)
         {
             return Colliders().Where(o => o.gameObject != c.gameObject && !Ignored(c, o) && Overlap(c, o));
