@@ -7,7 +7,12 @@ static class Build
     public static GameObject Obj(string name, GameObject parent = null, bool active = true)
     {
         GameObject go = new GameObject(name);
-        if (parent != null) go.transform.parent = parent.transform;
+        if (parent != null)
+        {
+            go.transform.parent = parent.transform;
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localRotation = Quaternion.identity;
+        }
         go.active = active && (parent == null || parent.active);
         return go;
     }
@@ -70,4 +75,20 @@ static class Build
         audio.SFXAudio = Add<AudioSource>("SFXAudio", audio.gameObject);
         return audio;
     }
+}
+
+/// <summary>
+/// The motion that a placeholder clip stands for: while the clip plays on Source, this object
+/// moves by Offset from where it rests (a club swung forward, say).
+/// </summary>
+public class ClipMotion : MonoBehaviour
+{
+    public Animation Source;
+    public string Clip;
+    public Vector3 Offset;
+    Vector3 _rest;
+
+    void Start() { _rest = transform.localPosition; }
+
+    void LateUpdate() { transform.localPosition = _rest + (Source.IsPlaying(Clip) ? Offset : Vector3.zero); }
 }

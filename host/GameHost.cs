@@ -111,6 +111,9 @@ public class GameHost
             }
         }
         foreach (string g in GUI.Drawn) sb.AppendLine("gui " + g);
+        Camera camera = Camera.main;
+        if (camera != null)
+            sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "camera at ({0:0.0}, {1:0.0}, {2:0.0}) heading {3:0}", camera.transform.position.x, camera.transform.position.y, camera.transform.position.z, camera.transform.eulerAngles.y));
         foreach (AudioSource s in Engine.Live().SelectMany(g => g.GetComponents<AudioSource>()).Where(s => s.isPlaying && s.loop))
             sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "music {0} volume {1:0.##}", s.clip.name, s.volume));
         return sb.ToString();

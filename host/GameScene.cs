@@ -132,6 +132,7 @@ static class GameScene
     {
         GameObject hero = Obj("Hero");
         hero.tag = "Hero";
+        hero.layer = 2;
         CharacterController character = hero.AddComponent<CharacterController>();
         character.center = new Vector3(0, 1, 0);
         hero.AddComponent<LogDetector>().Delegate = player;
@@ -152,6 +153,11 @@ static class GameScene
         animation.PlayerFirstPersonGameObject = Obj("PlayerFirstPerson", hero);
         Anim(animation.PlayerFirstPersonGameObject, PlayerClips);
         animation.HandsGameObject = Obj("Hands", animation.PlayerFirstPersonGameObject);
+        animation.HandsGameObject.transform.localPosition = new Vector3(0, 2.4f, 0.6f);
+        ClipMotion swing = animation.HandsGameObject.AddComponent<ClipMotion>();
+        swing.Source = animation.PlayerFirstPersonGameObject.GetComponent<Animation>();
+        swing.Clip = "club_hit_front";
+        swing.Offset = new Vector3(0, 0, 1);
         animation.LeftHandGameObject = Obj("LeftHand", animation.HandsGameObject);
         animation.RightHandGameObject = Obj("RightHand", animation.HandsGameObject);
         animation.ClubGameObject = Obj("Club", animation.RightHandGameObject);
@@ -205,7 +211,7 @@ static class GameScene
         ProjectileController projectile = go.AddComponent<ProjectileController>();
         projectile.WeaponInventoryType = type;
         projectile.ProjectileForceMode = ForceMode.Impulse;
-        go.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.2f, thrown ? 1f : 1.2f);
+        go.AddComponent<BoxCollider>().size = thrown ? new Vector3(0.2f, 0.2f, 1f) : new Vector3(0.4f, 0.4f, 1f);
         if (thrown) go.AddComponent<Rigidbody>();
         return go;
     }
@@ -350,6 +356,7 @@ static class GameScene
         GameObject weaponCollider = Obj("WeaponCollider", go);
         weaponCollider.tag = "DinosaurWeaponCollider";
         BoxCollider hitBox = weaponCollider.AddComponent<BoxCollider>();
+        hitBox.isTrigger = true;
         hitBox.size = Vector3.one * size;
         hitBox.center = new Vector3(0, size / 2, 0);
         weaponCollider.AddComponent<DinosaurBounds>();

@@ -780,11 +780,6 @@ public class GameController : MonoBehaviour {
 			
             case InventoryItemType.HealingHerb:
                 _playerController.UseHealingHerb();
-                if (_gameState.Health < 100f)
-                {
-                    _gameState.Health += 25f;
-                }
-
                 if (_gameState.Health > 100f)
                 {
                     _gameState.Health = 100f;

@@ -114,6 +114,7 @@ public class PterodactylDinosaurAnimationController : DinosaurAnimationControlle
         if (_ragdoll == null)
         {
             _ragdoll = (GameObject)Instantiate(DinosaurRagDoll, DinosaurGameObject.transform.position, ragdollRotation);
+            RagdollInstance = _ragdoll;
         }
 
         if (_ragdoll != null)

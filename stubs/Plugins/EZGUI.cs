@@ -178,7 +178,7 @@ public class EZAnimation
     public static float linear(float time, float start, float delta, float duration) { return start + delta * (duration <= 0 ? 1 : Mathf.Clamp01(time / duration)); }
 }
 
-/// <summary>Moves an object to (or by) a position over a duration.</summary>
+/// <summary>Moves an object to (or by) a position over a duration, in real time: it runs while the game is paused.</summary>
 public class AnimatePosition : MonoBehaviour
 {
     EZAnimation.Interpolator interp;
@@ -196,8 +196,8 @@ public class AnimatePosition : MonoBehaviour
     void Update()
     {
         if (!running) return;
-        if (wait > 0) { wait -= Time.deltaTime; return; }
-        elapsed += Time.deltaTime;
+        if (wait > 0) { wait -= Engine.FrameStep; return; }
+        elapsed += Engine.FrameStep;
         float t = Mathf.Min(elapsed, duration);
         transform.localPosition = new Vector3(interp(t, start.x, delta.x, duration), interp(t, start.y, delta.y, duration), interp(t, start.z, delta.z, duration));
         if (elapsed >= duration) { running = false; Destroy(this); }

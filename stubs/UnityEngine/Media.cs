@@ -22,6 +22,7 @@ namespace UnityEngine
         public AnimationClip clip;
         public int layer;
         public float speed = 1f, time, weight;
+        internal float fadeOut = -1f;
         public bool enabled;
         public WrapMode wrapMode;
         public float length { get { return clip != null ? clip.length : 0f; } }
@@ -58,7 +59,7 @@ namespace UnityEngine
             if (s == null) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
             foreach (AnimationState o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0; }
             queue.Clear();
-            s.enabled = true; s.time = 0; s.weight = 1;
+            s.enabled = true; s.time = 0; s.weight = 1; s.fadeOut = -1f;
             return true;
         }
         public void CrossFade(string name) { CrossFade(name, 0.3f); }
@@ -67,8 +68,10 @@ namespace UnityEngine
         {
             AnimationState s = this[name];
             if (s == null) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return; }
-            if (s.enabled && s.wrapMode == WrapMode.Loop) return;
-            Play(name, mode);
+            if (!s.enabled || s.fadeOut >= 0) { s.enabled = true; s.time = 0; }
+            s.fadeOut = -1f; s.weight = 1;
+            foreach (AnimationState o in states)
+                if (o != s && o.enabled && o.fadeOut < 0 && (mode == PlayMode.StopAll || o.layer == s.layer)) o.fadeOut = fadeLength;
         }
         public AnimationState PlayQueued(string name) { return PlayQueued(name, QueueMode.CompleteOthers); }
         public AnimationState PlayQueued(string name, QueueMode mode)
@@ -87,6 +90,7 @@ namespace UnityEngine
             foreach (AnimationState s in states.Where(x => x.enabled).ToList())
             {
                 s.time += dt * s.speed;
+                if (s.fadeOut >= 0 && (s.fadeOut -= dt) < 0) { s.enabled = false; s.time = 0; continue; }
                 WrapMode w = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
                 if (s.time < s.length || w == WrapMode.Loop || w == WrapMode.PingPong || w == WrapMode.ClampForever) continue;
                 s.enabled = false; s.time = 0;
