@@ -208,6 +208,7 @@ static class GameScene
 
     static GameObject ProjectilePrefab(GameObject go, InventoryItemType type, bool thrown)
     {
+        go.layer = 2;
         ProjectileController projectile = go.AddComponent<ProjectileController>();
         projectile.WeaponInventoryType = type;
         projectile.ProjectileForceMode = ForceMode.Impulse;

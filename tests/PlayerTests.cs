@@ -1,0 +1,86 @@
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+using static CombatTests;
+
+public class PlayerTests
+{
+    /// <summary>The camera's position and heading as the screen shows them.</summary>
+    static (float z, float heading) Camera(HostRun run)
+    {
+        Match m = Regex.Match(run.Screen, @"camera at \((-?[\d.]+), (-?[\d.]+), (-?[\d.]+)\) heading (\d+)");
+        return (float.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture));
+    }
+
+    [Fact]
+    public void DpadMovesAndSwipeTurnsWithTheCameraFollowing()
+    {
+        using HostRun run = StartLevel(1);
+        GameObject hero = GameObject.FindWithTag("Hero");
+        var start = Camera(run);
+        run.Do("drag 100 100 100 140 1");
+        Assert.True(hero.transform.position.z > 3, "hero at " + hero.transform.position);
+        Assert.True(hero.GetComponent<PlayerController>() == null);
+        Assert.True(Camera(run).z > start.z + 3);
+        Assert.Contains(((PlayerController)Object.FindObjectOfType(typeof(PlayerController))).PlayerAudioController.PlayerAudioSource.clip.name, new[] { "Walk", "Run" });
+        run.Do("drag 600 300 700 300 0.5");
+        float heading = Camera(run).heading;
+        Assert.InRange(heading, 20, 90);
+        Assert.InRange(hero.transform.eulerAngles.y, 20, 90);
+        run.Do("drag 100 100 100 140 0.5", "wait 0.5");
+        Assert.True(hero.transform.position.x > 1, "moved along the new heading: " + hero.transform.position);
+    }
+
+    [Fact]
+    public void TapPicksUpHerbsAndStonesWithinReachOnly()
+    {
+        using HostRun run = StartLevel(1);
+        GameState state = Game.GameState;
+        run.Do("touch 568 600");
+        Assert.Equal(3, GameObject.FindGameObjectsWithTag("Herb").Length);
+        run.Do("touch 568 163", "wait 0.2");
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Herb").Length);
+        Assert.Equal(1, state.Inventory[(int)InventoryItemType.HealingHerb].Count);
+
+        GameObject hero = GameObject.FindWithTag("Hero");
+        hero.transform.eulerAngles = new Vector3(0, 180, 0);
+        run.Do("wait 0.2", "touch 568 163", "wait 0.2");
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Rocks").Length);
+        Assert.True(state.Inventory[(int)InventoryItemType.Rock].Count > 0);
+
+        hero.transform.position = new Vector3(-3, 0, 12);
+        run.Do("wait 0.2", "touch 568 163", "wait 0.2");
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Rocks").Length);
+    }
+
+    [Fact]
+    public void InventoryUsesHerbsUpToFullHealthAndScentKillerForAWhile()
+    {
+        using HostRun run = StartLevel(1, 1, 0, 0, 3, 1);
+        GameState state = Game.GameState;
+        state.Health = 50;
+        Use(run, InventoryItemType.HealingHerb);
+        Assert.Equal(75f, state.Health);
+        Assert.Equal(2, state.Inventory[(int)InventoryItemType.HealingHerb].Count);
+        Assert.DoesNotContain("InventoryUseButton", run.Screen);
+        Assert.Equal(1f, Time.timeScale);
+        state.Health = 90;
+        Use(run, InventoryItemType.HealingHerb);
+        Assert.Equal(100f, state.Health);
+        Assert.Contains("bar LifeBar = 1", run.Screen);
+
+        Use(run, InventoryItemType.ScentKiller);
+        Assert.Equal(0, state.Inventory[(int)InventoryItemType.ScentKiller].Count);
+        DinosaurController[] dinos = Object.FindObjectsOfType(typeof(DinosaurController)).Cast<DinosaurController>().ToArray();
+        Assert.All(dinos, d => Assert.False(d.DinoAIController.IsSmellEnabled));
+        Assert.Contains("sprite ScentKillerTint", run.Screen);
+        string bar = Regex.Match(run.Screen, @"bar InvisiSprayBar = ([\d.]+)").Groups[1].Value;
+        run.Do("wait 5");
+        Assert.True(float.Parse(Regex.Match(run.Screen, @"bar InvisiSprayBar = ([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture) < float.Parse(bar, CultureInfo.InvariantCulture));
+        run.Do("wait 20");
+        Assert.All(dinos, d => Assert.True(d.DinoAIController.IsSmellEnabled));
+        Assert.DoesNotContain("ScentKillerTint", run.Screen);
+    }
+}
