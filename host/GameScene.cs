@@ -9,6 +9,7 @@ static class GameScene
     static readonly string[] PlayerClips = { "weapon_switch_down:0.5", "weapon_switch_up:0.5", "club_idle:2", "club_hit_front:0.6", "club_dinosour:2",
         "rock_idle:2", "rock_throw:0.6", "spear_idle:2", "bow_idle:2", "bow_trigger_arrow_hand:0.6", "trigger_arrow:0.6", "idle:2", "walk:1", "run:1" };
     static readonly string[] DinosaurClips = { "Idle:2", "Walk:1", "Run:1", "Attack:1", "Hurt:0.5", "Death:2", "EatPlayer:3", "Fly:2", "TrexEatPlayer:3", "OtherDinoEatPlayer:3" };
+    static readonly string[] EatClips = { "TrexEatPlayer:3", "OtherDinoEatPlayer:3" };
 
     /// <summary>Each level's dinosaurs: species and how many, enough bones for its goal.</summary>
     static readonly (DinosaurType type, int count)[][] Levels =
@@ -38,7 +39,7 @@ static class GameScene
         occlusion.transform.position = new Vector3(0, -50, 0);
         iTweenPath path = Add<iTweenPath>("pteroPath1");
         path.pathName = "pteroPath1";
-        path.nodes.AddRange(new[] { new Vector3(-40, 12, 40), new Vector3(40, 12, 40), new Vector3(40, 12, -40), new Vector3(-40, 12, -40), new Vector3(-40, 12, 40) });
+        path.nodes.AddRange(new[] { new Vector3(-60, 12, 60), new Vector3(60, 12, 60), new Vector3(60, 12, -60), new Vector3(-60, 12, -60), new Vector3(-60, 12, 60) });
 
         GameSceneController scene = Add<GameSceneController>("GameSceneController");
         GameController game = Add<GameController>("GameController");
@@ -167,7 +168,8 @@ static class GameScene
         animation.RageBroadHeadTipArrowGameObject = Obj("RageBroadHeadTipArrow", animation.RightHandGameObject);
         animation.RagePremiumFireTipGameObject = Obj("RagePremiumFireTipArrow", animation.RightHandGameObject);
         animation.PlayerThirdPersonAttackGameObject = Obj("PlayerThirdPersonAttack", hero);
-        Anim(animation.PlayerThirdPersonAttackGameObject, PlayerClips);
+        Anim(animation.PlayerThirdPersonAttackGameObject, PlayerClips.Concat(EatClips).ToArray());
+        Add<ParticleSystem>("ThirdPersonBlood", animation.PlayerThirdPersonAttackGameObject);
         GameObject ragdoll = Obj("PlayerRagdoll");
         Anim(ragdoll, PlayerClips);
         animation.RagdollLeftHandGameObject = Obj("RagdollLeftHand", ragdoll);
@@ -238,7 +240,8 @@ static class GameScene
                 DinosaurSpawnPoint p = Add<DinosaurSpawnPoint>("DinosaurSpawnPointLevel" + (level + 1) + "_" + i);
                 p.DinoType = t;
                 float angle = i * 2 * Mathf.PI / types.Length;
-                p.transform.position = new Vector3(50 * Mathf.Sin(angle), 0, 50 * Mathf.Cos(angle));
+                float radius = t == DinosaurType.Pterodactyl ? 70 : 50;
+                p.transform.position = new Vector3(radius * Mathf.Sin(angle), 0, radius * Mathf.Cos(angle));
                 return p;
             }).ToArray();
             herbs[level] = Enumerable.Range(0, 3).Select(i => At(Add<HealingHerbSpawnPoint>("HealingHerbSpawnPointLevel" + (level + 1) + "_" + i), new Vector3(-3 + 3 * i, 0, 4))).ToArray();
