@@ -49,6 +49,7 @@ public class GameHost
             case "touch": Input.AddFinger(new Vector2(F(1), F(2)), new Vector2(F(1), F(2)), 1); Settle(); break;
             case "drag": Input.AddFinger(new Vector2(F(1), F(2)), new Vector2(F(3), F(4)), Math.Max(1, (int)(F(5) / Engine.FrameStep))); Settle(); break;
             case "click": Input.Click(new Vector2(F(1), F(2))); Settle(); break;
+            case "type": GUI.Type(line.Trim().Substring(4).Trim()); Engine.Step(); break;
             case "screen": Console.Write(ScreenText()); break;
             default: Console.WriteLine("unknown command: " + a[0]); break;
         }
@@ -104,6 +105,7 @@ public class GameHost
                 else if (c is AutoSpriteControlBase) v = "button " + go.name + (((AutoSpriteControlBase)c).controlIsEnabled ? "" : " (disabled)");
                 else if (c is SpriteRoot) v = "sprite " + go.name + Size((SpriteRoot)c);
                 else if (c is SpriteText) v = "text " + go.name + ": " + ((SpriteText)c).Text;
+                else if (c is GUITexture) v = "texture " + go.name + " inset " + ((GUITexture)c).pixelInset;
                 if (v == null || (c is SpriteRoot && ((SpriteRoot)c).IsHidden()) || (c is SpriteText && ((SpriteText)c).IsHidden())) continue;
                 EZScreenPlacement placed = go.GetComponent<EZScreenPlacement>();
                 if (placed != null) v += string.Format(CultureInfo.InvariantCulture, " at ({0}, {1})", placed.screenPos.x, placed.screenPos.y);
@@ -118,5 +120,5 @@ public class GameHost
             sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "music {0} volume {1:0.##}", s.clip.name, s.volume));
         return sb.ToString();
     }
-    static string Size(SpriteRoot s) { return s.width > 0 ? string.Format(CultureInfo.InvariantCulture, " {0}x{1}", s.width, s.height) : ""; }
+    static string Size(SpriteRoot s) { return s.width > 0 ? string.Format(CultureInfo.InvariantCulture, " {0:0.##}x{1:0.##}", s.width, s.height) : ""; }
 }

@@ -41,6 +41,11 @@ static class GameScene
         path.pathName = "pteroPath1";
         path.nodes.AddRange(new[] { new Vector3(-60, 12, 60), new Vector3(60, 12, 60), new Vector3(60, 12, -60), new Vector3(-60, 12, -60), new Vector3(-60, 12, 60) });
 
+        GameObject surf = Obj("SeaSurf");
+        surf.transform.position = new Vector3(0, 0, -80);
+        surf.AddComponent<Renderer>();
+        surf.AddComponent<SeaSurfEffect>();
+
         GameSceneController scene = Add<GameSceneController>("GameSceneController");
         GameController game = Add<GameController>("GameController");
         HUDController hud = Add<HUDController>("HUDController");
@@ -161,6 +166,13 @@ static class GameScene
         swing.Offset = new Vector3(0, 0, 1);
         animation.LeftHandGameObject = Obj("LeftHand", animation.HandsGameObject);
         animation.RightHandGameObject = Obj("RightHand", animation.HandsGameObject);
+        animation.LeftHandGameObject.transform.localPosition = new Vector3(-0.3f, 0, 0);
+        animation.RightHandGameObject.transform.localPosition = new Vector3(0.3f, 0, 0);
+        animation.LeftHandGameObject.AddComponent<SinusidalMovement>().player = character;
+        AlignTargetInLine bowString = Add<AlignTargetInLine>("BowString", animation.HandsGameObject);
+        bowString.Joint0 = animation.LeftHandGameObject.transform;
+        bowString.Joint1 = animation.RightHandGameObject.transform;
+        bowString.Target = bowString.transform;
         animation.ClubGameObject = Obj("Club", animation.RightHandGameObject);
         animation.RockGameObject = Obj("Rock", animation.RightHandGameObject);
         animation.SpearGameObject = Obj("Spear", animation.RightHandGameObject);
@@ -486,7 +498,49 @@ static class GameScene
 }
 static class ToolScenes
 {
-    public static void BuildAnimationPreview() { }
-    public static void BuildJointsPreview() { }
-    public static void BuildFps() { }
+    static void Camera(Vector3 position)
+    {
+        GameObject camera = Obj("MainCamera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.transform.position = position;
+    }
+
+    /// <summary>A model with a few named clips and the preview controller pointed at it.</summary>
+    public static void BuildAnimationPreview()
+    {
+        Camera(new Vector3(0, 1, -5));
+        GameObject model = Obj("Velociraptor");
+        Anim(model, "Idle:2", "Walk:1", "Run:1", "Attack:1");
+        Add<AnimationPreviewController>("AnimationPreview").Target = model;
+    }
+
+    /// <summary>A joint hierarchy standing on a collider on the Terrain layer, and the joint picker.</summary>
+    public static void BuildJointsPreview()
+    {
+        LayerMask.names[8] = "Terrain";
+        Camera(new Vector3(0, 1, -5));
+        GameObject ground = Obj("Ground");
+        ground.layer = 8;
+        ground.AddComponent<BoxCollider>().size = new Vector3(4, 4, 0.2f);
+        ground.transform.position = new Vector3(0, 1, 1);
+        GameObject hips = Obj("Hips");
+        hips.transform.position = new Vector3(0, 1, 1);
+        GameObject spine = Obj("Spine", hips);
+        spine.transform.localPosition = new Vector3(0, 0.5f, 0);
+        Obj("Head", spine).transform.localPosition = new Vector3(0, 0.6f, 0);
+        Obj("LeftHand", spine).transform.localPosition = new Vector3(-0.8f, 0.3f, 0);
+        Obj("RightHand", spine).transform.localPosition = new Vector3(0.8f, 0.3f, 0);
+        Obj("LeftFoot", hips).transform.localPosition = new Vector3(-0.3f, -0.9f, 0);
+        Obj("RightFoot", hips).transform.localPosition = new Vector3(0.3f, -0.9f, 0);
+        CharacterJointsPreviewController picker = Add<CharacterJointsPreviewController>("JointsPreview");
+        picker.RootJoint = hips.transform;
+        picker.MarkNearestJoint = true;
+    }
+
+    public static void BuildFps()
+    {
+        Camera(new Vector3(0, 1, -5));
+        Add<FPSLog>("FPSLog");
+    }
 }

@@ -17,6 +17,9 @@ static class MenuScenes
         splash.SplashImageAndroid854 = Obj("SplashImageAndroid854", null, false);
         splash.SplashImageAndroid854.AddComponent<PackedSprite>().SetSize(356, 200);
         app.SplashController = splash;
+        GUITexture logo = Add<GUITexture>("SplashLogo");
+        logo.pixelInset = new Rect(10, 10, 50, 50);
+        logo.gameObject.AddComponent<ResolutionIndipendentScale>();
     }
 
     public static void BuildTransition()
@@ -45,10 +48,18 @@ static class MenuScenes
         PackedSprite background = Sprite("SceneBackground", items, 30, 20);
         SimpleSprite fernRight = Add<SimpleSprite>("FernSpriteAnimatedRight", items);
         SimpleSprite fernLeft = Add<SimpleSprite>("FernSpriteAnimatedLeft", items);
+        fernRight.SetSize(10, 12);
+        fernLeft.SetSize(10, 12);
         Anim(fernRight.gameObject, "FernAnimation:2");
         Anim(fernLeft.gameObject, "FernAnimation:2");
         SimpleSprite smallFern = Add<SimpleSprite>("SmallFernSprite", items);
         smallFern.SetSize(30, 10);
+        SpriteResizer backgroundResizer = Add<SpriteResizer>("BackgroundResizer");
+        backgroundResizer.TargetDevice = DeviceType.iPad;
+        backgroundResizer.Sprites = new SpriteRoot[] { background };
+        SpriteResizer fernResizer = Add<SpriteResizer>("FernResizer");
+        fernResizer.TargetDevice = DeviceType.AndroidPhone;
+        fernResizer.Sprites = new SpriteRoot[] { fernRight, fernLeft };
 
         scene.LoadingText = Text("MenuLoadingText", null, "Loading...").gameObject;
         scene.SceneItems = items;
@@ -104,6 +115,9 @@ static class MenuScenes
         help.NextButton = Button("HelpNextButton", help.HelpPages, help, "NextButtonSelected", true);
         help.PrevButton = Button("HelpPrevButton", help.HelpPages, help, "PreviousButtonSelected", true);
         help.CloseButton = Button("HelpCloseButton", help.HelpPages, help, "CloseButtonSelected", true);
+        UIBtnWWW webLink = Add<UIBtnWWW>("HelpWebLinkButton", help.HelpPages);
+        webLink.URL = "http://localhost/dinosaur-hunt/help";
+        webLink.delay = 0.2f;
 
         stats._audioController = audio;
         stats.GameStatsScreen = Obj("GameStatsScreen", null, false);

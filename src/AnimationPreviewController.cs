@@ -69,6 +69,7 @@ public class AnimationPreviewController : MonoBehaviour
 			{
 				val = 0;
 				val = Mathf.Clamp(int.Parse(_strEdit),0,_numAnimations-1);
+				onChange = true;
 			}
             catch (System.Exception)
             {
@@ -76,7 +77,6 @@ public class AnimationPreviewController : MonoBehaviour
                val = 0;
             }
             _curIndex = val;
-            onChange = true;
         }
 
         if (GUI.Button(new Rect(10, 40, 220, 20), "Next"))

@@ -70,7 +70,8 @@ public class HuntTests
         Assert.True(Vector3.Distance(start, later) > 1, start + " " + later);
         Assert.InRange(later.y, 11, 13);
         Assert.True(Mathf.Abs(later.x) > 59 || Mathf.Abs(later.z) > 59, "on the square path: " + later);
-        GameObject.FindWithTag("Hero").transform.position = new Vector3(later.x, 0, later.z) * 0.8f;
+        Vector3 ahead = later + ptero.transform.forward * 20;
+        GameObject.FindWithTag("Hero").transform.position = new Vector3(ahead.x, 0, ahead.z);
         run.Do("wait 1");
         Assert.Equal(DinosaurState.Chase, ptero.DinoAIController._state);
     }

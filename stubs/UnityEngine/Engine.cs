@@ -27,7 +27,7 @@ namespace UnityEngine
         public static void Reset()
         {
             all.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear(); scenes.Clear();
-            pendingScene = null; LoadedLevel = -1; Time.Reset(); Input.Reset(); Physics.Reset();
+            pendingScene = null; LoadedLevel = -1; Time.Reset(); Input.Reset(); Physics.Reset(); Random.InitState(1);
         }
 
         /// <summary>Marks a host-built object and its children as a prefab: kept out of the scene.</summary>

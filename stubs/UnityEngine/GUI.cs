@@ -9,6 +9,10 @@ namespace UnityEngine
         public static Color color = Color.white;
         static readonly List<string> drawn = new List<string>();
         static Vector2? click;
+        static string typed;
+
+        /// <summary>Text the user types: the next text field drawn takes it.</summary>
+        public static void Type(string text) { typed = text; }
 
         /// <summary>What OnGUI drew in the last frame, one line an element.</summary>
         public static IReadOnlyList<string> Drawn { get { return drawn.ToArray(); } }
@@ -27,6 +31,7 @@ namespace UnityEngine
         }
         public static string TextField(Rect position, string text, int maxLength)
         {
+            if (typed != null) { text = typed.Length > maxLength ? typed.Substring(0, maxLength) : typed; typed = null; }
             drawn.Add("textfield " + position + " " + text);
             return text;
         }

@@ -185,7 +185,7 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random(1);
-        /// <summary>Reseeds the generator (host option), so that runs repeat.</summary>
+        /// <summary>Reseeds the generator; the engine does it at each start, so that runs repeat.</summary>
         public static void InitState(int seed) { rng = new System.Random(seed); }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
