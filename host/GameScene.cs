@@ -297,8 +297,106 @@ static class GameScene
         trap.AddComponent<TrapController>();
         Anim(trap, "TrapClose:0.5");
         game.TrapPrefab = trap;
-        game.EvilCaveManPrefab = Engine.Prefab(Obj("EvilCaveMan"));
-        game.CaveWomenPrfab = Engine.Prefab(Obj("CaveWoman"));
+        game.EvilCaveManPrefab = EvilCaveMan();
+        game.CaveWomenPrfab = CaveWoman();
+    }
+
+    /// <summary>What an enemy shares: body, health bar, the sensor's detector and the weapons' hit box.</summary>
+    static GameObject Enemy(string name, string weaponTag, params string[] clips)
+    {
+        GameObject go = Engine.Prefab(Obj(name));
+        CharacterController body = go.AddComponent<CharacterController>();
+        body.center = new Vector3(0, 1, 0);
+        Anim(go, clips);
+        GameObject healthBar = Obj("HealthBar", go);
+        healthBar.transform.localPosition = new Vector3(0, 2.5f, 0);
+        healthBar.AddComponent<HealthBarController>().HealthBar = Add<UIProgressBar>(name + "HealthBar", healthBar).gameObject;
+        GameObject detector = Obj("EnemyDetector", go);
+        detector.layer = 20;
+        BoxCollider detectorCollider = detector.AddComponent<BoxCollider>();
+        detectorCollider.isTrigger = true;
+        detectorCollider.center = new Vector3(0, 1, 0);
+        detector.AddComponent<OcclusionHelper>().EnemyController = go;
+        GameObject weaponCollider = Obj("WeaponCollider", go);
+        weaponCollider.tag = weaponTag;
+        BoxCollider hitBox = weaponCollider.AddComponent<BoxCollider>();
+        hitBox.isTrigger = true;
+        hitBox.size = new Vector3(1, 2, 1);
+        hitBox.center = new Vector3(0, 1, 0);
+        return go;
+    }
+
+    static GameObject Ragdoll(string name)
+    {
+        GameObject ragdoll = Engine.Prefab(Obj(name));
+        ragdoll.AddComponent<RagdollRoot>().RagdollRootBone = Add<Rigidbody>("RagdollRootBone", ragdoll);
+        return ragdoll;
+    }
+
+    /// <summary>The evil caveman: patrols between the posts, chases, clubs up close and pushes boulders from afar.</summary>
+    static GameObject EvilCaveMan()
+    {
+        GameObject go = Enemy("EvilCaveMan", "CaveManWeaponCollider", "idle:2", "walk:1", "run:1", "club_hit_front:1", "push_boulder:1");
+        EvilCaveManController controller = go.AddComponent<EvilCaveManController>();
+        controller.HealthBarGameObject = go.transform.Find("HealthBar").gameObject;
+        go.AddComponent<EvilCaveManAIController>().Delegate = controller;
+        EvilCaveManAnimationController animation = go.AddComponent<EvilCaveManAnimationController>();
+        animation.EvilCaveManGameObject = go;
+        animation.EvilCaveManRagdollGameObject = Ragdoll("EvilCaveManRagdoll");
+        animation.RightHandGameObject = Obj("RightHand", go);
+        animation.RightHandGameObject.transform.localPosition = new Vector3(0.4f, 1.2f, 0.4f);
+        animation.ClubGameObject = Obj("CaveManClub", animation.RightHandGameObject);
+        BoxCollider club = animation.ClubGameObject.AddComponent<BoxCollider>();
+        club.isTrigger = true;
+        club.size = new Vector3(0.4f, 0.4f, 1.2f);
+        animation.ClubGameObject.AddComponent<EvilCaveManClubController>().Delegate = controller;
+        ClipMotion swing = animation.ClubGameObject.AddComponent<ClipMotion>();
+        swing.Source = go.GetComponent<Animation>();
+        swing.Clip = "club_hit_front";
+        swing.Offset = new Vector3(0, 0, 0.8f);
+        EvilCavemanAudioController sounds = go.AddComponent<EvilCavemanAudioController>();
+        sounds.EvilCavemanAudioSource = go.AddComponent<AudioSource>();
+        SetClips(sounds, 1f);
+        BoulderController boulders = go.AddComponent<BoulderController>();
+        GameObject boulder = Engine.Prefab(Obj("Boulder"));
+        boulder.tag = "Boulder";
+        boulder.AddComponent<SphereCollider>();
+        boulder.AddComponent<Rigidbody>();
+        boulder.AddComponent<BoulderTracker>();
+        boulders.BoulderPrefab = boulder;
+        GameObject detector = Obj("PlayerDetector", go);
+        SphereCollider sight = detector.AddComponent<SphereCollider>();
+        sight.isTrigger = true;
+        sight.radius = 30;
+        detector.AddComponent<EvilCaveManPlayerDetector>().Delegate = controller;
+        GameObject range = Obj("PlayerRangeDetector", go);
+        SphereCollider rangeCollider = range.AddComponent<SphereCollider>();
+        rangeCollider.isTrigger = true;
+        rangeCollider.radius = 25;
+        range.AddComponent<EvilCaveManPlayerRangeDetector>().Delegate = controller;
+        return go;
+    }
+
+    /// <summary>The cavewoman, whom the player must not hurt.</summary>
+    static GameObject CaveWoman()
+    {
+        GameObject go = Enemy("CaveWoman", "CaveWomanWeaponCollider", "idle:2");
+        CaveWomanController controller = go.AddComponent<CaveWomanController>();
+        controller.HealthBarGameObject = go.transform.Find("HealthBar").gameObject;
+        CaveWomanAnimationController animation = go.AddComponent<CaveWomanAnimationController>();
+        animation.CaveWomanGameObject = go;
+        animation.CaveWomanRagdollGameObject = Ragdoll("CaveWomanRagdoll");
+        CaveWomanAudioController sounds = go.AddComponent<CaveWomanAudioController>();
+        sounds.CaveWomanAudioSource = go.AddComponent<AudioSource>();
+        SetClips(sounds, 1f);
+        controller.CaveWomanAudioController = sounds;
+        GameObject detector = Obj("PlayerDetector", go);
+        SphereCollider near = detector.AddComponent<SphereCollider>();
+        near.isTrigger = true;
+        near.radius = 10;
+        controller._caveWomanPlayerDetector = detector.AddComponent<CaveWomanPlayerDetector>();
+        controller._caveWomanPlayerDetector.Delegate = controller;
+        return go;
     }
 
     /// <summary>A dinosaur prefab: controller, AI, animation, audio, health bar, sensors, agent and ragdoll.</summary>

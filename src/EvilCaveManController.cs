@@ -24,7 +24,7 @@ public class EvilCaveManController : MonoBehaviour {
 			_aiController = gameObject.GetComponent<EvilCaveManAIController>();
 		}
 		_animationController = gameObject.GetComponent<EvilCaveManAnimationController>();
-		if (_audioController != null) {
+		if (_audioController == null) {
 			_audioController = gameObject.GetComponent<EvilCavemanAudioController>();
 		}
 		_boulderController = gameObject.GetComponent<BoulderController>();

@@ -91,8 +91,7 @@ namespace UnityEngine
             if (bottom < 0)
             {
                 transform.position += new Vector3(0, -bottom, 0);
-                velocity = Vector3.zero;
-                angularVelocity = Vector3.zero;
+                if (velocity.y < 0) velocity.y = 0;
             }
         }
     }
