@@ -97,6 +97,12 @@ static class GameScene
         BuildSpawnPoints(game);
         BuildPrefabs(game, player);
         game.BridgeGameObject = BuildBridge(player);
+        GameObject water = Obj("Water");
+        water.transform.position = new Vector3(0, 0, -80);
+        BoxCollider waterVolume = water.AddComponent<BoxCollider>();
+        waterVolume.isTrigger = true;
+        waterVolume.size = new Vector3(30, 4, 30);
+        water.AddComponent<UnderWaterDetector>().Delegate = player;
 
         BuildHud(hud, audio, map, inventory, store, player);
         BuildInventory(inventory, audio, guiCamera, hud);
@@ -295,7 +301,8 @@ static class GameScene
         trapCollider.isTrigger = true;
         trapCollider.size = new Vector3(2, 1, 2);
         trap.AddComponent<TrapController>();
-        Anim(trap, "TrapClose:0.5");
+        Animation spring = Anim(trap, "TrapClose:0.5");
+        spring.clip = spring["TrapClose"].clip;
         game.TrapPrefab = trap;
         game.EvilCaveManPrefab = EvilCaveMan();
         game.CaveWomenPrfab = CaveWoman();

@@ -1,7 +1,7 @@
 /*
  * Trigger volume for the bridge that, at startup, switches off the standing-on-a-log notifications
- * of the player's LogDetector; its trigger handlers do nothing. Delegate must be assigned before
- * Start runs.
+ * of the player's LogDetector, and tells the player when he steps onto or off the bridge.
+ * Delegate must be assigned before Start runs.
  */
 using System;
 
@@ -16,11 +16,15 @@ public class BridgeDetector: UnityEngine.MonoBehaviour {
 	} 
 	
     private void OnTriggerEnter (UnityEngine.Collider collider) {
-		 // do nothing. The Bridge contoller will just move the whole bridge object.
+		if (collider.tag == "Hero") {
+			Delegate.NotifyBridgeEntered();
+		}
 	} 
 	
     private void OnTriggerExit (UnityEngine.Collider collider) {
-		// do nothing. The Bridge contoller will just move the whole bridge object.
+		if (collider.tag == "Hero") {
+			Delegate.NotifyBridgeExited();
+		}
 	} 
 	
  

@@ -1,7 +1,7 @@
 /*
  * LogDetector turns character controller collisions into stepped-on and stepped-off log
- * notifications for a PlayerController, while LogController only holds a BridgeController
- * reference and leaves its visibility callbacks empty.
+ * notifications for a PlayerController, while LogController starts its BridgeController's log
+ * movement when the log comes into view and stops it when the log goes out of view.
  */
 using UnityEngine;
 using System;
@@ -12,10 +12,12 @@ public class LogController : MonoBehaviour
 
 	void OnBecameVisible()
 	{
+		BridgeController.StartMoving();
 	}
 
 	void OnBecameInvisible()
 	{
+		BridgeController.StopMoving();
 	}
 }
 

@@ -50,3 +50,73 @@ public class FinalLevelTests
         Assert.Equal(4, PersistenceManager.LoadGameState().LevelCompleted);
     }
 }
+
+public class WaterAndBridgeTests
+{
+    static GameObject Hero { get { return GameObject.FindWithTag("Hero"); } }
+
+    [Fact]
+    public void WaterStartsUnderwaterModeAndLeavingRestoresTheHud()
+    {
+        using HostRun run = StartLevel(1);
+        Hero.transform.position = new Vector3(0, 0, -80);
+        run.Do("wait 1");
+        string screen = run.Screen;
+        Assert.Contains("sprite UnderwaterTint", screen);
+        Assert.DoesNotContain("AttackButton", screen);
+        Assert.DoesNotContain("InventoryButton", screen);
+        float breath = float.Parse(System.Text.RegularExpressions.Regex.Match(screen, @"bar BreathMeter = ([\d.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+        run.Do("wait 2");
+        Assert.Contains("bar BreathMeter = ", run.Screen);
+        Assert.DoesNotContain("bar BreathMeter = " + breath.ToString(System.Globalization.CultureInfo.InvariantCulture) + "\n", run.Screen.Replace("\r", ""));
+        Hero.transform.position = Vector3.zero;
+        run.Do("wait 1.5");
+        Assert.DoesNotContain("UnderwaterTint", run.Screen);
+        Assert.Contains("button AttackButton", run.Screen);
+        Assert.Contains("button InventoryButton", run.Screen);
+    }
+
+    [Fact]
+    public void StayingUnderwaterDrowns()
+    {
+        using HostRun run = StartLevel(1);
+        Hero.transform.position = new Vector3(0, 0, -80);
+        run.Do("wait 26");
+        Assert.True(Game.GameState.Health <= 0);
+        Assert.Contains("button FailureRestartButton", run.Screen);
+    }
+
+    [Fact]
+    public void BridgeSwapsAttackForJumpLogsBobAndLeavingRestores()
+    {
+        using HostRun run = StartLevel(5);
+        Transform log = GameObject.Find("Log0").transform;
+        float y = log.localPosition.y;
+        run.Do("wait 1");
+        Assert.NotEqual(y, log.localPosition.y);
+        Hero.transform.position = new Vector3(0, 0, 93);
+        run.Do("wait 0.5");
+        Assert.Contains("button JumpButton", run.Screen);
+        Assert.DoesNotContain("AttackButton", run.Screen);
+        Assert.DoesNotContain("InventoryButton", run.Screen);
+        run.Do("press JumpButton", "wait 0.2");
+        Assert.True(Hero.transform.position.y > 0.1f, "jumping: " + Hero.transform.position);
+        run.Do("wait 2");
+        Hero.transform.position = new Vector3(0, 0, 70);
+        run.Do("wait 0.5");
+        Assert.Contains("button AttackButton", run.Screen);
+        Assert.DoesNotContain("JumpButton", run.Screen);
+    }
+
+    [Fact]
+    public void SteppingOnATrapSpringsItAndKills()
+    {
+        using HostRun run = StartLevel(5);
+        Hero.transform.position = new Vector3(20, 0, 60);
+        run.Do("wait 0.2");
+        Assert.True(Game.GameState.Health <= 0);
+        Assert.True(GameObject.Find("Trap(Clone)").animation.IsPlaying("TrapClose"));
+        run.Do("wait 4");
+        Assert.Contains("button FailureRestartButton", run.Screen);
+    }
+}

@@ -83,6 +83,13 @@ namespace UnityEngine
                 foreach (Component c in go.components.ToList()) if (c is MonoBehaviour && ((Behaviour)c).enabled) Send(c, "OnDisable");
             }
             Physics.ActiveChanged(go);
+            // Hidden, a renderer's object goes out of view (it comes into view at the next frame's start).
+            if (!go.activeSelf && go.seen)
+            {
+                go.seen = false;
+                foreach (Component c in go.components.ToList())
+                    if (c is MonoBehaviour && ((Behaviour)c).enabled) Send(c, "OnBecameInvisible");
+            }
         }
         internal static void EnabledChanged(Behaviour b)
         {
@@ -121,6 +128,11 @@ namespace UnityEngine
             Input.BeginFrame();
             foreach (MonoBehaviour b in Behaviours())
                 if (!b.started && Runs(b)) { b.started = true; Send(b, "Start"); }
+            foreach (GameObject go in Live().Where(g => g.active && !g.seen && g.GetComponent<Renderer>() != null))
+            {
+                go.seen = true;
+                SendToObject(go, "OnBecameVisible");
+            }
             Physics.Step(Time.deltaTime);
             foreach (MonoBehaviour b in Behaviours()) if (b.started && Runs(b)) Send(b, "Update");
             RunCoroutines(false);

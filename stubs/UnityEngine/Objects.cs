@@ -51,7 +51,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool keep, prefab, activeSelf = true;
+        internal bool keep, prefab, activeSelf = true, seen;
         /// <summary>A prefab, or a child of one: kept out of the scene.</summary>
         internal bool isPrefab { get { return prefab || (transform.parent != null && transform.parent.gameObject.isPrefab); } }
         public string tag = "Untagged";
