@@ -229,6 +229,7 @@ static class GameScene
     static GameObject ProjectilePrefab(GameObject go, InventoryItemType type, bool thrown)
     {
         go.layer = 2;
+        go.tag = "Weapons";
         ProjectileController projectile = go.AddComponent<ProjectileController>();
         projectile.WeaponInventoryType = type;
         projectile.ProjectileForceMode = ForceMode.Impulse;
