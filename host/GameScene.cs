@@ -26,7 +26,7 @@ static class GameScene
         AudioController audio = Audio();
         LayerMask.names[2] = "Ignore Raycast";
         LayerMask.names[8] = "Terrain";
-        LayerMask.names[20] = "EnemyDetector";
+        LayerMask.names[20] = "EnemyDetector";  // the bodies that projectiles pass: player and enemies
 
         GameObject terrain = Obj("Terrain");
         terrain.tag = "Terrain";
@@ -144,12 +144,13 @@ static class GameScene
     {
         GameObject hero = Obj("Hero");
         hero.tag = "Hero";
-        hero.layer = 2;
+        hero.layer = 20;
         CharacterController character = hero.AddComponent<CharacterController>();
         character.center = new Vector3(0, 1, 0);
+        character.radius = 0.7f;
         hero.AddComponent<LogDetector>().Delegate = player;
         GameObject sensorObject = Obj("EnemySensor", hero);
-        sensorObject.layer = 2;
+        sensorObject.layer = 20;
         SphereCollider sensorCollider = sensorObject.AddComponent<SphereCollider>();
         sensorCollider.isTrigger = true;
         sensorCollider.radius = 20;
@@ -313,6 +314,7 @@ static class GameScene
     static GameObject Enemy(string name, string weaponTag, params string[] clips)
     {
         GameObject go = Engine.Prefab(Obj(name));
+        go.layer = 20;
         CharacterController body = go.AddComponent<CharacterController>();
         body.center = new Vector3(0, 1, 0);
         Anim(go, clips);
@@ -329,7 +331,7 @@ static class GameScene
         weaponCollider.tag = weaponTag;
         BoxCollider hitBox = weaponCollider.AddComponent<BoxCollider>();
         hitBox.isTrigger = true;
-        hitBox.size = new Vector3(1, 2, 1);
+        hitBox.size = new Vector3(2.2f, 2.2f, 2.2f);
         hitBox.center = new Vector3(0, 1, 0);
         return go;
     }
@@ -352,11 +354,11 @@ static class GameScene
         animation.EvilCaveManGameObject = go;
         animation.EvilCaveManRagdollGameObject = Ragdoll("EvilCaveManRagdoll");
         animation.RightHandGameObject = Obj("RightHand", go);
-        animation.RightHandGameObject.transform.localPosition = new Vector3(0.4f, 1.2f, 0.4f);
+        animation.RightHandGameObject.transform.localPosition = new Vector3(0.3f, 1.2f, -0.3f);
         animation.ClubGameObject = Obj("CaveManClub", animation.RightHandGameObject);
         BoxCollider club = animation.ClubGameObject.AddComponent<BoxCollider>();
         club.isTrigger = true;
-        club.size = new Vector3(0.4f, 0.4f, 1.2f);
+        club.size = new Vector3(0.4f, 0.4f, 0.6f);
         animation.ClubGameObject.AddComponent<EvilCaveManClubController>().Delegate = controller;
         ClipMotion swing = animation.ClubGameObject.AddComponent<ClipMotion>();
         swing.Source = go.GetComponent<Animation>();
@@ -411,6 +413,7 @@ static class GameScene
     static GameObject Dinosaur(string name, DinosaurType type, float size)
     {
         GameObject go = Engine.Prefab(Obj(name));
+        go.layer = 20;
         CharacterController body = go.AddComponent<CharacterController>();
         body.radius = size / 2; body.height = size; body.center = new Vector3(0, size / 2, 0);
         body.enabled = false;

@@ -21,6 +21,38 @@ public class FinalLevelTests
     }
 
     [Fact]
+    public void CaveManPatrolsChasesAndClubsUpClose()
+    {
+        using HostRun run = StartLevel(5);
+        EvilCaveManController caveman = CaveMan;
+        GameObject hero = GameObject.FindWithTag("Hero");
+        hero.transform.position = caveman.transform.position + new Vector3(0, 0, -20);
+        run.Do("wait 1");
+        Assert.Equal(EvilCaveManAIState.Chase, caveman.GetComponent<EvilCaveManAIController>().State);
+        run.Do("wait 3");
+        Assert.Equal(EvilCaveManAIState.ShortRangeAttack, caveman.GetComponent<EvilCaveManAIController>().State);
+        float health = Game.GameState.Health;
+        run.Do("wait 3");
+        Assert.True(health - Game.GameState.Health >= 10, "clubbed again and again, 5 a blow: " + Game.GameState.Health);
+        Assert.Equal(0f, (health - Game.GameState.Health) % 5);
+
+    }
+
+    [Fact]
+    public void HitsOnTheCaveManLowerHisHealthBar()
+    {
+        using HostRun run = StartLevel(5, 1, 0, 3);
+        EvilCaveManController caveman = CaveMan;
+        GameObject hero = GameObject.FindWithTag("Hero");
+        hero.transform.position = caveman.transform.position + new Vector3(0, 0, -6);
+        hero.transform.rotation = Quaternion.identity;
+        CombatTests.Use(run, InventoryItemType.Spear);
+        hero.transform.position = caveman.transform.position + new Vector3(0, 0, -6);
+        run.Do("press AttackButton", "wait 1");
+        Assert.Contains("bar EvilCaveManHealthBar = 0.7", run.Screen);
+    }
+
+    [Fact]
     public void KillingTheCaveManWinsAndSavesTheGameAsComplete()
     {
         using HostRun run = StartLevel(5);

@@ -53,7 +53,7 @@ namespace UnityEngine
             transform.position = start + motion;
             float bottom = WorldCenter.y - WorldExtents.y;
             isGrounded = bottom <= 0.001f;
-            if (bottom < 0) transform.position += new Vector3(0, -bottom, 0);
+            if (bottom < 0) transform.position = Physics.OnGround(transform.position, bottom);
             velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
             foreach (Collider other in Physics.Overlapping(this).Where(o => !o.isTrigger))
                 Engine.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit(this, other, motion));
@@ -90,7 +90,7 @@ namespace UnityEngine
             float bottom = c != null ? c.WorldCenter.y - c.WorldExtents.y : transform.position.y;
             if (bottom < 0)
             {
-                transform.position += new Vector3(0, -bottom, 0);
+                transform.position = Physics.OnGround(transform.position, bottom);
                 if (velocity.y < 0) velocity.y = 0;
             }
         }
@@ -141,6 +141,13 @@ namespace UnityEngine
         static readonly HashSet<(Collider, Collider)> ignored = new HashSet<(Collider, Collider)>();
 
         internal static void Reset() { touching.Clear(); ignored.Clear(); }
+        /// <summary>Lifts a position whose collider's bottom sank below the ground, with no rounding left under it.</summary>
+        internal static Vector3 OnGround(Vector3 position, float bottom)
+        {
+            position.y -= bottom;
+            if (position.y < 0 && position.y > -1e-4f) position.y = 0;
+            return position;
+        }
         static IEnumerable<Collider> Colliders()
         {
             return Engine.Live().Where(g => g.active).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed).ToList();
@@ -151,6 +158,13 @@ namespace UnityEngine
             return Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y && Math.Abs(d.z) <= e.z;
         }
         static bool Ignored(Collider a, Collider b) { return ignored.Contains((a, b)) || ignored.Contains((b, a)); }
+        /// <summary>Collision messages need a rigidbody on one side, as in Unity.</summary>
+        static bool Body(Collider c)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+                if (t.gameObject.GetComponent<Rigidbody>() != null) return true;
+            return false;
+        }
         static bool Moves(Collider c)
         {
             for (Transform t = c.transform; t != null; t = t.parent)
@@ -184,7 +198,7 @@ namespace UnityEngine
                 {
                     Collider a = list[i], b = list[j];
                     if (a.gameObject == b.gameObject || !(Moves(a) || Moves(b)) || Ignored(a, b) || !Overlap(a, b)) continue;
-                    if (!a.isTrigger && !b.isTrigger && (a is CharacterController || b is CharacterController)) continue;
+                    if (!a.isTrigger && !b.isTrigger && !(Body(a) || Body(b))) continue;
                     now.Add((a, b));
                 }
             foreach (var p in now)
@@ -223,8 +237,10 @@ namespace UnityEngine
             bool found = false;
             foreach (Collider c in Colliders())
             {
-                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                float t = Intersect(ray, c.WorldCenter - c.WorldExtents, c.WorldCenter + c.WorldExtents);
+                Vector3 min = c.WorldCenter - c.WorldExtents, max = c.WorldCenter + c.WorldExtents, o = ray.origin;
+                bool inside = o.x > min.x && o.x < max.x && o.y > min.y && o.y < max.y && o.z > min.z && o.z < max.z;
+                if ((layerMask & (1 << c.gameObject.layer)) == 0 || inside) continue;
+                float t = Intersect(ray, min, max);
                 if (t < 0 || t > best) continue;
                 best = t; found = true;
                 hitInfo = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t), normal = -ray.direction };
