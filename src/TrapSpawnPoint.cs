@@ -1,23 +1,6 @@
-using UnityEngine;
-
-public class TrapSpawnPoint : MonoBehaviour
+/// <summary>
+/// Where a trap is placed: a spawn point like the player's, copying its position and rotation at Start.
+/// </summary>
+public class TrapSpawnPoint : PlayerSpawnPoint
 {
-    private Vector3 _position;
-    private Quaternion _orientation;
-
-    public Quaternion Orientation
-    {
-        get { return _orientation; }
-    }
-
-    public Vector3 Position
-    {
-        get { return _position; }
-    }
-
-    private void Start()
-    {
-        _position = transform.position;
-        _orientation = transform.rotation;
-    }
 }

@@ -1,21 +1,11 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static CombatTests;
 
 public class GameSceneTests
 {
     static int Count<T>() where T : Object { return Object.FindObjectsOfType(typeof(T)).Length; }
-
-    /// <summary>Starts the game scene on a saved game whose next level is the one given, and closes its story.</summary>
-    static HostRun StartLevel(int level)
-    {
-        HostRun run = new HostRun();
-        GameState saved = PersistenceManager.LoadGameState();
-        saved.LevelCompleted = level - 1;
-        PersistenceManager.SaveGameState(saved);
-        run.Do("wait 5", "press PlayButton", "wait 2.5", "press StoryCloseButton", "wait 1.5");
-        return run;
-    }
 
     [Fact]
     public void StoryPagesThenCloseStartsTheSavedLevel()
