@@ -1,5 +1,5 @@
-// Stand-in for Unity's player services: Time, Screen, Application, Debug, Input (touches, mouse and
-// axes injected by the host), iPhoneUtils, Gizmos (editor drawing: no-ops) and AndroidJavaObject.
+// Stand-in for Unity's player services: Time, Screen, Application, Debug, Input (touches and the
+// mouse injected by the host; no axes), iPhoneUtils, Gizmos (editor drawing: no-ops) and AndroidJavaObject.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -79,7 +79,6 @@ namespace UnityEngine
         sealed class Finger { public int id, frames, done; public Vector2 from, to, last; }
         static readonly List<Finger> fingers = new List<Finger>();
         static readonly List<Touch> touches = new List<Touch>();
-        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static int nextId;
         static bool mouseDown, mouseWasDown, mouseHeld;
         static readonly Queue<Vector2> clicks = new Queue<Vector2>();
@@ -89,7 +88,8 @@ namespace UnityEngine
         public static int touchCount { get { return touches.Count; } }
         public static Touch GetTouch(int index) { return touches[index]; }
         public static Vector3 mousePosition { get; private set; }
-        public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0f; }
+        /// <summary>No joystick or keys here: every axis rests at 0.</summary>
+        public static float GetAxis(string name) { return 0f; }
         public static bool GetMouseButton(int b) { return b == 0 && mouseHeld; }
         public static bool GetMouseButtonDown(int b) { return b == 0 && mouseDown; }
         public static bool GetMouseButtonUp(int b) { return b == 0 && mouseWasDown; }
@@ -102,9 +102,8 @@ namespace UnityEngine
         }
         /// <summary>A mouse click at a screen point: pressed for one frame, released the next.</summary>
         public static void Click(Vector2 at) { clicks.Enqueue(at); }
-        public static void SetAxis(string name, float value) { axes[name] = value; }
         public static bool Busy { get { return fingers.Count > 0 || clicks.Count > 0 || clickPhase > 0; } }
-        internal static void Reset() { fingers.Clear(); touches.Clear(); axes.Clear(); clicks.Clear(); clickPhase = 0; mouseDown = mouseWasDown = mouseHeld = false; }
+        internal static void Reset() { fingers.Clear(); touches.Clear(); clicks.Clear(); clickPhase = 0; mouseDown = mouseWasDown = mouseHeld = false; }
 
         internal static void BeginFrame()
         {
