@@ -274,10 +274,14 @@ static class GameScene
         game.StoneSpawnPointLevel1 = stones[0]; game.StoneSpawnPointLevel2 = stones[1]; game.StoneSpawnPointLevel3 = stones[2];
         game.StoneSpawnPointLevel4 = stones[3]; game.StoneSpawnPointLevel5 = stones[4];
         game.TrapSpawnPoints = new[] { At(Add<TrapSpawnPoint>("TrapSpawnPoint0"), new Vector3(20, 0, 60)), At(Add<TrapSpawnPoint>("TrapSpawnPoint1"), new Vector3(-20, 0, 60)) };
-        game.EvilCaveManSpawnPoint = At(Add<EvilCaveManSpawnPoint>("EvilCaveManSpawnPoint"), new Vector3(0, 0, 120));
-        game.CaveWomenSpawnPoint = At(Add<CaveWomenSpawnPoint>("CaveWomenSpawnPoint"), new Vector3(6, 0, 125));
-        Obj("FirstPost").transform.position = new Vector3(-15, 0, 120);
-        Obj("SecondPost").transform.position = new Vector3(15, 0, 120);
+        // The caveman's plateau, 2 units above the river side with the bridge and the traps.
+        BoxCollider plateau = Add<BoxCollider>("CavePlateau");
+        plateau.size = new Vector3(60, 2, 40);
+        plateau.transform.position = new Vector3(0, 1, 120);
+        game.EvilCaveManSpawnPoint = At(Add<EvilCaveManSpawnPoint>("EvilCaveManSpawnPoint"), new Vector3(0, 2, 120));
+        game.CaveWomenSpawnPoint = At(Add<CaveWomenSpawnPoint>("CaveWomenSpawnPoint"), new Vector3(6, 2, 125));
+        Obj("FirstPost").transform.position = new Vector3(-15, 2, 120);
+        Obj("SecondPost").transform.position = new Vector3(15, 2, 120);
     }
     static T At<T>(T c, Vector3 position) where T : Component { c.transform.position = position; return c; }
 

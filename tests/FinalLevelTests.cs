@@ -21,7 +21,7 @@ public class FinalLevelTests
     }
 
     [Fact]
-    public void CaveManPatrolsChasesAndClubsUpClose()
+    public void CaveManChasesAndClubsUpCloseAndThrowsBouldersFromAfar()
     {
         using HostRun run = StartLevel(5);
         EvilCaveManController caveman = CaveMan;
@@ -35,6 +35,15 @@ public class FinalLevelTests
         run.Do("wait 3");
         Assert.True(health - Game.GameState.Health >= 10, "clubbed again and again, 5 a blow: " + Game.GameState.Health);
         Assert.Equal(0f, (health - Game.GameState.Health) % 5);
+
+        Game.GameState.Health = 100;
+        hero.transform.position = new Vector3(0, 0, 75);
+        run.Do("wait 1");
+        Assert.Equal(EvilCaveManAIState.LongRangeAttack, caveman.GetComponent<EvilCaveManAIController>().State);
+        run.Do("wait 3");
+        Assert.NotEmpty(GameObject.FindGameObjectsWithTag("Boulder"));
+        Assert.Equal(0f, (100 - Game.GameState.Health) % 35);
+        Assert.True(Game.GameState.Health <= 65, "a boulder hit: " + Game.GameState.Health);
 
     }
 

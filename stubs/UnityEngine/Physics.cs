@@ -54,6 +54,16 @@ namespace UnityEngine
             float bottom = WorldCenter.y - WorldExtents.y;
             isGrounded = bottom <= 0.001f;
             if (bottom < 0) transform.position = Physics.OnGround(transform.position, bottom);
+            // Still boxes hold the controller up when it comes down onto their tops (a raised terrain, a log).
+            foreach (Collider o in Physics.Overlapping(this).Where(o => !o.isTrigger && !Physics.Moves(o)))
+            {
+                float top = o.WorldCenter.y + o.WorldExtents.y, feet = WorldCenter.y - WorldExtents.y;
+                if (feet < top && feet >= top - Math.Max(stepOffset, 0.01f - motion.y))
+                {
+                    transform.position += new Vector3(0, top - feet, 0);
+                    isGrounded = true;
+                }
+            }
             velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
             foreach (Collider other in Physics.Overlapping(this).Where(o => !o.isTrigger))
                 Engine.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit(this, other, motion));
@@ -165,7 +175,7 @@ namespace UnityEngine
                 if (t.gameObject.GetComponent<Rigidbody>() != null) return true;
             return false;
         }
-        static bool Moves(Collider c)
+        internal static bool Moves(Collider c)
         {
             for (Transform t = c.transform; t != null; t = t.parent)
                 if (t.gameObject.GetComponent<Rigidbody>() != null || t.gameObject.GetComponent<CharacterController>() != null) return true;
