@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics and navigation, done plainly: colliders are axis-aligned boxes in
-// world space (rotation ignored), a flat ground plane at y = 0 stands in for the terrain, and a
-// NavMeshAgent walks straight toward its destination on that plane.
+// world space (rotation ignored), a flat ground plane at y = 0 stands in for the terrain (still boxes
+// hold a character controller up from above, nothing blocks it sideways), and a NavMeshAgent walks
+// straight toward its destination on that plane.
 using System;
 using System.Collections.Generic;
 using System.Linq;
