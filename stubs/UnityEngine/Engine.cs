@@ -209,7 +209,6 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines.Where(c => c.owner == owner && (name == null || c.name == name)).ToList()) Finish(co);
         }
         internal static void Invoke(MonoBehaviour owner, string method, float delay) { invokes.Add((owner, method, Time.time + delay)); }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) { return invokes.Any(i => i.owner == owner && i.method == method); }
 
         // ---------------------------------------------------------------- Destroy and Instantiate
         internal static void DestroyLater(Object obj, float t) { destroys.Add((obj, t > 0 ? Time.time + t : float.NegativeInfinity)); }

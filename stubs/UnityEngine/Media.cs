@@ -47,7 +47,6 @@ namespace UnityEngine
             states.RemoveAll(s => s.name == newName);
             states.Add(new AnimationState { name = newName, clip = clip });
         }
-        public int GetClipCount() { return states.Count; }
         public bool isPlaying { get { return states.Any(s => s.enabled); } }
         public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
@@ -109,16 +108,13 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop, playOnAwake, mute;
+        public bool loop;
         public float volume = 1f, pitch = 1f, time;
         bool playing;
         public bool isPlaying { get { return playing; } }
         public void Play() { if (clip != null) { playing = true; time = 0; } }
-        public void Play(ulong delay) { Play(); }
         public void Stop() { playing = false; time = 0; }
-        public void Pause() { playing = false; }
         public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         internal void Tick(float dt)
         {
             if (!playing) return;
@@ -128,22 +124,16 @@ namespace UnityEngine
     }
 
     public class Texture : Object { public int width, height; }
-    public class Texture2D : Texture { }
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
     }
     public class Renderer : Component
     {
         bool _enabled = true;
         public Material material = new Material();
-        public Material sharedMaterial { get { return material; } set { material = value; } }
         public bool enabled { get { return _enabled; } set { _enabled = value; } }
-        public bool isVisible { get { return _enabled && gameObject.active; } }
     }
-    public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
     public class TrailRenderer : Renderer { }
     public class GUITexture : Behaviour
     {
@@ -153,7 +143,7 @@ namespace UnityEngine
     }
     public class ParticleEmitter : Component
     {
-        public bool emit = true, useWorldSpace;
+        public bool useWorldSpace;
     }
     public class ParticleSystem : Component
     {
@@ -168,14 +158,11 @@ namespace UnityEngine
         /// <summary>Layer names the host declares (index = layer).</summary>
         public static readonly string[] names = new string[32];
         public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
-        public static string LayerToName(int layer) { return names[layer] ?? ""; }
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
+        public float fieldOfView = 60f;
         public static Camera main { get { GameObject g = GameObject.FindGameObjectsWithTag("MainCamera").FirstOrDefault(); return g ? g.GetComponent<Camera>() : null; } }
         public static Camera mainCamera { get { return main; } }
         /// <summary>A ray from the camera through a screen point (origin bottom-left), by the field of view.</summary>

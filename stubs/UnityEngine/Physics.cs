@@ -39,7 +39,6 @@ namespace UnityEngine
         public float radius = 0.5f, height = 2f;
         internal override Vector3 LocalExtents { get { return new Vector3(radius, Math.Max(radius, height / 2), radius); } }
     }
-    public class MeshCollider : Collider { }
 
     public class CharacterController : Collider
     {
@@ -48,7 +47,7 @@ namespace UnityEngine
         public Vector3 velocity { get; private set; }
         public bool isGrounded { get; private set; }
         internal override Vector3 LocalExtents { get { return new Vector3(radius, Math.Max(radius, height / 2), radius); } }
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
             Vector3 start = transform.position;
             transform.position = start + motion;
@@ -68,17 +67,14 @@ namespace UnityEngine
             velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
             foreach (Collider other in Physics.Overlapping(this).Where(o => !o.isTrigger))
                 Engine.SendToObject(gameObject, "OnControllerColliderHit", new ControllerColliderHit(this, other, motion));
-            return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
-        public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
     }
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity, angularVelocity;
-        public float drag, angularDrag = 0.05f, mass = 1f;
-        public bool useGravity = true, isKinematic, detectCollisions = true, freezeRotation;
+        public float drag, mass = 1f;
+        public bool useGravity = true, isKinematic, detectCollisions = true;
         public CollisionDetectionMode collisionDetectionMode;
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode)
@@ -113,7 +109,6 @@ namespace UnityEngine
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
         public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public class ControllerColliderHit
@@ -288,7 +283,6 @@ namespace UnityEngine
     }
     public static class NavMesh
     {
-        public const int AllAreas = -1;
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
             hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0, sourcePosition.z), distance = Math.Abs(sourcePosition.y) };
@@ -304,12 +298,10 @@ namespace UnityEngine
     }
     public class NavMeshAgent : Behaviour
     {
-        public float speed = 3.5f, acceleration = 8f, angularSpeed = 120f, stoppingDistance, baseOffset;
-        public bool updateRotation = true;
+        public float speed = 3.5f, acceleration = 8f, stoppingDistance;
         public Vector3 velocity { get; set; }
         public bool hasPath { get; private set; }
         public Vector3 destination { get; private set; }
-        public float remainingDistance { get { return hasPath ? Flat(destination - transform.position).magnitude : 0f; } }
         static Vector3 Flat(Vector3 v) { return new Vector3(v.x, 0, v.z); }
         public bool SetDestination(Vector3 target) { destination = target; hasPath = true; return true; }
         public bool SetPath(NavMeshPath path)
@@ -318,7 +310,6 @@ namespace UnityEngine
             return SetDestination(path.corners[path.corners.Length - 1]);
         }
         public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
-        public void Stop() { velocity = Vector3.zero; }
         internal void Tick(float dt)
         {
             if (!hasPath || dt <= 0) { velocity = Vector3.zero; return; }
@@ -327,7 +318,7 @@ namespace UnityEngine
             float step = Math.Min(speed * dt, to.magnitude - stoppingDistance);
             velocity = to.normalized * speed;
             transform.position += to.normalized * Math.Max(0f, step);
-            if (updateRotation) transform.rotation = Quaternion.LookRotation(to);
+            transform.rotation = Quaternion.LookRotation(to);
         }
     }
 }
