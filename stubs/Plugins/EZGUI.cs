@@ -21,7 +21,6 @@ public class SpriteRoot : MonoBehaviour
 {
     public enum ANCHOR_METHOD { UPPER_LEFT, UPPER_CENTER, UPPER_RIGHT, MIDDLE_LEFT, MIDDLE_CENTER, MIDDLE_RIGHT, BOTTOM_LEFT, BOTTOM_CENTER, BOTTOM_RIGHT, TEXTURE_OFFSET }
     public float width, height;
-    public bool hideAtStart;
     protected bool m_hidden;
     public bool deleted { get { return !this; } }
     public virtual bool IsHidden() { return m_hidden; }
@@ -120,10 +119,9 @@ public class UIPanel : MonoBehaviour { }
 /// <summary>Shows one of its panels (child UIPanels, in order) at a time.</summary>
 public class UIPanelManager : MonoBehaviour
 {
-    public enum MENU_DIRECTION { Auto, Forwards, Backwards, BackwardsOut }
+    public enum MENU_DIRECTION { Auto, Forwards }
     public UIPanel[] panels = new UIPanel[0];
     int current = 0;
-    public UIPanel CurrentPanel { get { return current >= 0 && current < panels.Length ? panels[current] : null; } }
     public void BringIn(int index, MENU_DIRECTION dir) { BringInImmediate(index, dir); }
     public void BringInImmediate(int index, MENU_DIRECTION dir)
     {
@@ -140,7 +138,7 @@ public class UIPanelManager : MonoBehaviour
     /// <summary>Brings in the previous panel; true while another one comes before it.</summary>
     public bool MoveBack()
     {
-        if (current > 0) BringInImmediate(current - 1, MENU_DIRECTION.Backwards);
+        if (current > 0) BringInImmediate(current - 1, MENU_DIRECTION.Auto);
         return current > 0;
     }
 }
