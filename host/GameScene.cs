@@ -315,28 +315,30 @@ static class GameScene
     }
 
     /// <summary>What an enemy shares: body, health bar, the sensor's detector and the weapons' hit box.</summary>
-    static GameObject Enemy(string name, string weaponTag, params string[] clips)
+    static GameObject Enemy(string name, string weaponTag, float size, float hitSize, params string[] clips)
     {
         GameObject go = Engine.Prefab(Obj(name));
         go.layer = 20;
         CharacterController body = go.AddComponent<CharacterController>();
-        body.center = new Vector3(0, 1, 0);
+        body.height = size;
+        body.center = new Vector3(0, size / 2, 0);
         Anim(go, clips);
         GameObject healthBar = Obj("HealthBar", go);
-        healthBar.transform.localPosition = new Vector3(0, 2.5f, 0);
+        healthBar.transform.localPosition = new Vector3(0, size + 0.5f, 0);
         healthBar.AddComponent<HealthBarController>().HealthBar = Add<UIProgressBar>(name + "HealthBar", healthBar).gameObject;
         GameObject detector = Obj("EnemyDetector", go);
         detector.layer = 20;
         BoxCollider detectorCollider = detector.AddComponent<BoxCollider>();
         detectorCollider.isTrigger = true;
-        detectorCollider.center = new Vector3(0, 1, 0);
+        detectorCollider.size = Vector3.one * size;
+        detectorCollider.center = new Vector3(0, size / 2, 0);
         detector.AddComponent<OcclusionHelper>().EnemyController = go;
         GameObject weaponCollider = Obj("WeaponCollider", go);
         weaponCollider.tag = weaponTag;
         BoxCollider hitBox = weaponCollider.AddComponent<BoxCollider>();
         hitBox.isTrigger = true;
-        hitBox.size = new Vector3(2.2f, 2.2f, 2.2f);
-        hitBox.center = new Vector3(0, 1, 0);
+        hitBox.size = Vector3.one * hitSize;
+        hitBox.center = new Vector3(0, size / 2, 0);
         return go;
     }
 
@@ -350,7 +352,7 @@ static class GameScene
     /// <summary>The evil caveman: patrols between the posts, chases, clubs up close and pushes boulders from afar.</summary>
     static GameObject EvilCaveMan()
     {
-        GameObject go = Enemy("EvilCaveMan", "CaveManWeaponCollider", "idle:2", "walk:1", "run:1", "club_hit_front:1", "push_boulder:1");
+        GameObject go = Enemy("EvilCaveMan", "CaveManWeaponCollider", 2, 2.2f, "idle:2", "walk:1", "run:1", "club_hit_front:1", "push_boulder:1");
         EvilCaveManController controller = go.AddComponent<EvilCaveManController>();
         controller.HealthBarGameObject = go.transform.Find("HealthBar").gameObject;
         go.AddComponent<EvilCaveManAIController>().Delegate = controller;
@@ -394,7 +396,7 @@ static class GameScene
     /// <summary>The cavewoman, whom the player must not hurt.</summary>
     static GameObject CaveWoman()
     {
-        GameObject go = Enemy("CaveWoman", "CaveWomanWeaponCollider", "idle:2");
+        GameObject go = Enemy("CaveWoman", "CaveWomanWeaponCollider", 2, 2.2f, "idle:2");
         CaveWomanController controller = go.AddComponent<CaveWomanController>();
         controller.HealthBarGameObject = go.transform.Find("HealthBar").gameObject;
         CaveWomanAnimationController animation = go.AddComponent<CaveWomanAnimationController>();
@@ -416,12 +418,10 @@ static class GameScene
     /// <summary>A dinosaur prefab: controller, AI, animation, audio, health bar, sensors, agent and ragdoll.</summary>
     static GameObject Dinosaur(string name, DinosaurType type, float size)
     {
-        GameObject go = Engine.Prefab(Obj(name));
-        go.layer = 20;
-        CharacterController body = go.AddComponent<CharacterController>();
-        body.radius = size / 2; body.height = size; body.center = new Vector3(0, size / 2, 0);
+        GameObject go = Enemy(name, "DinosaurWeaponCollider", size, size, DinosaurClips);
+        CharacterController body = go.GetComponent<CharacterController>();
+        body.radius = size / 2;
         body.enabled = false;
-        Anim(go, DinosaurClips);
         NavMeshAgent agent = go.AddComponent<NavMeshAgent>();
         agent.stoppingDistance = size + 1;
         DinosaurController dino = go.AddComponent<DinosaurController>();
@@ -469,26 +469,8 @@ static class GameScene
         SetClips(sounds, 1f);
         dino.DinosaurAudioController = sounds;
 
-        GameObject healthBar = Obj("HealthBar", go);
-        healthBar.transform.localPosition = new Vector3(0, size + 0.5f, 0);
-        HealthBarController bar = healthBar.AddComponent<HealthBarController>();
-        bar.HealthBar = Add<UIProgressBar>(name + "HealthBar", healthBar).gameObject;
-        dino.HealthBarGameObject = healthBar;
-
-        GameObject detector = Obj("EnemyDetector", go);
-        detector.layer = 20;
-        BoxCollider detectorCollider = detector.AddComponent<BoxCollider>();
-        detectorCollider.isTrigger = true;
-        detectorCollider.size = Vector3.one * size;
-        detectorCollider.center = new Vector3(0, size / 2, 0);
-        detector.AddComponent<OcclusionHelper>().EnemyController = go;
-        GameObject weaponCollider = Obj("WeaponCollider", go);
-        weaponCollider.tag = "DinosaurWeaponCollider";
-        BoxCollider hitBox = weaponCollider.AddComponent<BoxCollider>();
-        hitBox.isTrigger = true;
-        hitBox.size = Vector3.one * size;
-        hitBox.center = new Vector3(0, size / 2, 0);
-        weaponCollider.AddComponent<DinosaurBounds>();
+        dino.HealthBarGameObject = go.transform.Find("HealthBar").gameObject;
+        go.transform.Find("WeaponCollider").gameObject.AddComponent<DinosaurBounds>();
         return go;
     }
 
