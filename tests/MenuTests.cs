@@ -45,6 +45,7 @@ public class MenuTests
         saved.CumulativeLevelStats.NumberOfKills = 12;
         saved.Inventory[1].Count = 4;
         PersistenceManager.SaveGameState(saved);
+        PersistenceManager.SaveSettings(new SettingsData { MusicVolume = 0.3f, SFXVolume = 0.6f, Sensitivity = 0.8f });
         run.Do("wait 5", "press SettingsButton", "wait 1", "press ResetButton");
         Assert.Contains("button ResetApproveButton", run.Screen);
         Assert.Contains("SettingsCloseButton is disabled", run.Do("press SettingsCloseButton"));
@@ -55,9 +56,12 @@ public class MenuTests
         Assert.Equal(0, fresh.Inventory[1].Count);
         Assert.Equal(1, fresh.Inventory[0].Count);
         Assert.Equal(100000, fresh.DinoBonesTotal);
-        Assert.Equal(0.5f, PersistenceManager.GetSettings().MusicVolume);
         Assert.Contains("slider SFXVolumeSlider = 0.5", run.Screen);
         Assert.DoesNotContain("ResetApproveButton", run.Screen);
+        run.Do("press SettingsCloseButton", "wait 3");
+        SettingsData settings = PersistenceManager.GetSettings();
+        Assert.Equal((0.5f, 0.5f, 0.5f), (settings.MusicVolume, settings.SFXVolume, settings.Sensitivity));
+        Assert.Contains("music MenuMusic volume 0.5", run.Screen);
     }
 
     [Fact]

@@ -95,13 +95,17 @@ public class UIProgressBar : AutoSpriteControlBase
 public class UISlider : AutoSpriteControlBase
 {
     float m_value;
-    public float Value { get { return m_value; } set { m_value = Mathf.Clamp01(value); } }
-    /// <summary>The user moved the knob: the value changes and the handler is called.</summary>
+    /// <summary>A change of value calls the handler, as the kit's slider does.</summary>
+    public float Value
+    {
+        get { return m_value; }
+        set { float v = Mathf.Clamp01(value); if (v == m_value) return; m_value = v; InvokeHandler(); }
+    }
+    /// <summary>The user moved the knob.</summary>
     public void Slide(float value)
     {
         if (deleted || !m_controlIsEnabled || IsHidden()) return;
         Value = value;
-        InvokeHandler();
     }
 }
 
