@@ -12,6 +12,7 @@ public class LookController
     private const float BASE_RESOLUTION_X = 960.0f;
     private const float BASE_RESOLUTION_Y = 640.0f;
     private const float TAP_MAXIMUM_MOVE = 10.0f;
+    private const float LOOK_UNIT = 30.0f; // pixels of a unit of look, the dpad's MAXOFFSET
 
     private bool _isLookActive = true;
     private int _lookFingerId = -1;
@@ -56,7 +57,7 @@ public class LookController
             {
                 _isDragging |= (touch.position - _lookStartPosition).magnitude > TAP_MAXIMUM_MOVE;
                 LookDirectionChangedEventArgs lookArgs = new LookDirectionChangedEventArgs();
-                lookArgs.LookDirection = touch.deltaPosition;
+                lookArgs.LookDirection = touch.deltaPosition * (1 / LOOK_UNIT);
                 Delegate.OnLookDirectionChanged(lookArgs);
             }
             else if (touch.phase == TouchPhase.Ended)

@@ -25,12 +25,28 @@ public class PlayerTests
         Assert.True(hero.GetComponent<PlayerController>() == null);
         Assert.True(Camera(run).z > start.z + 3);
         Assert.Contains(((PlayerController)Object.FindObjectOfType(typeof(PlayerController))).PlayerAudioController.PlayerAudioSource.clip.name, new[] { "Walk", "Run" });
-        run.Do("drag 600 300 700 300 0.5");
-        float heading = Camera(run).heading;
-        Assert.InRange(heading, 20, 90);
-        Assert.InRange(hero.transform.eulerAngles.y, 20, 90);
-        run.Do("drag 100 100 100 140 0.5", "wait 0.5");
+        run.Do("drag 600 300 700 300 1");
+        Assert.InRange(Camera(run).heading, 12, 14);
+        run.Do("drag 600 300 800 300 1");
+        Assert.InRange(Camera(run).heading, 38, 42);
+        run.Do("drag 700 300 600 300 1");
+        Assert.InRange(Camera(run).heading, 25, 29);
+        Assert.InRange(hero.transform.eulerAngles.y, 25, 29);
+        run.Do("drag 100 100 100 140 1", "wait 0.5");
         Assert.True(hero.transform.position.x > 1, "moved along the new heading: " + hero.transform.position);
+        run.Do("drag 600 200 600 300 1");
+        Assert.InRange(UnityEngine.Camera.main.transform.forward.y, 0.2f, 0.25f);
+        run.Do("drag 600 100 600 600 1");
+        Assert.InRange(UnityEngine.Camera.main.transform.forward.y, 0.86f, 0.87f);
+    }
+
+    [Fact]
+    public void HigherSensitivitySavedInSettingsTurnsFurther()
+    {
+        using HostRun run = new HostRun();
+        run.Do("wait 5", "press SettingsButton", "wait 1", "slide SensitivitySlider 1", "press SettingsCloseButton", "wait 3",
+            "press PlayButton", "wait 2.5", "press StoryCloseButton", "wait 1.5", "drag 600 300 700 300 1");
+        Assert.InRange(Camera(run).heading, 20, 23);
     }
 
     [Fact]
