@@ -13,8 +13,8 @@ public class StoreController : MonoBehaviour
 	public static readonly InventoryItemType[] StoreItems = {
 		InventoryItemType.Rock, InventoryItemType.Spear, InventoryItemType.HealingHerb, InventoryItemType.ScentKiller,
 		InventoryItemType.Bow, InventoryItemType.RageArrow, InventoryItemType.RagePremiumFireTipArrow, InventoryItemType.RageBroadHeadTipArrow };
-	public static readonly int[] Prices = { 100, 500, 400, 1000, 3000, 200, 600, 400 };
-	public static readonly int[] SoldFromLevel = { 1, 1, 1, 2, 3, 3, 4, 4 };
+	static readonly int[] Prices = { 100, 500, 400, 1000, 3000, 200, 600, 400 };
+	static readonly int[] SoldFromLevel = { 1, 1, 1, 2, 3, 3, 4, 4 };
 
 	private GameState _gameState;
 
@@ -70,25 +70,14 @@ public class StoreController : MonoBehaviour
 		return _gameState.LevelCompleted + 1 >= SoldFromLevel[index];
 	}
 
-	/// <summary>Takes the item's price in dino bones and hands the item on; false if it can't be bought.</summary>
-	public bool BuyItem(InventoryItemType itemType)
-	{
-		int index = Array.IndexOf(StoreItems, itemType);
-		if (index < 0 || !IsSold(index) || _gameState.DinoBonesTotal < Prices[index])
-		{
-			return false;
-		}
-		_gameState.DinoBonesTotal -= Prices[index];
-		ItemPurchasedEventArgs eventArgs = new ItemPurchasedEventArgs();
-		eventArgs.PurchasedItem = itemType;
-		if (ItemPurchased != null) {ItemPurchased(this, eventArgs);}
-		return true;
-	}
-
+	/// <summary>Takes the item's price in dino bones and hands the item on; checkLock keeps what can't be bought disabled.</summary>
 	void BuySelected(InventoryItemType itemType)
 	{
 		_audioController.PlaySound(AudioClipItem.ButtonClick);
-		BuyItem(itemType);
+		_gameState.DinoBonesTotal -= Prices[Array.IndexOf(StoreItems, itemType)];
+		ItemPurchasedEventArgs eventArgs = new ItemPurchasedEventArgs();
+		eventArgs.PurchasedItem = itemType;
+		if (ItemPurchased != null) {ItemPurchased(this, eventArgs);}
 	}
 
 	void RockButtonSelected() { BuySelected(InventoryItemType.Rock); }

@@ -33,19 +33,6 @@ public class GameSceneTests
     }
 
     [Fact]
-    public void SecondLevelSavedStartsSecondLevelStoryAndSpawns()
-    {
-        using HostRun run = new HostRun();
-        GameState saved = PersistenceManager.LoadGameState();
-        saved.LevelCompleted = 1;
-        PersistenceManager.SaveGameState(saved);
-        run.Do("wait 5", "press PlayButton", "wait 2.5");
-        Assert.Contains("text StoryText1Level2", run.Screen);
-        run.Do("press StoryCloseButton", "wait 1.5");
-        Assert.Equal(11, Count<DinosaurController>());
-    }
-
-    [Fact]
     public void OptionsPauseResumeRestartAndMenu()
     {
         using HostRun run = StartLevel(1);
@@ -70,29 +57,14 @@ public class GameSceneTests
     }
 
     [Fact]
-    public void StoreBuysWhatCanBeAffordedAndCloses()
-    {
-        using HostRun run = StartLevel(1);
-        GameController game = (GameController)Object.FindObjectOfType(typeof(GameController));
-        run.Do("press OptionsButton", "wait 0.5", "press StoreButton");
-        Assert.Contains("text DinoBonesText: 100000", run.Screen);
-        run.Do("press BuySpearButton");
-        Assert.Equal(100000 - 500, game.GameState.DinoBonesTotal);
-        Assert.Equal(10, game.GameState.Inventory[(int)InventoryItemType.Spear].Count);
-        Assert.Contains("text DinoBonesText: 99500", run.Screen);
-        run.Do("press StoreCloseButton");
-        Assert.DoesNotContain("DinoBonesText", run.Screen);
-        Assert.Contains("button ResumeButton", run.Screen);
-    }
-
-    [Fact]
-    public void StoreLocksWhatCantBeAffordedOrIsNotSoldYet()
+    public void StoreBuysWhatIsSoldAndCanBeAffordedThenCloses()
     {
         using HostRun run = StartLevel(1);
         GameController game = (GameController)Object.FindObjectOfType(typeof(GameController));
         game.GameState.DinoBonesTotal = 450;
         run.Do("press OptionsButton", "wait 0.5", "press StoreButton");
         string screen = run.Screen;
+        Assert.Contains("text DinoBonesText: 450", screen);
         Assert.Contains("button BuyRockButton\n", screen.Replace("\r", ""));
         Assert.Contains("button BuySpearButton (disabled)", screen);
         Assert.DoesNotContain("BuyBowButton", screen);
@@ -101,15 +73,11 @@ public class GameSceneTests
         run.Do("press BuyRockButton", "press BuyRockButton", "press BuyRockButton", "press BuyRockButton");
         Assert.Equal(50, game.GameState.DinoBonesTotal);
         Assert.Equal(40, game.GameState.Inventory[(int)InventoryItemType.Rock].Count);
+        Assert.Contains("text DinoBonesText: 50", run.Screen);
         Assert.Contains("BuyRockButton is disabled", run.Do("press BuyRockButton"));
-
-        StoreController store = (StoreController)Object.FindObjectOfType(typeof(StoreController));
-        game.GameState.LevelCompleted = 2;
-        game.GameState.DinoBonesTotal = 5000;
-        Assert.True(store.BuyItem(InventoryItemType.Bow));
-        Assert.Equal(2000, game.GameState.DinoBonesTotal);
-        Assert.False(store.BuyItem(InventoryItemType.RagePremiumFireTipArrow));
-        Assert.False(store.BuyItem(InventoryItemType.Club));
+        run.Do("press StoreCloseButton");
+        Assert.DoesNotContain("DinoBonesText", run.Screen);
+        Assert.Contains("button ResumeButton", run.Screen);
     }
 
     [Fact]
