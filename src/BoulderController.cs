@@ -10,6 +10,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
+public delegate void BoulderHitEventHandler(object sender, System.EventArgs eventArgs);
+
 public class BoulderController: UnityEngine.MonoBehaviour { 
     const System.String strCoroutineRestoreBoulder = "RestoreBoulderAfterLifetime";
     public UnityEngine.GameObject BoulderPrefab;

@@ -1,6 +1,10 @@
 using UnityEngine;
 using System.Collections;
 
+public delegate void DinosaurDeathStartedEventHandler(object sender, System.EventArgs eventArgs);
+public delegate void DinosaurDeathEndedEventHandler(object sender, System.EventArgs eventArgs);
+public delegate void DinosaurKilledEventHandler(object sender, DinosaurKilledEventArgs eventArgs);
+
 public class DinosaurDeathEventArgs : System.EventArgs
 {
     public InventoryItemType KilledWith;

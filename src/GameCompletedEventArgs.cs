@@ -3,6 +3,8 @@
  */
 using System;
 
+public delegate void GameCompletedEventHandler(object sender, GameCompletedEventArgs eventArgs);
+
 public class GameCompletedEventArgs : EventArgs
 {
     private Reason _reason;

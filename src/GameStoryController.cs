@@ -1,6 +1,8 @@
 using System;
 using UnityEngine;
 
+public delegate void GameScreenDismissedEventHandler(object sender, EventArgs eventArgs);
+
 public class GameStoryController : MonoBehaviour
 {
     ////////////////////////////////////////////////////////////////////////////////////////////////////////

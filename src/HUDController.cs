@@ -3,6 +3,8 @@ using System.Collections;
 using System.Timers;
 using UnityEngine;
 
+public delegate void AttackSelectedEventHandler(object sender, EventArgs eventArgs);
+
 public class HUDController : MonoBehaviour {
 #region VARIABLE DECLARATION
     public event OptionSelectedEventHandler OptionsSelected;

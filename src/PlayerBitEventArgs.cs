@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void BitPlayerEventHandler(object sender, PlayerBitEventArgs eventArgs);
+
 public class PlayerBitEventArgs
 {
 	private DinosaurType _dinoType;

@@ -2,6 +2,9 @@ using UnityEngine;
 using System;
 using System.Collections;
 
+public delegate void BridgeModeEnteredEventHandler(object sender, EventArgs eventArgs);
+public delegate void BridgeModeExitedEventHandler(object sender, EventArgs eventArgs);
+
 public class PlayerController : MonoBehaviour {
 	public GameObject PlayerGameObject;
 	public ParticleSystem BloodEffect;

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void HurtPlayerEventHandler(object sender, PlayerHurtEventArgs eventArgs);
+
 public class PlayerHurtEventArgs : System.EventArgs {
 	private PlayerDamageType _playerDamageType;
 
