@@ -2,11 +2,9 @@ using UnityEngine;
 
 public class TrapController : MonoBehaviour
 {
-    private bool _isActivated;
-
     private void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "Hero" && !_isActivated)
+        if (other.tag == "Hero")
         {
             PlayerController playerController = (PlayerController)FindObjectOfType(typeof(PlayerController));
             playerController.NotifyPlayerSteppedOnTrap(this);
@@ -15,10 +13,6 @@ public class TrapController : MonoBehaviour
 
     public void ActivateTrap()
     {
-        _isActivated = true;
-        if (animation != null)
-        {
-            animation.Play();
-        }
+        animation.Play();
     }
 }
