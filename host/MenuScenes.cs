@@ -142,7 +142,6 @@ static class MenuScenes
     {
         iTweenEvent e = target.AddComponent<iTweenEvent>();
         e.tweenName = name;
-        e.type = iTweenEvent.TweenType.MoveTo;
         e.values = iTween.Hash("position", position, "time", 1.5f);
     }
 }

@@ -6,20 +6,20 @@ using UnityEngine;
 
 public interface IUIObject { }
 public interface IEZDragDrop { }
-public class TextureAnim { public string name; }
+public class TextureAnim { }
 
 public struct POINTER_INFO
 {
-    public enum INPUT_EVENT { NO_CHANGE, PRESS, RELEASE, TAP, MOVE, DRAG, RELEASE_OFF }
+    public enum INPUT_EVENT { NO_CHANGE, PRESS, RELEASE, TAP }
     public INPUT_EVENT evt;
 }
 
 [Flags]
-public enum ControlCopyFlags { None = 0, Appearance = 1, Sound = 2, Text = 4, Data = 8, State = 16, Transitions = 32, Settings = 64, Invocation = 128, DragDrop = 256, All = 511 }
+public enum ControlCopyFlags { Settings = 64, Invocation = 128, All = 511 }
 
 public class SpriteRoot : MonoBehaviour
 {
-    public enum ANCHOR_METHOD { UPPER_LEFT, UPPER_CENTER, UPPER_RIGHT, MIDDLE_LEFT, MIDDLE_CENTER, MIDDLE_RIGHT, BOTTOM_LEFT, BOTTOM_CENTER, BOTTOM_RIGHT, TEXTURE_OFFSET }
+    public enum ANCHOR_METHOD { }
     public float width, height;
     protected bool m_hidden;
     public bool deleted { get { return !this; } }
@@ -149,7 +149,7 @@ public class UIPanelManager : MonoBehaviour
 
 public class UIManager : MonoBehaviour
 {
-    public enum RAY_ACTIVE_STATE { Inactive, Momentary, Normal, Active }
+    public enum RAY_ACTIVE_STATE { Momentary, Normal, Active }
     static UIManager s_instance;
     public RAY_ACTIVE_STATE RayActive = RAY_ACTIVE_STATE.Normal;
     public static UIManager instance
@@ -174,7 +174,7 @@ public class EZScreenPlacement : MonoBehaviour
 
 public class EZAnimation
 {
-    public enum ANIM_MODE { To, By, FromTo }
+    public enum ANIM_MODE { To, By }
     public delegate float Interpolator(float time, float start, float delta, float duration);
     public delegate void CompletionDelegate(EZAnimation anim);
     public static float linear(float time, float start, float delta, float duration) { return start + delta * (duration <= 0 ? 1 : Mathf.Clamp01(time / duration)); }

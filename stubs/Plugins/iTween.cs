@@ -9,8 +9,8 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInSine, easeOutSine, easeInOutSine, spring }
-    public enum LoopType { none, loop, pingPong }
+    public enum EaseType { linear }
+    public enum LoopType { none }
 
     string kind;
     Hashtable args;
@@ -109,12 +109,10 @@ public class iTween : MonoBehaviour
     }
 }
 
-/// <summary>A named tween set up on a GameObject (iTween Visual Editor): Play starts it.</summary>
+/// <summary>A named move tween set up on a GameObject (iTween Visual Editor): Play starts it.</summary>
 public class iTweenEvent : MonoBehaviour
 {
-    public enum TweenType { MoveTo, RotateTo, ScaleTo, ColorTo }
     public string tweenName = "";
-    public TweenType type;
     public Hashtable values = new Hashtable();
 
     public static iTweenEvent GetEvent(GameObject obj, string name)
@@ -123,16 +121,7 @@ public class iTweenEvent : MonoBehaviour
         if (e == null) throw new ArgumentException("No iTweenEvents named '" + name + "' exist on " + obj.name);
         return e;
     }
-    public void Play()
-    {
-        switch (type)
-        {
-            case TweenType.MoveTo: iTween.MoveTo(gameObject, values); break;
-            case TweenType.RotateTo: iTween.RotateTo(gameObject, values); break;
-            case TweenType.ScaleTo: iTween.ScaleTo(gameObject, values); break;
-            default: iTween.ColorTo(gameObject, values); break;
-        }
-    }
+    public void Play() { iTween.MoveTo(gameObject, values); }
 }
 
 /// <summary>A named path of nodes (iTween Path Editor).</summary>

@@ -7,9 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-    public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+    public enum WrapMode { Default = 0, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     public class AnimationClip : Object
     {
@@ -26,8 +24,6 @@ namespace UnityEngine
         public bool enabled;
         public WrapMode wrapMode;
         public float length { get { return clip != null ? clip.length : 0f; } }
-        public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
-        public void AddMixingTransform(Transform mix) { }
         public void AddMixingTransform(Transform mix, bool recursive) { }
         internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
     }
@@ -37,7 +33,6 @@ namespace UnityEngine
         List<AnimationState> states = new List<AnimationState>();
         List<string> queue = new List<string>();
         public AnimationClip clip;
-        public bool playAutomatically = true;
         public WrapMode wrapMode;
 
         public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
@@ -47,37 +42,32 @@ namespace UnityEngine
             states.RemoveAll(s => s.name == newName);
             states.Add(new AnimationState { name = newName, clip = clip });
         }
-        public bool isPlaying { get { return states.Any(s => s.enabled); } }
         public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
 
         public bool Play() { return clip != null && Play(clip.name); }
-        public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
-        public bool Play(string name, PlayMode mode)
+        public bool Play(string name)
         {
             AnimationState s = this[name];
             if (s == null) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return false; }
-            foreach (AnimationState o in states) if (o != s && (mode == PlayMode.StopAll || o.layer == s.layer)) { o.enabled = false; o.time = 0; }
+            foreach (AnimationState o in states) if (o != s && o.layer == s.layer) { o.enabled = false; o.time = 0; }
             queue.Clear();
             s.enabled = true; s.time = 0; s.weight = 1; s.fadeOut = -1f;
             return true;
         }
-        public void CrossFade(string name) { CrossFade(name, 0.3f); }
-        public void CrossFade(string name, float fadeLength) { CrossFade(name, fadeLength, PlayMode.StopSameLayer); }
-        public void CrossFade(string name, float fadeLength, PlayMode mode)
+        public void CrossFade(string name, float fadeLength)
         {
             AnimationState s = this[name];
             if (s == null) { Debug.Log("The animation state " + name + " could not be played because it couldn't be found!"); return; }
             if (!s.enabled || s.fadeOut >= 0) { s.enabled = true; s.time = 0; }
             s.fadeOut = -1f; s.weight = 1;
             foreach (AnimationState o in states)
-                if (o != s && o.enabled && o.fadeOut < 0 && (mode == PlayMode.StopAll || o.layer == s.layer)) o.fadeOut = fadeLength;
+                if (o != s && o.enabled && o.fadeOut < 0 && o.layer == s.layer) o.fadeOut = fadeLength;
         }
-        public AnimationState PlayQueued(string name) { return PlayQueued(name, QueueMode.CompleteOthers); }
-        public AnimationState PlayQueued(string name, QueueMode mode)
+        public AnimationState PlayQueued(string name)
         {
             AnimationState s = this[name];
             if (s == null) return null;
-            if (mode == QueueMode.PlayNow || !states.Any(o => o.enabled && o.layer == s.layer)) Play(name);
+            if (!states.Any(o => o.enabled && o.layer == s.layer)) Play(name);
             else queue.Add(name);
             return s;
         }
@@ -123,7 +113,7 @@ namespace UnityEngine
         }
     }
 
-    public class Texture : Object { public int width, height; }
+    public class Texture : Object { }
     public class Material : Object
     {
         public Color color = Color.white;
@@ -137,9 +127,7 @@ namespace UnityEngine
     public class TrailRenderer : Renderer { }
     public class GUITexture : Behaviour
     {
-        public Texture texture;
         public Rect pixelInset;
-        public Color color;
     }
     public class ParticleEmitter : Component
     {
@@ -148,9 +136,7 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public bool enableEmission = true;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     public static class LayerMask

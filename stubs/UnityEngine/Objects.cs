@@ -142,8 +142,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
-        public bool CompareTag(string t) { return gameObject.tag == t; }
     }
 
     public class Behaviour : Component
@@ -194,7 +192,7 @@ namespace UnityEngine
     }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    public enum Space { World, Self }
+    public enum Space { World }
 
     public class Transform : Component, IEnumerable
     {
@@ -270,7 +268,6 @@ namespace UnityEngine
         }
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Translate(Vector3 t) { Translate(t, Space.Self); }
-        public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : TransformDirection(t); }
+        public void Translate(Vector3 t, Space relativeTo) { position += t; }
     }
 }

@@ -8,14 +8,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum CollisionDetectionMode { Discrete }
+    public enum ForceMode { Force, Acceleration, Impulse }
 
     public class Collider : Component
     {
         public bool enabled = true, isTrigger;
         public Vector3 center;
-        public Rigidbody attachedRigidbody { get { return gameObject.rigidbody; } }
         /// <summary>Half the box's size in local units.</summary>
         internal virtual Vector3 LocalExtents { get { return new Vector3(0.5f, 0.5f, 0.5f); } }
         internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
@@ -34,15 +33,10 @@ namespace UnityEngine
         public float radius = 0.5f;
         internal override Vector3 LocalExtents { get { return new Vector3(radius, radius, radius); } }
     }
-    public class CapsuleCollider : Collider
-    {
-        public float radius = 0.5f, height = 2f;
-        internal override Vector3 LocalExtents { get { return new Vector3(radius, Math.Max(radius, height / 2), radius); } }
-    }
 
     public class CharacterController : Collider
     {
-        public float radius = 0.5f, height = 2f, slopeLimit = 45f, stepOffset = 0.3f;
+        public float radius = 0.5f, height = 2f, stepOffset = 0.3f;
         public bool detectCollisions = true;
         public Vector3 velocity { get; private set; }
         public bool isGrounded { get; private set; }
@@ -83,8 +77,7 @@ namespace UnityEngine
             {
                 case ForceMode.Force: velocity += force / mass * Time.deltaTime; break;
                 case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
-                case ForceMode.Impulse: velocity += force / mass; break;
-                default: velocity += force; break;
+                default: velocity += force / mass; break;
             }
         }
         internal void Integrate(float dt)
@@ -108,7 +101,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public class ControllerColliderHit
@@ -135,8 +127,6 @@ namespace UnityEngine
         public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public static class Physics
@@ -182,7 +172,6 @@ namespace UnityEngine
             return Colliders().Where(o => o.gameObject != c.gameObject && !Ignored(c, o) && Overlap(c, o));
         }
 
-        public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
         public static void IgnoreCollision(Collider a, Collider b, bool ignore)
         {
             if (ignore) ignored.Add((a, b)); else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
@@ -234,7 +223,6 @@ namespace UnityEngine
         internal static void ActiveChanged(GameObject go) { touching.RemoveWhere(p => p.Item1.gameObject == go || p.Item2.gameObject == go); }
         internal static void Removed(Component c) { touching.RemoveWhere(p => p.Item1 == c || p.Item2 == c); }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
         {
@@ -269,7 +257,7 @@ namespace UnityEngine
         }
     }
 
-    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+    public enum NavMeshPathStatus { PathComplete, PathInvalid }
     public class NavMeshPath
     {
         public NavMeshPathStatus status = NavMeshPathStatus.PathInvalid;

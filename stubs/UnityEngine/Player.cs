@@ -29,7 +29,7 @@ namespace UnityEngine
         public static int width = 1136, height = 640;
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -63,7 +63,7 @@ namespace UnityEngine
         public static void Vibrate() { Console.WriteLine("[Vibrate]"); }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
     public struct Touch
     {
         public int fingerId { get; internal set; }
@@ -125,7 +125,7 @@ namespace UnityEngine
     }
 
     /// <summary>Creates the program's class whose full name is the Java class name, and calls its methods by name.</summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         readonly object target;
         public AndroidJavaObject(string className, params object[] args)
@@ -137,9 +137,8 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args) { Method(methodName).Invoke(target, args); }
         public T Call<T>(string methodName, params object[] args) { return (T)Method(methodName).Invoke(target, args); }
         MethodInfo Method(string name) { return target.GetType().GetMethod(name) ?? throw new Exception("java.lang.NoSuchMethodError: " + name); }
-        public void Dispose() { }
     }
 }
 
 /// <summary>Declared outside the namespace: KEYBOARD_INFO names it without a using.</summary>
-public enum iPhoneKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+public enum iPhoneKeyboardType { }
