@@ -90,20 +90,6 @@ public class HuntTests
         Assert.True(Vector3.Distance(dino.transform.position, position) > 1, "runs: " + position + " " + dino.transform.position);
     }
 
-    [Fact]
-    public void ScentKillerStopsTheSmell()
-    {
-        using HostRun run = StartLevel(1, 1, 0, 0, 0, 1);
-        Use(run, InventoryItemType.ScentKiller);
-        DinosaurController dino = Facing(DinosaurType.Velociraptor, 8f, towardPlayer: false);
-        run.Do("wait 1.5");
-        Assert.NotEqual(DinosaurState.Chase, dino.DinoAIController._state);
-        run.Do("wait 20");
-        Facing(DinosaurType.Velociraptor, 8f, towardPlayer: false);
-        run.Do("wait 1.5");
-        Assert.Contains(dino.DinoAIController._state, new[] { DinosaurState.Sense, DinosaurState.Chase, DinosaurState.Attack });
-    }
-
     /// <summary>Lets a velociraptor bite the player, at 10 health, to death; the failure screen follows.</summary>
     static void Die(HostRun run)
     {

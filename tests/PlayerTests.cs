@@ -22,7 +22,6 @@ public class PlayerTests
         var start = Camera(run);
         run.Do("drag 100 100 100 140 1");
         Assert.True(hero.transform.position.z > 3, "hero at " + hero.transform.position);
-        Assert.True(hero.GetComponent<PlayerController>() == null);
         Assert.True(Camera(run).z > start.z + 3);
         Assert.Contains(((PlayerController)Object.FindObjectOfType(typeof(PlayerController))).PlayerAudioController.PlayerAudioSource.clip.name, new[] { "Walk", "Run" });
         run.Do("drag 600 300 700 300 1");

@@ -83,7 +83,7 @@ public class ScreenTests
     public void AnimationPreviewListsAndPlaysTheChosenClip()
     {
         using HostRun run = new HostRun(scene: "AnimationPreviewScene");
-        string log = run.Do("wait 0.2");
+        run.Do("wait 0.2");
         Assert.Contains("Found 4 animations", run.Log);
         Animation model = GameObject.Find("Velociraptor").animation;
         run.Do("type 2", "click 20 610");
