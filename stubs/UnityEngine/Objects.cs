@@ -206,6 +206,8 @@ namespace UnityEngine
             get { return _parent; }
             set
             {
+                for (Transform t = value; t != null; t = t._parent)
+                    if (t == this) { Debug.LogError("Cannot make " + name + " a child of its own child " + value.name); return; }
                 Vector3 p = position; Quaternion r = rotation;
                 if (_parent != null) _parent.children.Remove(this);
                 _parent = value;

@@ -1,7 +1,7 @@
 // Stand-in for Unity's physics and navigation, done plainly: colliders are axis-aligned boxes in
 // world space (rotation ignored), a flat ground plane at y = 0 stands in for the terrain (still boxes
-// hold a character controller up from above, nothing blocks it sideways), and a NavMeshAgent walks
-// straight toward its destination on that plane.
+// hold a character controller or a body up from above, nothing blocks it sideways), and a
+// NavMeshAgent walks straight toward its destination on that plane.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +18,7 @@ namespace UnityEngine
         /// <summary>Half the box's size in local units.</summary>
         internal virtual Vector3 LocalExtents { get { return new Vector3(0.5f, 0.5f, 0.5f); } }
         internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
+        internal float Bottom { get { return WorldCenter.y - WorldExtents.y; } }
         internal Vector3 WorldExtents
         {
             get { Vector3 s = transform.lossyScale, e = LocalExtents; return new Vector3(Math.Abs(e.x * s.x), Math.Abs(e.y * s.y), Math.Abs(e.z * s.z)); }
@@ -44,19 +45,16 @@ namespace UnityEngine
         public void Move(Vector3 motion)
         {
             Vector3 start = transform.position;
+            float before = Bottom;
             transform.position = start + motion;
-            float bottom = WorldCenter.y - WorldExtents.y;
-            isGrounded = bottom <= 0.001f;
-            if (bottom < 0) transform.position = Physics.OnGround(transform.position, bottom);
-            // Still boxes hold the controller up when it comes down onto their tops (a raised terrain, a log).
-            foreach (Collider o in Physics.Overlapping(this).Where(o => !o.isTrigger && !Physics.Moves(o)))
+            isGrounded = Bottom <= 0.001f;
+            if (Bottom < 0) transform.position = Physics.OnGround(transform.position, Bottom);
+            // Still boxes hold the controller up: a raised terrain it comes down or steps onto, a log that rose under it.
+            float? top = Physics.Support(this, before, stepOffset);
+            if (top != null)
             {
-                float top = o.WorldCenter.y + o.WorldExtents.y, feet = WorldCenter.y - WorldExtents.y;
-                if (feet < top && feet >= top - Math.Max(stepOffset, 0.01f - motion.y))
-                {
-                    transform.position += new Vector3(0, top - feet, 0);
-                    isGrounded = true;
-                }
+                transform.position += new Vector3(0, top.Value - Bottom, 0);
+                isGrounded = true;
             }
             velocity = Time.deltaTime > 0 ? (transform.position - start) / Time.deltaTime : Vector3.zero;
             foreach (Collider other in Physics.Overlapping(this).Where(o => !o.isTrigger))
@@ -85,14 +83,16 @@ namespace UnityEngine
             if (isKinematic) return;
             if (useGravity) velocity += Physics.gravity * dt;
             velocity *= Math.Max(0f, 1f - drag * dt);
-            transform.position += velocity * dt;
             Collider c = collider;
-            float bottom = c != null ? c.WorldCenter.y - c.WorldExtents.y : transform.position.y;
-            if (bottom < 0)
-            {
-                transform.position = Physics.OnGround(transform.position, bottom);
-                if (velocity.y < 0) velocity.y = 0;
-            }
+            float before = c != null ? c.Bottom : transform.position.y;
+            transform.position += velocity * dt;
+            float bottom = c != null ? c.Bottom : transform.position.y;
+            float? top = c != null && bottom >= 0 ? Physics.Support(c, before, c.WorldExtents.y) : null;
+            if (bottom < 0) transform.position = Physics.OnGround(transform.position, bottom);
+            else if (top != null) transform.position += new Vector3(0, top.Value - bottom, 0);
+            else return;
+            // A body that comes down stops sliding there; a ball rolls on.
+            if (velocity.y < 0) velocity = c is SphereCollider ? new Vector3(velocity.x, 0, velocity.z) : Vector3.zero;
         }
     }
 
@@ -166,6 +166,17 @@ namespace UnityEngine
             for (Transform t = c.transform; t != null; t = t.parent)
                 if (t.gameObject.GetComponent<Rigidbody>() != null || t.gameObject.GetComponent<CharacterController>() != null) return true;
             return false;
+        }
+        /// <summary>The top of the highest still box that a collider has come down into, its bottom at most step under that top before: what holds it up.</summary>
+        internal static float? Support(Collider c, float bottomBefore, float step)
+        {
+            float? best = null;
+            foreach (Collider o in Overlapping(c).Where(o => !o.isTrigger && !Moves(o)))
+            {
+                float top = o.WorldCenter.y + o.WorldExtents.y;
+                if (c.Bottom < top && bottomBefore >= top - step && !(best >= top)) best = top;
+            }
+            return best;
         }
         internal static IEnumerable<Collider> Overlapping(Collider c)
         {
