@@ -75,6 +75,7 @@ static class GameScene
         cameraObject.tag = "MainCamera";
         cameraObject.AddComponent<Camera>();
         cameraController.CameraGameObject = cameraObject;
+        cameraController.FirstPersonHeight = 0.7f;  // the eye, as every weapon change passes
         cameraController.FirstPersonDistance = -0.5917f;
         cameraController.ThirdPersonDistance = 6f;
         DpadController dpad = input.gameObject.AddComponent<DpadController>();
@@ -146,7 +147,7 @@ static class GameScene
         hero.tag = "Hero";
         hero.layer = 20;
         CharacterController character = hero.AddComponent<CharacterController>();
-        character.center = new Vector3(0, 1, 0);
+        character.height = 1.8f;  // the pivot at its centre, 0.9 above the feet
         character.radius = 0.7f;
         hero.AddComponent<LogDetector>().Delegate = player;
         GameObject sensorObject = Obj("EnemySensor", hero);
@@ -166,11 +167,11 @@ static class GameScene
         animation.PlayerFirstPersonGameObject = Obj("PlayerFirstPerson", hero);
         Anim(animation.PlayerFirstPersonGameObject, PlayerClips);
         animation.HandsGameObject = Obj("Hands", animation.PlayerFirstPersonGameObject);
-        animation.HandsGameObject.transform.localPosition = new Vector3(0, 2.4f, 0.6f);
+        animation.HandsGameObject.transform.localPosition = new Vector3(0, 1.7f, 0.6f);
         ClipMotion swing = animation.HandsGameObject.AddComponent<ClipMotion>();
         swing.Source = animation.PlayerFirstPersonGameObject.GetComponent<Animation>();
         swing.Clip = "club_hit_front";
-        swing.Offset = new Vector3(0, 0, 1);
+        swing.Offset = new Vector3(0, -0.8f, 1);
         animation.LeftHandGameObject = Obj("LeftHand", animation.HandsGameObject);
         animation.RightHandGameObject = Obj("RightHand", animation.HandsGameObject);
         animation.LeftHandGameObject.transform.localPosition = new Vector3(-0.3f, 0, 0);
@@ -235,7 +236,7 @@ static class GameScene
         projectile.WeaponInventoryType = type;
         projectile.ProjectileForceMode = ForceMode.Impulse;
         go.AddComponent<BoxCollider>().size = thrown ? new Vector3(0.2f, 0.2f, 1f) : new Vector3(0.4f, 0.4f, 1f);
-        if (thrown) go.AddComponent<Rigidbody>();
+        if (thrown) go.AddComponent<Rigidbody>().isKinematic = true;  // held until thrown
         return go;
     }
 
@@ -423,7 +424,7 @@ static class GameScene
         body.radius = size / 2;
         body.enabled = false;
         NavMeshAgent agent = go.AddComponent<NavMeshAgent>();
-        agent.stoppingDistance = size + 1;
+        agent.stoppingDistance = size + 0.5f;  // inside the bite
         DinosaurController dino = go.AddComponent<DinosaurController>();
         dino.DinoType = type;
         DinosaurAIController ai;

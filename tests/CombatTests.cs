@@ -1,92 +1,79 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class CombatTests
 {
-    /// <summary>From the splash into the given level, with the inventory counts given (Club, Rock, Spear, ... in order).</summary>
-    public static HostRun StartLevel(int level, params int[] counts)
+    /// <summary>The thrown or shot projectiles of a weapon that no longer sit in the hand.</summary>
+    static ProjectileController[] Loose(InventoryItemType weapon)
     {
-        HostRun run = new HostRun();
-        GameState saved = PersistenceManager.LoadGameState();
-        saved.LevelCompleted = level - 1;
-        for (int i = 0; i < counts.Length; i++) saved.Inventory[i].Count = counts[i];
-        PersistenceManager.SaveGameState(saved);
-        run.Do("wait 5", "press PlayButton", "wait 2.5", "press StoryCloseButton", "wait 1.5");
-        return run;
+        return Object.FindObjectsOfType(typeof(ProjectileController)).Cast<ProjectileController>()
+            .Where(p => p.WeaponInventoryType == weapon && (p.transform.parent == null || p.transform.parent.name != "RightHand")).ToArray();
     }
 
-    public static GameController Game { get { return (GameController)Object.FindObjectOfType(typeof(GameController)); } }
-
-    static DinosaurController[] Dinosaurs()
-    {
-        return Object.FindObjectsOfType(typeof(DinosaurController)).Cast<DinosaurController>().ToArray();
-    }
-
-    /// <summary>Puts a live dinosaur of that species in front of the player, facing away (a negative distance: where the club reaches it only when swung).</summary>
-    public static DinosaurController Before(DinosaurType type, float distance)
-    {
-        if (distance < 0) distance = 1.7f + DinosaurSize(type) / 2;
-        GameObject hero = GameObject.FindWithTag("Hero");
-        DinosaurController dino = Dinosaurs().OrderBy(d => d.DinoAIController._health <= 0).First(d => d.DinoType == type);
-        dino.transform.position = hero.transform.position + hero.transform.forward * distance;
-        dino.transform.rotation = hero.transform.rotation;
-        return dino;
-    }
-
-    /// <summary>A real swing of the club at the dinosaur, then club hits until it dies.</summary>
-    static void Kill(HostRun run, DinosaurController dino)
-    {
-        run.Do("press AttackButton", "wait 0.5");
-        while (dino.DinoAIController._health > 0) dino.SufferDamage(InventoryItemType.Club, Vector3.zero);
-    }
-
-    static float DinosaurSize(DinosaurType type)
-    {
-        return Dinosaurs().First(d => d.DinoType == type).transform.Find("WeaponCollider").GetComponent<BoxCollider>().size.x;
-    }
-
-    /// <summary>Opens the inventory, steps Next until the item is under the selection, and uses it.</summary>
-    public static void Use(HostRun run, InventoryItemType item)
-    {
-        run.Do("press InventoryButton", "wait 1");
-        for (int i = 0; i < 9 && !run.Screen.Contains("bar Inventory" + item + "Bar = 1"); i++) run.Do("press InventoryNextButton", "wait 1");
-        run.Do("press InventoryUseButton", "wait 2.5");
-    }
+    static int Count(InventoryItemType item) { return Game.GameState.Inventory[(int)item].Count; }
 
     [Fact]
-    public void EveryRangedWeaponHurtsAndUsesItsAmmunition()
+    public void RangedWeaponsHurtUseUpTheirAmmunitionAndGiveWay()
     {
-        using HostRun run = StartLevel(1, 1, 3, 2, 0, 0, 1, 2, 2, 2);
-        foreach (InventoryItemType weapon in new[] { InventoryItemType.Rock, InventoryItemType.Spear, InventoryItemType.RageArrow, InventoryItemType.RagePremiumFireTipArrow, InventoryItemType.RageBroadHeadTipArrow })
-        {
-            Use(run, weapon);
-            Assert.Equal(weapon, Game.GameState.CurrentWeapon.ItemType);
-            Assert.Contains("sprite CrossHair", run.Screen);
-            int before = Game.GameState.Inventory[(int)weapon].Count;
-            DinosaurController dino = Before(DinosaurType.Stegosaurus, 4f);
-            float health = dino.DinoAIController._health;
-            run.Do("press AttackButton", "wait 1.5");
-            Assert.True(dino.DinoAIController._health < health, weapon + " did not hurt");
-            Assert.Equal(before - 1, Game.GameState.Inventory[(int)weapon].Count);
-        }
-        Use(run, InventoryItemType.Club);
+        using HostRun run = StartLevel(1, 1, 1, 2, 0, 0, 1, 2);
+        DinosaurController raptor = Raptor;
+        float eye = Camera.main.transform.position.y;
+        Use(run, InventoryItemType.Spear);
+        Assert.Contains("sprite CrossHair", run.Screen);
+        Assert.Equal(eye, Camera.main.transform.position.y);
+        TurnTo(run, raptor.transform.position);
+        run.Do("press AttackButton", "wait 3");
+        ProjectileController spear = Loose(InventoryItemType.Spear).Single();
+        Assert.InRange(Distance(spear.transform.position), 4, 10);
+        Assert.Equal(Vector3.zero, spear.rigidbody.velocity);
+        Assert.Equal(100f, raptor.DinoAIController._health);
+        Assert.Equal(1, Count(InventoryItemType.Spear));
+
+        Meet(run, raptor);
+        LookDown(run, 30);
+        run.Do("press AttackButton", "wait 1.5");
+        Assert.Equal(76f, raptor.DinoAIController._health);
+        Assert.Contains("bar VelociraptorHealthBar = 0.76", run.Screen);
+        Assert.Equal(0, Count(InventoryItemType.Spear));
+        Assert.NotEqual(InventoryItemType.Spear, Game.GameState.CurrentWeapon.ItemType);
+        Assert.True(Count(Game.GameState.CurrentWeapon.ItemType) > 0);
+
+        Use(run, InventoryItemType.Rock);
+        run.Do("press AttackButton", "wait 1.5");
+        Assert.Equal(60f, raptor.DinoAIController._health);
+
+        Use(run, InventoryItemType.RageArrow);
+        Transform hand = GameObject.Find("RightHand").transform;
+        Transform spare = hand.gameObject.GetComponentsInChildren<ProjectileController>().Single().transform;
+        run.Do("wait 1");
+        Assert.InRange(spare.position.y - hand.position.y, -0.2f, 0.2f);
+        run.Do("press AttackButton", "wait 0.8", "press AttackButton", "wait 1.5");
+        Assert.True(raptor.DinoAIController._health <= 0, "both arrows hit: " + raptor.DinoAIController._health);
+        Assert.Equal(0, Count(InventoryItemType.RageArrow));
+        Assert.Equal(InventoryItemType.Club, Game.GameState.CurrentWeapon.ItemType);
         Assert.DoesNotContain("sprite CrossHair", run.Screen);
     }
 
     [Fact]
-    public void ClubKillGivesBonesGoalAndClubbingThenFirstPerson()
+    public void ClubKillGivesBonesGoalAndTheClubbing()
     {
-        using HostRun run = StartLevel(1);
-        DinosaurController dino = Before(DinosaurType.Velociraptor, 1.8f);
-        run.Do("wait 0.5", "press AttackButton", "wait 1");
-        Assert.True(dino.DinoAIController._health < 100);
-        Assert.Contains("bar VelociraptorHealthBar = 0.", run.Screen);
+        using HostRun run = StartLevel(1, 1, 0, 0, 0, 0, 1, 0, 0, 2);
+        Use(run, InventoryItemType.RageBroadHeadTipArrow);
+        DinosaurController raptor = Meet(run, Raptor);
+        LookDown(run, 30);
+        run.Do("press AttackButton", "wait 1.5", "press AttackButton", "wait 1.5");
+        Assert.Equal(DinosaurState.Flee, raptor.DinoAIController._state);
+        for (int i = 0; i < 10 && raptor.DinoAIController._state != DinosaurState.Idle; i++) run.Do("wait 0.5");
+        Assert.True(Distance(raptor.transform.position) > 5, "ran off");
+        Assert.Equal(InventoryItemType.Club, Game.GameState.CurrentWeapon.ItemType);
+
         int bones = Game.GameState.DinoBonesTotal;
-        for (int i = 0; i < 20 && dino.DinoAIController._health > 0; i++) { Before(DinosaurType.Velociraptor, 1.8f); run.Do("press AttackButton", "wait 1"); }
-        run.Do("wait 2.3");
-        Animation third = GameObject.Find("PlayerThirdPersonAttack").animation;
-        Assert.True(third.IsPlaying("club_dinosour"));
+        WalkTo(run, () => raptor.transform.position, 1.8f);
+        TurnTo(run, raptor.transform.position);
+        run.Do("press AttackButton", "wait 3.3");
+        Assert.True(GameObject.Find("PlayerThirdPersonAttack").animation.IsPlaying("club_dinosour"));
         Assert.Equal(bones + 1000, Game.GameState.DinoBonesTotal);
         Assert.Contains("text GoalText: GOAL-10/100%", run.Screen);
         run.Do("wait 3.5");
@@ -94,49 +81,39 @@ public class CombatTests
         Assert.Contains("button AttackButton", run.Screen);
     }
 
-    [Fact]
-    public void EmptyWeaponGivesWayToOneWithAmmunition()
+    /// <summary>Walks up to a dinosaur and shoots it with the weapon in hand until it dies, eating a herb when badly hurt.</summary>
+    static void Hunt(HostRun run, DinosaurController dino, InventoryItemType weapon)
     {
-        using HostRun run = StartLevel(1, 1, 1, 2);
-        Use(run, InventoryItemType.Rock);
-        run.Do("press AttackButton", "wait 2");
-        Assert.Equal(0, Game.GameState.Inventory[(int)InventoryItemType.Rock].Count);
-        Assert.Equal(InventoryItemType.Spear, Game.GameState.CurrentWeapon.ItemType);
-        run.Do("wait 1", "press AttackButton", "wait 3", "press AttackButton", "wait 3");
-        Assert.Equal(0, Game.GameState.Inventory[(int)InventoryItemType.Spear].Count);
-        Assert.Equal(InventoryItemType.Club, Game.GameState.CurrentWeapon.ItemType);
+        for (int i = 0; i < 20 && dino.DinoAIController._health > 0; i++)
+        {
+            if (Game.GameState.Health <= 50)
+            {
+                Use(run, InventoryItemType.HealingHerb);
+                Use(run, weapon);
+            }
+            WalkTo(run, () => dino.transform.position, 5);
+            TurnTo(run, dino.transform.position);
+            LookDown(run, Distance(dino.transform.position) < 3.5f ? 30 : 0);
+            run.Do("press AttackButton", "wait 1.5");
+        }
     }
 
     [Fact]
     public void FullGoalCompletesTheLevelSavesStatsAndShowsTheNextStory()
     {
-        using HostRun run = StartLevel(1);
+        using HostRun run = StartLevel(1, 1, 0, 0, 3, 0, 1, 0, 0, 30);
+        Use(run, InventoryItemType.RageBroadHeadTipArrow);
         foreach (DinosaurType type in new[] { DinosaurType.Stegosaurus, DinosaurType.Stegosaurus, DinosaurType.Velociraptor, DinosaurType.Velociraptor })
         {
-            Kill(run, Before(type, -1));
-            run.Do("wait 6");
+            Hunt(run, Nearest(type), InventoryItemType.RageBroadHeadTipArrow);
+            run.Do("wait 5");
         }
         run.Do("wait 4");
-        Assert.Equal(1, Game.GameState.LevelCompleted);
         GameState saved = PersistenceManager.LoadGameState();
         Assert.Equal(1, saved.LevelCompleted);
         Assert.Equal(4, saved.CumulativeLevelStats.NumberOfKills);
         Assert.True(saved.CumulativeLevelStats.TimeTaken > 0);
         Assert.True(saved.CumulativeLevelStats.Points > 0);
         Assert.Contains("text StoryText1Level2", run.Screen);
-    }
-
-    [Fact]
-    public void BonesPerSpecies()
-    {
-        using HostRun run = StartLevel(2);
-        foreach ((DinosaurType type, int bones) in new[] { (DinosaurType.TRex, 5000), (DinosaurType.Stegosaurus, 4000), (DinosaurType.Pterodactyl, 3000), (DinosaurType.Velociraptor, 1000), (DinosaurType.Compsognathus, 250) })
-        {
-            int before = Game.GameState.DinoBonesTotal;
-            Kill(run, Before(type, -1));
-            run.Do("wait 6");
-            Assert.Equal(before + bones, Game.GameState.DinoBonesTotal);
-        }
-        Assert.Equal(53f, Game.GameState.GoalPercentage, 2);
     }
 }

@@ -1,7 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static CombatTests;
+using static Play;
 
 public class GameSceneTests
 {

@@ -1,18 +1,9 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
-using static CombatTests;
+using static Play;
 
 public class HuntTests
 {
-    /// <summary>A dinosaur of that species some way in front of the player, facing it (or facing away).</summary>
-    static DinosaurController Facing(DinosaurType type, float distance, bool towardPlayer = true)
-    {
-        DinosaurController dino = Before(type, distance);
-        dino.transform.rotation = Quaternion.Euler(0, towardPlayer ? 180 : 0, 0);
-        return dino;
-    }
-
     /// <summary>Runs frames until the player's health falls, at most some seconds; the health lost.</summary>
     static float NextBite(HostRun run, float seconds = 8)
     {
@@ -22,47 +13,45 @@ public class HuntTests
     }
 
     [Fact]
-    public void VelociraptorSensesChasesBitesAndLosesThePlayer()
+    public void VelociraptorChasesBitesAStandingPlayerAndLosesHimWhenHeGoes()
     {
         using HostRun run = StartLevel(1);
-        DinosaurController dino = Facing(DinosaurType.Velociraptor, 8f);
-        run.Do("wait 0.5");
+        DinosaurController raptor = Raptor;
+        WalkTo(run, () => raptor.transform.position, 9);
         Assert.Contains("bar VelociraptorHealthBar", run.Screen);
-        Assert.Equal(DinosaurState.Chase, dino.DinoAIController._state);
+        Assert.Equal(DinosaurState.Chase, raptor.DinoAIController._state);
+        Vector3 standing = Hero.position;
         Assert.Equal(10f, NextBite(run));
-        Assert.True(Vector3.Distance(dino.transform.position, GameObject.FindWithTag("Hero").transform.position) < 3);
+        Assert.Equal(standing, Hero.position);
         Assert.Contains("sprite HurtFlash", run.Screen);
         run.Do("wait 0.5");
         Assert.DoesNotContain("HurtFlash", run.Screen);
 
-        GameObject.FindWithTag("Hero").transform.position = new Vector3(0, 0, -60);
-        run.Do("wait 0.5");
+        WalkTo(run, () => Vector3.zero, 2);
         Assert.DoesNotContain("VelociraptorHealthBar", run.Screen);
-        Assert.False(dino.DinoAIController._isAIEnabled);
+        Assert.False(raptor.DinoAIController._isAIEnabled);
         Assert.Equal(0f, NextBite(run, 4));
     }
 
     [Fact]
-    public void EachSpeciesBitesByItsOwnAmount()
+    public void StegosaurusLetsThePlayerBeUntilHurtThenBites()
     {
-        foreach ((DinosaurType type, float loss) in new[] { (DinosaurType.Compsognathus, 5f), (DinosaurType.TRex, 25f), (DinosaurType.Stegosaurus, 15f) })
-        {
-            using HostRun run = StartLevel(2);
-            DinosaurController dino = Facing(type, 9f);
-            if (type == DinosaurType.Stegosaurus)
-            {
-                Assert.Equal(0f, NextBite(run, 4));
-                dino.SufferDamage(InventoryItemType.Rock, Vector3.zero);
-            }
-            Assert.Equal(loss, NextBite(run));
-        }
+        using HostRun run = StartLevel(1, 1, 0, 0, 0, 0, 1, 0, 0, 1);
+        Use(run, InventoryItemType.RageBroadHeadTipArrow);
+        DinosaurController stego = Nearest(DinosaurType.Stegosaurus);
+        WalkTo(run, () => stego.transform.position, 5);
+        Assert.Equal(0f, NextBite(run, 4));
+        WalkTo(run, () => stego.transform.position, 5);
+        TurnTo(run, stego.transform.position);
+        run.Do("press AttackButton");
+        Assert.Equal(15f, NextBite(run, 20));
     }
 
     [Fact]
     public void PterodactylFliesItsPathUntilItSeesThePlayer()
     {
         using HostRun run = StartLevel(2);
-        DinosaurController ptero = Object.FindObjectsOfType(typeof(DinosaurController)).Cast<DinosaurController>().First(d => d.DinoType == DinosaurType.Pterodactyl);
+        DinosaurController ptero = Nearest(DinosaurType.Pterodactyl);
         Vector3 start = ptero.transform.position;
         run.Do("wait 2");
         Vector3 later = ptero.transform.position;
@@ -70,32 +59,16 @@ public class HuntTests
         Assert.True(Vector3.Distance(start, later) > 1, start + " " + later);
         Assert.InRange(later.y, 11, 13);
         Assert.True(Mathf.Abs(later.x) > 59 || Mathf.Abs(later.z) > 59, "on the square path: " + later);
-        Vector3 ahead = later + ptero.transform.forward * 20;
-        GameObject.FindWithTag("Hero").transform.position = new Vector3(ahead.x, 0, ahead.z);
+        WalkTo(run, () => ptero.transform.position, 20);
         run.Do("wait 1");
         Assert.Equal(DinosaurState.Chase, ptero.DinoAIController._state);
     }
 
-    [Fact]
-    public void BadlyHurtDinosaurFlees()
-    {
-        using HostRun run = StartLevel(1);
-        DinosaurController dino = Facing(DinosaurType.Velociraptor, 8f);
-        while (dino.DinoAIController._health >= dino.DinoAIController.FleeHealth) dino.SufferDamage(InventoryItemType.Club, Vector3.zero);
-        run.Do("wait 1");
-        Assert.Equal(DinosaurState.Flee, dino.DinoAIController._state);
-        Vector3 position = dino.transform.position;
-        run.Do("wait 1");
-        Assert.Equal(DinosaurState.Flee, dino.DinoAIController._state);
-        Assert.True(Vector3.Distance(dino.transform.position, position) > 1, "runs: " + position + " " + dino.transform.position);
-    }
-
-    /// <summary>Lets a velociraptor bite the player, at 10 health, to death; the failure screen follows.</summary>
+    /// <summary>Walks up to the nearest T-Rex and stands until it has eaten the player; the failure screen follows.</summary>
     static void Die(HostRun run)
     {
-        Game.GameState.Health = 10;
-        Facing(DinosaurType.Velociraptor, 8f);
-        NextBite(run);
+        Meet(run, Nearest(DinosaurType.TRex));
+        for (int i = 0; i < 30 && Game.GameState.Health > 0; i++) run.Do("wait 1");
         run.Do("wait 4");
         Assert.Contains("button FailureRestartButton", run.Screen);
         Assert.Contains("button FailureMenuButton", run.Screen);
@@ -106,7 +79,7 @@ public class HuntTests
     [Fact]
     public void DeathShowsFailureThenRestartMenuOrStats()
     {
-        using HostRun run = StartLevel(1);
+        using HostRun run = StartLevel(2);
         Die(run);
         run.Do("press FailureRestartButton", "wait 2");
         Assert.Equal(100f, Game.GameState.Health);

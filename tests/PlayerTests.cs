@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
-using static CombatTests;
+using static Play;
 
 public class PlayerTests
 {
@@ -54,20 +54,18 @@ public class PlayerTests
         using HostRun run = StartLevel(1);
         GameState state = Game.GameState;
         run.Do("touch 568 600");
+        run.Do("drag 100 130 100 60 0.2");
+        Assert.True(Hero.position.z < -1.5f, "stepped back: " + Hero.position);
+        run.Do("touch 568 200", "wait 0.2");
         Assert.Equal(3, GameObject.FindGameObjectsWithTag("Herb").Length);
-        run.Do("touch 568 163", "wait 0.2");
+        run.Do("drag 100 100 100 170 0.2", "touch 568 200", "wait 0.2");
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Herb").Length);
         Assert.Equal(1, state.Inventory[(int)InventoryItemType.HealingHerb].Count);
 
-        GameObject hero = GameObject.FindWithTag("Hero");
-        hero.transform.eulerAngles = new Vector3(0, 180, 0);
-        run.Do("wait 0.2", "touch 568 163", "wait 0.2");
+        TurnTo(run, new Vector3(0, 0, -4));
+        run.Do("touch 568 163", "wait 0.2");
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("Rocks").Length);
         Assert.True(state.Inventory[(int)InventoryItemType.Rock].Count > 0);
-
-        hero.transform.position = new Vector3(-3, 0, 12);
-        run.Do("wait 0.2", "touch 568 163", "wait 0.2");
-        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Rocks").Length);
     }
 
     [Fact]

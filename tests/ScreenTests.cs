@@ -50,7 +50,7 @@ public class ScreenTests
     [Fact]
     public void SurfLoopsBobbingFollowsTheWalkBarsFaceTheCamera()
     {
-        using HostRun run = CombatTests.StartLevel(1);
+        using HostRun run = Play.StartLevel(1);
         GameObject surf = GameObject.Find("SeaSurf");
         var seen = Enumerable.Range(0, 60).Select(i => { run.Do("wait 0.25"); return (surf.renderer.material.color.a, surf.transform.localScale.x); }).ToArray();
         int fadeIns = Enumerable.Range(1, seen.Length - 1).Count(i => seen[i].a < seen[i - 1].a);
@@ -65,7 +65,8 @@ public class ScreenTests
         Transform bowString = GameObject.Find("BowString").transform;
         Assert.Equal((leftHand.position + GameObject.Find("RightHand").transform.position) * 0.5f, bowString.position);
 
-        DinosaurController dino = CombatTests.Before(DinosaurType.Velociraptor, 8f);
+        DinosaurController dino = Play.Raptor;
+        Play.WalkTo(run, () => dino.transform.position, 9);
         Transform bar = dino.transform.Find("HealthBar");
         Assert.Contains(Enumerable.Range(0, 30), i => { run.Do("wait 0.05"); return Vector3.Angle(bar.forward, -UnityEngine.Camera.main.transform.forward) < 1f; });
     }
