@@ -279,10 +279,18 @@ static class GameScene
         BoxCollider plateau = Add<BoxCollider>("CavePlateau");
         plateau.size = new Vector3(60, 2, 40);
         plateau.transform.position = new Vector3(0, 1, 120);
-        game.EvilCaveManSpawnPoint = At(Add<EvilCaveManSpawnPoint>("EvilCaveManSpawnPoint"), new Vector3(0, 2, 120));
+        // Steps up onto it from the bridge's far end, each within a character controller's step.
+        for (int i = 1; i <= 8; i++)
+        {
+            BoxCollider step = Add<BoxCollider>("CaveStep" + i);
+            step.size = new Vector3(4, 0.25f * i, 3 - 0.375f * (i - 1));
+            step.transform.position = new Vector3(0, 0.125f * i, 100 - step.size.z / 2);
+        }
+        // The posts stand at the height of the hero's pivot on this ground: the caveman's terrain level.
+        game.EvilCaveManSpawnPoint = At(Add<EvilCaveManSpawnPoint>("EvilCaveManSpawnPoint"), new Vector3(0, 2.9f, 120));
         game.CaveWomenSpawnPoint = At(Add<CaveWomenSpawnPoint>("CaveWomenSpawnPoint"), new Vector3(6, 2, 125));
-        Obj("FirstPost").transform.position = new Vector3(-15, 2, 120);
-        Obj("SecondPost").transform.position = new Vector3(15, 2, 120);
+        Obj("FirstPost").transform.position = new Vector3(-15, 2.9f, 120);
+        Obj("SecondPost").transform.position = new Vector3(15, 2.9f, 120);
     }
     static T At<T>(T c, Vector3 position) where T : Component { c.transform.position = position; return c; }
 
@@ -353,15 +361,18 @@ static class GameScene
     /// <summary>The evil caveman: patrols between the posts, chases, clubs up close and pushes boulders from afar.</summary>
     static GameObject EvilCaveMan()
     {
-        GameObject go = Enemy("EvilCaveMan", "CaveManWeaponCollider", 2, 2.2f, "idle:2", "walk:1", "run:1", "club_hit_front:1", "push_boulder:1");
+        GameObject go = Enemy("EvilCaveMan", "CaveManWeaponCollider", 2, 0.8f, "idle:2", "walk:1", "run:1", "club_hit_front:1", "push_boulder:1");
         EvilCaveManController controller = go.AddComponent<EvilCaveManController>();
         controller.HealthBarGameObject = go.transform.Find("HealthBar").gameObject;
+        // His pivot 0.9 above the feet, as the hero's: his body sits lower on it, and weapons hit him from knee to chest.
+        go.GetComponent<CharacterController>().center = new Vector3(0, 0.1f, 0);
+        go.transform.Find("WeaponCollider").GetComponent<BoxCollider>().center = new Vector3(0, -0.2f, 0);
         go.AddComponent<EvilCaveManAIController>().Delegate = controller;
         EvilCaveManAnimationController animation = go.AddComponent<EvilCaveManAnimationController>();
         animation.EvilCaveManGameObject = go;
         animation.EvilCaveManRagdollGameObject = Ragdoll("EvilCaveManRagdoll");
         animation.RightHandGameObject = Obj("RightHand", go);
-        animation.RightHandGameObject.transform.localPosition = new Vector3(0.3f, 1.2f, -0.3f);
+        animation.RightHandGameObject.transform.localPosition = new Vector3(0.3f, 0.3f, -0.3f);
         animation.ClubGameObject = Obj("CaveManClub", animation.RightHandGameObject);
         BoxCollider club = animation.ClubGameObject.AddComponent<BoxCollider>();
         club.isTrigger = true;
@@ -397,7 +408,8 @@ static class GameScene
     /// <summary>The cavewoman, whom the player must not hurt.</summary>
     static GameObject CaveWoman()
     {
-        GameObject go = Enemy("CaveWoman", "CaveWomanWeaponCollider", 2, 2.2f, "idle:2");
+        GameObject go = Enemy("CaveWoman", "CaveWomanWeaponCollider", 2, 0.8f, "idle:2");
+        go.transform.Find("WeaponCollider").GetComponent<BoxCollider>().center = new Vector3(0, 0.7f, 0);  // knee to chest
         CaveWomanController controller = go.AddComponent<CaveWomanController>();
         controller.HealthBarGameObject = go.transform.Find("HealthBar").gameObject;
         CaveWomanAnimationController animation = go.AddComponent<CaveWomanAnimationController>();
