@@ -154,19 +154,16 @@ namespace UnityEngine
             return Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y && Math.Abs(d.z) <= e.z;
         }
         static bool Ignored(Collider a, Collider b) { return ignored.Contains((a, b)) || ignored.Contains((b, a)); }
+        /// <summary>Whether the collider's object, or one it hangs under, holds a T.</summary>
+        static bool Under<T>(Collider c) where T : Component
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+                if (t.gameObject.GetComponent<T>() != null) return true;
+            return false;
+        }
         /// <summary>Collision messages need a rigidbody on one side, as in Unity.</summary>
-        static bool Body(Collider c)
-        {
-            for (Transform t = c.transform; t != null; t = t.parent)
-                if (t.gameObject.GetComponent<Rigidbody>() != null) return true;
-            return false;
-        }
-        internal static bool Moves(Collider c)
-        {
-            for (Transform t = c.transform; t != null; t = t.parent)
-                if (t.gameObject.GetComponent<Rigidbody>() != null || t.gameObject.GetComponent<CharacterController>() != null) return true;
-            return false;
-        }
+        static bool Body(Collider c) { return Under<Rigidbody>(c); }
+        static bool Moves(Collider c) { return Under<Rigidbody>(c) || Under<CharacterController>(c); }
         /// <summary>The top of the highest still box that a collider has come down into, its bottom at most step under that top before: what holds it up.</summary>
         internal static float? Support(Collider c, float bottomBefore, float step)
         {
