@@ -79,16 +79,21 @@ static class Build
 
 /// <summary>
 /// The motion that a placeholder clip stands for: while the clip plays on Source, this object
-/// moves by Offset from where it rests (a club swung forward, say).
+/// moves by Offset from where it rests and turns by Turn (a club swung forward, say).
 /// </summary>
 public class ClipMotion : MonoBehaviour
 {
     public Animation Source;
     public string Clip;
-    public Vector3 Offset;
+    public Vector3 Offset, Turn;
     Vector3 _rest;
 
     void Start() { _rest = transform.localPosition; }
 
-    void LateUpdate() { transform.localPosition = _rest + (Source.IsPlaying(Clip) ? Offset : Vector3.zero); }
+    void LateUpdate()
+    {
+        bool playing = Source.IsPlaying(Clip);
+        transform.localPosition = _rest + (playing ? Offset : Vector3.zero);
+        transform.localRotation = Quaternion.Euler(playing ? Turn : Vector3.zero);
+    }
 }

@@ -167,15 +167,16 @@ static class GameScene
         animation.PlayerFirstPersonGameObject = Obj("PlayerFirstPerson", hero);
         Anim(animation.PlayerFirstPersonGameObject, PlayerClips);
         animation.HandsGameObject = Obj("Hands", animation.PlayerFirstPersonGameObject);
-        animation.HandsGameObject.transform.localPosition = new Vector3(0, 1.7f, 0.6f);
+        animation.HandsGameObject.transform.localPosition = new Vector3(0, 1.7f, 0);  // 0.6 ahead of the eye
         ClipMotion swing = animation.HandsGameObject.AddComponent<ClipMotion>();
         swing.Source = animation.PlayerFirstPersonGameObject.GetComponent<Animation>();
         swing.Clip = "club_hit_front";
-        swing.Offset = new Vector3(0, -0.8f, 1);
+        swing.Offset = new Vector3(0, -0.8f, 1.5f);
+        swing.Turn = new Vector3(90, 0, 0);  // the upright club comes down to point ahead
         animation.LeftHandGameObject = Obj("LeftHand", animation.HandsGameObject);
         animation.RightHandGameObject = Obj("RightHand", animation.HandsGameObject);
-        animation.LeftHandGameObject.transform.localPosition = new Vector3(-0.3f, 0, 0);
-        animation.RightHandGameObject.transform.localPosition = new Vector3(0.3f, 0, 0);
+        animation.LeftHandGameObject.transform.localPosition = new Vector3(-0.15f, 0, 0);
+        animation.RightHandGameObject.transform.localPosition = new Vector3(0.15f, 0, 0);
         animation.LeftHandGameObject.AddComponent<SinusidalMovement>().player = character;
         AlignTargetInLine bowString = Add<AlignTargetInLine>("BowString", animation.HandsGameObject);
         bowString.Joint0 = animation.LeftHandGameObject.transform;
@@ -507,8 +508,8 @@ static class GameScene
         detector.layer = 2;
         BoxCollider area = detector.AddComponent<BoxCollider>();
         area.isTrigger = true;
-        area.size = new Vector3(4, 2, 8);
-        area.center = new Vector3(0, 1, 3);
+        area.size = new Vector3(4, 7, 8);  // up to a player standing on a log at its highest (4 up)
+        area.center = new Vector3(0, 3.5f, 3);
         detector.AddComponent<BridgeDetector>().Delegate = player;
         return bridge;
     }

@@ -31,8 +31,11 @@ public class CombatTests
         Assert.Equal(100f, raptor.DinoAIController._health);
         Assert.Equal(1, Count(InventoryItemType.Spear));
 
+        // Met from the north-east, it stands biting south-west of the player, the crosshair on its middle.
+        Vector3 flank = raptor.transform.position + new Vector3(11, 0, 11);
+        WalkTo(run, () => flank, 1);
         Meet(run, raptor);
-        LookDown(run, 30);
+        Aim(run, raptor.transform.position + new Vector3(0, 0.5f, 0));
         run.Do("press AttackButton", "wait 1.5");
         Assert.Equal(76f, raptor.DinoAIController._health);
         Assert.Contains("bar VelociraptorHealthBar = 0.76", run.Screen);

@@ -79,15 +79,15 @@ public class FinalLevelTests
     [Fact]
     public void KillingTheCaveManWinsAndSavesTheGameAsComplete()
     {
-        using HostRun run = StartLevel(5);
+        using HostRun run = StartLevel(5, 1, 0, 0, 0, 0, 1, 0, 0, 2);
+        Use(run, InventoryItemType.RageBroadHeadTipArrow);
         Climb(run);
         EvilCaveManController caveman = CaveMan;
         for (int i = 0; i < 10 && State != EvilCaveManAIState.ShortRangeAttack; i++) run.Do("wait 0.5");
-        TurnTo(run, caveman.transform.position);
-        run.Do("press AttackButton", "wait 0.5");
-        Assert.Contains("bar EvilCaveManHealthBar = 0.9", run.Screen);
-        Club(run, caveman.transform, () => !CaveMan || State == EvilCaveManAIState.Dead);
-        run.Do("wait 5");
+        Aim(run, caveman.transform.position - new Vector3(0, 0.2f, 0));
+        run.Do("press AttackButton", "wait 1");
+        Assert.Contains("bar EvilCaveManHealthBar = 0.4", run.Screen);
+        run.Do("press AttackButton", "wait 5");
         Assert.Contains("button WinnerMenuButton", run.Screen);
         Assert.Contains("music GameComplete", run.Screen);
         Assert.Equal(5, PersistenceManager.LoadGameState().LevelCompleted);
@@ -188,8 +188,15 @@ public class WaterAndBridgeTests
         {
             run.Do("wait 0.25");
             heights.Add(Hero.position.y);
+            string screen = run.Screen;
+            Assert.Contains("button JumpButton", screen);
+            Assert.DoesNotContain("AttackButton", screen);
+            Assert.DoesNotContain("InventoryButton", screen);
         }
         Assert.True(heights.Max() > 3, "rose with the log: " + string.Join(" ", heights));
         Assert.True(heights.Last() < heights.Max() - 2, "sank with it: " + string.Join(" ", heights));
+        float y = Hero.position.y;
+        run.Do("press JumpButton", "wait 0.2");
+        Assert.True(Hero.position.y > y + 0.5f, "jumped from the log, still 2 up: " + Hero.position.y + " " + log.position.y);
     }
 }

@@ -36,7 +36,7 @@ public class HuntTests
     [Fact]
     public void StegosaurusLetsThePlayerBeUntilHurtThenBites()
     {
-        using HostRun run = StartLevel(1, 1, 0, 0, 0, 0, 1, 0, 0, 1);
+        using HostRun run = StartLevel(1, 1, 0, 0, 0, 0, 1, 0, 0, 2);
         Use(run, InventoryItemType.RageBroadHeadTipArrow);
         DinosaurController stego = Nearest(DinosaurType.Stegosaurus);
         WalkTo(run, () => stego.transform.position, 5);

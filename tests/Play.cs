@@ -77,6 +77,17 @@ public static class Play
         if (Math.Abs(px) >= 15) run.Do(string.Format(CultureInfo.InvariantCulture, "drag 568 400 568 {0:0} 0.5", 400 - px));
     }
 
+    /// <summary>Swipes the view round and down until the crosshair, the middle of the view, lies on a point.</summary>
+    public static void Aim(HostRun run, Vector3 point)
+    {
+        TurnTo(run, point);
+        for (int i = 0; i < 3; i++)  // the eye swings with the view
+        {
+            Vector3 to = point - Camera.main.transform.position;
+            LookDown(run, (float)(Math.Atan2(-to.y, Math.Sqrt(to.x * to.x + to.z * to.z)) * 180 / Math.PI));
+        }
+    }
+
     /// <summary>Walks with the dpad toward a point, steering on the way, until it is within the distance or he is dead.</summary>
     public static void WalkTo(HostRun run, Func<Vector3> point, float within)
     {

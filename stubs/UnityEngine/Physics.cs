@@ -1,5 +1,5 @@
-// Stand-in for Unity's physics and navigation, done plainly: colliders are axis-aligned boxes in
-// world space (rotation ignored), a flat ground plane at y = 0 stands in for the terrain (still boxes
+// Stand-in for Unity's physics and navigation, done plainly: colliders are boxes (a box collider
+// turns with its object; spheres and character controllers stay upright), a flat ground plane at y = 0 stands in for the terrain (still boxes
 // hold a character controller or a body up from above, nothing blocks it sideways), and a
 // NavMeshAgent walks straight toward its destination on that plane.
 using System;
@@ -19,15 +19,38 @@ namespace UnityEngine
         internal virtual Vector3 LocalExtents { get { return new Vector3(0.5f, 0.5f, 0.5f); } }
         internal Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
         internal float Bottom { get { return WorldCenter.y - WorldExtents.y; } }
-        internal Vector3 WorldExtents
+        /// <summary>The box's own axes in the world.</summary>
+        internal virtual Vector3[] Axes { get { return new[] { Vector3.right, Vector3.up, Vector3.forward }; } }
+        /// <summary>Half the box's size along its own axes, in world units.</summary>
+        internal Vector3 HalfSize
         {
             get { Vector3 s = transform.lossyScale, e = LocalExtents; return new Vector3(Math.Abs(e.x * s.x), Math.Abs(e.y * s.y), Math.Abs(e.z * s.z)); }
+        }
+        internal Box Box { get { return new Box(this); } }
+        /// <summary>Half the size of the world-aligned box around it.</summary>
+        internal Vector3 WorldExtents { get { return Box.Around; } }
+    }
+    /// <summary>A collider's box as it stands: its centre, its own axes, half its size along them and the world-aligned box around it.</summary>
+    internal readonly struct Box
+    {
+        public readonly Vector3 Center, Half, Around;
+        public readonly Vector3[] Axes;
+        public Box(Collider c)
+        {
+            Center = c.WorldCenter; Axes = c.Axes; Half = c.HalfSize; Around = Vector3.zero;
+            Around = new Vector3(Reach(Vector3.right), Reach(Vector3.up), Reach(Vector3.forward));
+        }
+        /// <summary>How far the box reaches from its centre along a direction (times the direction's length).</summary>
+        public float Reach(Vector3 d)
+        {
+            return Half.x * Math.Abs(Vector3.Dot(Axes[0], d)) + Half.y * Math.Abs(Vector3.Dot(Axes[1], d)) + Half.z * Math.Abs(Vector3.Dot(Axes[2], d));
         }
     }
     public class BoxCollider : Collider
     {
         public Vector3 size = Vector3.one;
         internal override Vector3 LocalExtents { get { return size / 2; } }
+        internal override Vector3[] Axes { get { return new[] { transform.right, transform.up, transform.forward }; } }
     }
     public class SphereCollider : Collider
     {
@@ -146,12 +169,26 @@ namespace UnityEngine
         }
         static IEnumerable<Collider> Colliders()
         {
-            return Engine.Live().Where(g => g.active).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed).ToList();
+            return Engine.Live().Where(g => g.active).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed && Detects(c)).ToList();
         }
-        static bool Overlap(Collider a, Collider b)
+        /// <summary>A collider whose rigidbody (its own or the nearest above it) has collision detection off takes no part.</summary>
+        static bool Detects(Collider c)
         {
-            Vector3 d = a.WorldCenter - b.WorldCenter, e = a.WorldExtents + b.WorldExtents;
-            return Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y && Math.Abs(d.z) <= e.z;
+            for (Transform t = c.transform; t != null; t = t.parent)
+            {
+                Rigidbody body = t.gameObject.GetComponent<Rigidbody>();
+                if (body != null) return body.detectCollisions;
+            }
+            return true;
+        }
+        /// <summary>Two boxes overlap unless some axis (one of either box's, or a cross of two) parts them.</summary>
+        static bool Overlap(Box a, Box b)
+        {
+            Vector3 d = a.Center - b.Center, e = a.Around + b.Around;
+            if (Math.Abs(d.x) > e.x || Math.Abs(d.y) > e.y || Math.Abs(d.z) > e.z) return false;
+            Vector3[] mine = a.Axes, theirs = b.Axes;
+            IEnumerable<Vector3> axes = mine.Concat(theirs).Concat(mine.SelectMany(u => theirs.Select(v => Vector3.Cross(u, v))));
+            return axes.All(x => Math.Abs(Vector3.Dot(d, x)) <= a.Reach(x) + b.Reach(x) + 1e-5f);
         }
         static bool Ignored(Collider a, Collider b) { return ignored.Contains((a, b)) || ignored.Contains((b, a)); }
         /// <summary>Whether the collider's object, or one it hangs under, holds a T.</summary>
@@ -177,7 +214,8 @@ namespace UnityEngine
         }
         internal static IEnumerable<Collider> Overlapping(Collider c)
         {
-            return Colliders().Where(o => o.gameObject != c.gameObject && !Ignored(c, o) && Overlap(c, o));
+            Box box = c.Box;
+            return Colliders().Where(o => o.gameObject != c.gameObject && !Ignored(c, o) && Overlap(box, o.Box));
         }
 
         public static void IgnoreCollision(Collider a, Collider b, bool ignore)
@@ -195,12 +233,13 @@ namespace UnityEngine
                 if (agent != null && agent.enabled) agent.Tick(dt);
             }
             List<Collider> list = Colliders().ToList();
+            Box[] boxes = list.Select(c => c.Box).ToArray();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < list.Count; i++)
                 for (int j = i + 1; j < list.Count; j++)
                 {
                     Collider a = list[i], b = list[j];
-                    if (a.gameObject == b.gameObject || !(Moves(a) || Moves(b)) || Ignored(a, b) || !Overlap(a, b)) continue;
+                    if (a.gameObject == b.gameObject || !Overlap(boxes[i], boxes[j]) || !(Moves(a) || Moves(b)) || Ignored(a, b)) continue;
                     if (!a.isTrigger && !b.isTrigger && !(Body(a) || Body(b))) continue;
                     now.Add((a, b));
                 }
@@ -239,10 +278,13 @@ namespace UnityEngine
             bool found = false;
             foreach (Collider c in Colliders())
             {
-                Vector3 min = c.WorldCenter - c.WorldExtents, max = c.WorldCenter + c.WorldExtents, o = ray.origin;
+                // The ray in the box's own frame, about its centre.
+                Vector3[] a = c.Axes;
+                Vector3 max = c.HalfSize, min = -max, from = ray.origin - c.WorldCenter, to = ray.direction;
+                Vector3 o = new Vector3(Vector3.Dot(from, a[0]), Vector3.Dot(from, a[1]), Vector3.Dot(from, a[2]));
                 bool inside = o.x > min.x && o.x < max.x && o.y > min.y && o.y < max.y && o.z > min.z && o.z < max.z;
                 if ((layerMask & (1 << c.gameObject.layer)) == 0 || inside) continue;
-                float t = Intersect(ray, min, max);
+                float t = Intersect(new Ray(o, new Vector3(Vector3.Dot(to, a[0]), Vector3.Dot(to, a[1]), Vector3.Dot(to, a[2]))), min, max);
                 if (t < 0 || t > best) continue;
                 best = t; found = true;
                 hitInfo = new RaycastHit { collider = c, distance = t, point = ray.GetPoint(t), normal = -ray.direction };
