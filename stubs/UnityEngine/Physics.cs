@@ -1,7 +1,8 @@
 // Stand-in for Unity's physics and navigation, done plainly: colliders are boxes (a box collider
-// turns with its object; spheres and character controllers stay upright), a flat ground plane at y = 0 stands in for the terrain (still boxes
-// hold a character controller or a body up from above, nothing blocks it sideways), and a
-// NavMeshAgent walks straight toward its destination on that plane.
+// turns with its object; spheres and character controllers stay upright), a flat ground plane at
+// y = 0 stands in for the terrain (still boxes hold a character controller or a body up from above,
+// nothing blocks it sideways), and a NavMeshAgent walks straight toward its destination on that
+// plane.
 using System;
 using System.Collections.Generic;
 using System.Linq;
