@@ -173,15 +173,7 @@ namespace UnityEngine
             return Engine.Live().Where(g => g.active).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed && Detects(c)).ToList();
         }
         /// <summary>A collider whose rigidbody (its own or the nearest above it) has collision detection off takes no part.</summary>
-        static bool Detects(Collider c)
-        {
-            for (Transform t = c.transform; t != null; t = t.parent)
-            {
-                Rigidbody body = t.gameObject.GetComponent<Rigidbody>();
-                if (body != null) return body.detectCollisions;
-            }
-            return true;
-        }
+        static bool Detects(Collider c) { return Nearest<Rigidbody>(c)?.detectCollisions ?? true; }
         /// <summary>Two boxes overlap unless some axis (one of either box's, or a cross of two) parts them.</summary>
         static bool Overlap(Box a, Box b)
         {
@@ -192,13 +184,18 @@ namespace UnityEngine
             return axes.All(x => Math.Abs(Vector3.Dot(d, x)) <= a.Reach(x) + b.Reach(x) + 1e-5f);
         }
         static bool Ignored(Collider a, Collider b) { return ignored.Contains((a, b)) || ignored.Contains((b, a)); }
-        /// <summary>Whether the collider's object, or one it hangs under, holds a T.</summary>
-        static bool Under<T>(Collider c) where T : Component
+        /// <summary>The T on the collider's object, or else on the nearest one it hangs under.</summary>
+        static T Nearest<T>(Collider c) where T : Component
         {
             for (Transform t = c.transform; t != null; t = t.parent)
-                if (t.gameObject.GetComponent<T>() != null) return true;
-            return false;
+            {
+                T found = t.gameObject.GetComponent<T>();
+                if (found != null) return found;
+            }
+            return null;
         }
+        /// <summary>Whether the collider's object, or one it hangs under, holds a T.</summary>
+        static bool Under<T>(Collider c) where T : Component { return Nearest<T>(c) != null; }
         /// <summary>Collision messages need a rigidbody on one side, as in Unity.</summary>
         static bool Body(Collider c) { return Under<Rigidbody>(c); }
         static bool Moves(Collider c) { return Under<Rigidbody>(c) || Under<CharacterController>(c); }
@@ -280,8 +277,9 @@ namespace UnityEngine
             foreach (Collider c in Colliders())
             {
                 // The ray in the box's own frame, about its centre.
-                Vector3[] a = c.Axes;
-                Vector3 max = c.HalfSize, min = -max, from = ray.origin - c.WorldCenter, to = ray.direction;
+                Box box = c.Box;
+                Vector3[] a = box.Axes;
+                Vector3 max = box.Half, min = -max, from = ray.origin - box.Center, to = ray.direction;
                 Vector3 o = new Vector3(Vector3.Dot(from, a[0]), Vector3.Dot(from, a[1]), Vector3.Dot(from, a[2]));
                 bool inside = o.x > min.x && o.x < max.x && o.y > min.y && o.y < max.y && o.z > min.z && o.z < max.z;
                 if ((layerMask & (1 << c.gameObject.layer)) == 0 || inside) continue;
