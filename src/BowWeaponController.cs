@@ -280,6 +280,7 @@ public class BowWeaponController: WeaponController {
 		if( _currentWeaponGameObject != null ) {
 			_currentWeaponGameObject.transform.parent = null;
 			DeleteArrowFromPool(_currentWeaponGameObject.GetComponent<ProjectileController>(), _currentArrowType);
+			SetCurrentWeaponForUse(null);
 		}
 	} 
 	
@@ -359,6 +360,9 @@ public class BowWeaponController: WeaponController {
 		if( weapon.active == false ) {
 			weapon.SetActiveRecursively(true);
 		}
+		// Clearing the held slot makes the next PrepareWeaponForUse draw a new arrow instead of
+		// reusing this one while it is drawn or in flight.
+		SetCurrentWeaponForUse(null);
 		
 		// raise the weapon use event
 		if( _weaponUseArgs == null ) { _weaponUseArgs = new WeaponUseEventArgs(); _weaponUseArgs.Weapon = InventoryItemType.Rock; }
@@ -369,10 +373,7 @@ public class BowWeaponController: WeaponController {
 		
 		yield return new UnityEngine.WaitForSeconds(_weaponTime);
 		
-		UnityEngine.GameObject projectileGameObject = _currentWeaponGameObject;
-		// Clearing the held slot makes the next PrepareWeaponForUse draw a new arrow instead of
-		// reusing this one while it is in flight.
-		SetCurrentWeaponForUse(null);
+		UnityEngine.GameObject projectileGameObject = weapon;
 		// Detached so the arrow flies in world space instead of following its parent.
 		projectileGameObject.transform.parent = null;
 		
@@ -390,7 +391,7 @@ public class BowWeaponController: WeaponController {
 			}
 		}
 		
-		UnityEngine.TrailRenderer projectileTrailRenderer = _currentWeaponGameObject.GetComponentInChildren<UnityEngine.TrailRenderer>();
+		UnityEngine.TrailRenderer projectileTrailRenderer = projectileGameObject.GetComponentInChildren<UnityEngine.TrailRenderer>();
 		if( projectileTrailRenderer != null ) {
 			projectileTrailRenderer.enabled = true;
 		}

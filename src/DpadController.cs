@@ -173,6 +173,13 @@ public class DpadController : MonoBehaviour
                                                                     (_clampedOffset * DPAD_MAXIMUM_DISTANCE);
                         Delegate.OnPlayerMoved(_playerMovedArgs);
                     }
+
+                    // The latched finger has lifted: free the latch for the next finger on the pad.
+                    if (_touch.phase == TouchPhase.Ended)
+                    {
+                        ResetTouchInfo();
+                        DpadJoyStick.transform.localPosition = _initialDpadJoyStickPosition;
+                    }
                 }
             }
         }

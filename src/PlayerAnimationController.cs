@@ -218,12 +218,13 @@ public class PlayerAnimationController : MonoBehaviour
         if(SpearGameObject != null)
             SpearGameObject.active = false;
         if(RageArrowGameObject != null)
-            RageArrowGameObject.active = false;
+            RageArrowGameObject.SetActiveRecursively(false);
         if(RageBroadHeadTipArrowGameObject != null)
-            RageBroadHeadTipArrowGameObject.active = false;
+            RageBroadHeadTipArrowGameObject.SetActiveRecursively(false);
         if(RagePremiumFireTipGameObject != null)
             RagePremiumFireTipGameObject.SetActiveRecursively(false);
-        StartCoroutine(_SwitchToWeapon(weapon));
+        StopCoroutine("_SwitchToWeapon");
+        StartCoroutine("_SwitchToWeapon", weapon);
 		if(PlayerFirstPersonGameObject.transform.localPosition.y != _defaultYHeight)
         {
 			PlayerFirstPersonGameObject.transform.localPosition = new Vector3(PlayerFirstPersonGameObject.transform.localPosition.x,_defaultYHeight, PlayerFirstPersonGameObject.transform.localPosition.z);

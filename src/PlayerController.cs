@@ -275,8 +275,8 @@ public class PlayerController : MonoBehaviour {
 				if (_playerCurrentStaus == PlayerStatus.None || _playerCurrentStaus == PlayerStatus.Walking || _playerCurrentStaus == PlayerStatus.Runnig)
 				{
 					_playerCurrentStaus = PlayerStatus.Jogging;					
+                    PlayerAudioController.StopSound();
 				}
-                PlayerAudioController.StopSound();
 				PlayerAudioController.PlayerAudioSource.pitch = 1f;
 
 				if (!PlayerAudioController.PlayerAudioSource.isPlaying)

@@ -104,8 +104,11 @@ public class RockWeaponController : WeaponController
 		ArrayList arrRemove = new ArrayList(5);
 		Object objTemp = new Object();
 		
-		// Destroys every object tagged Weapons whose ProjectileController is rock-typed, then
-		// empties both lists so neither keeps destroyed rocks.
+		// Destroys the pooled rocks (the idle ones are inactive, which the tag search misses) and
+		// every object tagged Weapons whose ProjectileController is rock-typed, then empties both
+		// lists so neither keeps destroyed rocks.
+		foreach (Object objIn in _runningObjects) { Destroy(objIn); }
+		foreach (Object objIn in _availableObjects) { Destroy(objIn); }
 		GameObject [] arrWeaponsTemp = GameObject.FindGameObjectsWithTag("Weapons");
 		ProjectileController projCtr;
 		foreach (GameObject objIn in arrWeaponsTemp)
@@ -146,13 +149,14 @@ public class RockWeaponController : WeaponController
 
     public override void UnPrepareWeaponAfterUse()
     {
-        // this method is called when the ProjectileController experiences a collision with
-        // another object in the universe. as a result, we will un-parent our weapon, making sure
-        // it does not track the player's position anymore
+        // this method is called when the player puts the weapon away (PlayerController.SwitchToWeapon).
+        // as a result, we will un-parent the rock in hand, making sure it does not track the player's
+        // position anymore, and return it to the pool
         if (_currentWeaponGameObject != null)
         {
             _currentWeaponGameObject.transform.parent = null;
 			DeleteRockFromPool(_currentWeaponGameObject);
+            _currentWeaponGameObject = null;
         }
     }
 

@@ -144,6 +144,7 @@ public class SpearWeaponController : WeaponController
         {
             _currentWeaponGameObject.transform.parent = null;
             DeleteSpearFromPool(_currentWeaponGameObject);
+            _currentWeaponGameObject = null;
         }
     }
 

@@ -30,7 +30,7 @@ public class UIActionBtn : UIButton
 			// the button is now inactive, yet this OnInput() is still getting called.
 			if( repeat )
 				UIManager.instance.RayActive = controlState == CONTROL_STATE.ACTIVE ?
-					UIManager.RAY_ACTIVE_STATE.Active : UIManager.RAY_ACTIVE_STATE.Normal;
+					UIManager.RAY_ACTIVE_STATE.Active : UIManager.instance.RayActive;
 			// Not in repeat mode; pause the ray when the input event is the one that invokes the button.
 			else if ( ptr.evt == whenToInvoke )
 			{

@@ -17,10 +17,13 @@ public class CombatTests
     [Fact]
     public void RangedWeaponsHurtUseUpTheirAmmunitionAndGiveWay()
     {
-        using HostRun run = StartLevel(1, 1, 1, 2, 0, 0, 1, 2);
+        using HostRun run = ToStory(1, 1, 1, 2, 0, 0, 1, 2);
+        run.Do("press StoryCloseButton", "wait 0.1");
         DinosaurController raptor = Raptor;
         float eye = Camera.main.transform.position.y;
-        Use(run, InventoryItemType.Spear);
+        Use(run, InventoryItemType.Spear);  // at once, while the club the start hands him still comes up
+        Transform hand = ((PlayerAnimationController)Object.FindObjectOfType(typeof(PlayerAnimationController))).RightHandGameObject.transform;
+        Assert.Equal(new[] { "SpearProjectile(Clone)" }, hand.Cast<Transform>().Where(t => t.gameObject.active).Select(t => t.name));
         Assert.Contains("sprite CrossHair", run.Screen);
         Assert.Equal(eye, Camera.main.transform.position.y);
         TurnTo(run, raptor.transform.position);
@@ -48,7 +51,6 @@ public class CombatTests
         Assert.Equal(60f, raptor.DinoAIController._health);
 
         Use(run, InventoryItemType.RageArrow);
-        Transform hand = GameObject.Find("RightHand").transform;
         Transform spare = hand.gameObject.GetComponentsInChildren<ProjectileController>().Single().transform;
         run.Do("wait 1");
         Assert.InRange(spare.position.y - hand.position.y, -0.2f, 0.2f);

@@ -12,12 +12,20 @@ public static class Play
     /// <summary>From the splash into the given level, with the inventory counts given (Club, Rock, Spear, ... in order).</summary>
     public static HostRun StartLevel(int level, params int[] counts)
     {
+        HostRun run = ToStory(level, counts);
+        run.Do("press StoryCloseButton", "wait 1.5");
+        return run;
+    }
+
+    /// <summary>From the splash to the given level's story, with the inventory counts given.</summary>
+    public static HostRun ToStory(int level, params int[] counts)
+    {
         HostRun run = new HostRun();
         GameState saved = PersistenceManager.LoadGameState();
         saved.LevelCompleted = level - 1;
         for (int i = 0; i < counts.Length; i++) saved.Inventory[i].Count = counts[i];
         PersistenceManager.SaveGameState(saved);
-        run.Do("wait 5", "press PlayButton", "wait 2.5", "press StoryCloseButton", "wait 1.5");
+        run.Do("wait 5", "press PlayButton", "wait 2.5");
         return run;
     }
 

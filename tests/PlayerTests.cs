@@ -33,6 +33,23 @@ public class PlayerTests
         Assert.InRange(hero.transform.eulerAngles.y, 25, 29);
         run.Do("drag 100 100 100 140 1", "wait 0.5");
         Assert.True(hero.transform.position.x > 1, "moved along the new heading: " + hero.transform.position);
+
+        // Speeding up, the run sound plays on rather than starting again each frame.
+        AudioSource steps = ((PlayerController)Object.FindObjectOfType(typeof(PlayerController))).PlayerAudioController.PlayerAudioSource;
+        Input.AddFinger(new Vector2(100, 100), new Vector2(100, 140), 45);
+        float[] times = Enumerable.Range(0, 45).Select(i => { run.Do("wait 0.03"); return steps.isPlaying && steps.clip.name == "Run" ? steps.time : -1; }).ToArray();
+        Assert.DoesNotContain(Enumerable.Range(1, 44), i => times[i] >= 0 && times[i] == times[i - 1]);
+        run.Do("wait 1");
+
+        // With a finger resting on the view, the one on the pad lifts and comes again: the pad still answers.
+        Input.AddFinger(new Vector2(700, 300), new Vector2(700, 300), 60);
+        Input.AddFinger(new Vector2(100, 100), new Vector2(100, 130), 15);
+        run.Do("wait 0.7");
+        Vector3 lifted = hero.transform.position;
+        Input.AddFinger(new Vector2(100, 100), new Vector2(100, 130), 15);
+        run.Do("wait 0.7");
+        Assert.True(Vector3.Distance(lifted, hero.transform.position) > 1, "moved again: " + hero.transform.position);
+        run.Do("wait 1");
         run.Do("drag 600 200 600 300 1");
         Assert.InRange(UnityEngine.Camera.main.transform.forward.y, 0.2f, 0.25f);
         run.Do("drag 600 100 600 600 1");
