@@ -15,7 +15,7 @@ static class GameScene
     static readonly (DinosaurType type, int count)[][] Levels =
     {
         new[] { (DinosaurType.Compsognathus, 2), (DinosaurType.Velociraptor, 3), (DinosaurType.Stegosaurus, 2) },
-        new[] { (DinosaurType.TRex, 2), (DinosaurType.Stegosaurus, 2), (DinosaurType.Velociraptor, 4), (DinosaurType.Pterodactyl, 1), (DinosaurType.Compsognathus, 2) },
+        new[] { (DinosaurType.Pterodactyl, 1), (DinosaurType.TRex, 2), (DinosaurType.Stegosaurus, 2), (DinosaurType.Velociraptor, 4), (DinosaurType.Compsognathus, 2) },
         new[] { (DinosaurType.TRex, 5), (DinosaurType.Stegosaurus, 4), (DinosaurType.Pterodactyl, 2), (DinosaurType.Velociraptor, 4) },
         new[] { (DinosaurType.TRex, 8), (DinosaurType.Stegosaurus, 5), (DinosaurType.Pterodactyl, 3), (DinosaurType.Velociraptor, 7) },
         new[] { (DinosaurType.Velociraptor, 2), (DinosaurType.Compsognathus, 2) },

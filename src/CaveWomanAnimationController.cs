@@ -37,7 +37,7 @@ public class CaveWomanAnimationController : MonoBehaviour
 
         ragDollRootBone.RagdollRootBone.AddForce(_caveWomanRagdollGameObject.transform.right * 15.0f, ForceMode.Impulse);
 
-        StartCoroutine("DestroyRagdoll", 30);
+        StartCoroutine("DestroyRagdoll", 30f);
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ public class CaveWomanPlayerDetector : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (this.Delegate != null)
+        if (other.tag == "Hero" && this.Delegate != null)
         {
             this.Delegate.NotifyPlayerDetectionEnded();
         }

@@ -148,7 +148,7 @@ public class CompsognathusDinosaurAnimationController : DinosaurAnimationControl
             RagdollRoot ragDollRootBone = (RagdollRoot)RagdollInstance.GetComponent(typeof(RagdollRoot));
 
             StartCoroutine("Freeze");
-            StartCoroutine("DestroyRagdoll", 30);
+            StartCoroutine("DestroyRagdoll", 30f);
         }
     }
 }

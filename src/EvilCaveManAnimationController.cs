@@ -57,7 +57,7 @@ public class EvilCaveManAnimationController : MonoBehaviour {
 			_evilCaveManRagdollGameObject.transform.right * 15f
 			, ForceMode.Impulse);
 		
-		StartCoroutine("DestroyRagdoll", 30);
+		StartCoroutine("DestroyRagdoll", 30f);
 	}
 	
 	public void Reset() {

@@ -27,6 +27,7 @@ public class EvilCaveManController : MonoBehaviour {
 		if (_audioController == null) {
 			_audioController = gameObject.GetComponent<EvilCavemanAudioController>();
 		}
+		_isAudioEnabled = _audioController != null;
 		_boulderController = gameObject.GetComponent<BoulderController>();
 		_boulderController.BoulderHit += new BoulderHitEventHandler(BoulderController_BoulderHit);
 		

@@ -10,7 +10,7 @@ public class EvilCaveManPlayerDetector : MonoBehaviour {
 	}
 	
 	void OnTriggerExit(Collider other) {
-		if (Delegate != null) {
+		if (other.tag == "Hero" && Delegate != null) {
 			Delegate.NotifyPlayerDetectionEnded();
 		}
 	}

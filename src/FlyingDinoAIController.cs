@@ -60,7 +60,7 @@ public class FlyingDinoAIController : DinosaurAIController
 		SightDistance = 3000f;
 		SmellDistance = 3000f; 
 		_pathDecider = Random.value;
-		PathName = "pteroPath1";
+		if( PathName == string.Empty ) PathName = "pteroPath1";
 		_path = iTweenPath.GetPath(PathName);
 		// The Agent stays off while flying; AIChaseStep turns it on only once the creature is
 		// close in height.
@@ -159,7 +159,7 @@ public class FlyingDinoAIController : DinosaurAIController
 		float distance = vectorFromPlayer.sqrMagnitude;
 		heightFromPlayer = vectorFromPlayer.y;
 		
-		if(distance < SightDistance)
+		if(distance < SightDistance * SightDistance)
 		{
 			// The view cone spans 180 degrees, half on each side of forward.
 			if(Mathf.Abs(Vector3.Angle(transform.forward, vectorFromPlayer)) <= kHalfFOVAngle) {

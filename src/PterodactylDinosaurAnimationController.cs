@@ -127,7 +127,7 @@ public class PterodactylDinosaurAnimationController : DinosaurAnimationControlle
             StartCoroutine("Freeze");
 
             // 30 is the delay in seconds before the ragdoll is destroyed.
-            StartCoroutine("DestroyRagdoll", 30);
+            StartCoroutine("DestroyRagdoll", 30f);
         }
     }
 

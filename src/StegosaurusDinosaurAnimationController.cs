@@ -117,7 +117,7 @@ public class StegosaurusDinosaurAnimationController : DinosaurAnimationControlle
             RagdollRoot rgdlRoot = (RagdollRoot)RagdollInstance.GetComponent (typeof(RagdollRoot));
             StartCoroutine("Freeze");
             
-            StartCoroutine ("DestroyRagdoll", 30);
+            StartCoroutine ("DestroyRagdoll", 30f);
         }
         
     }

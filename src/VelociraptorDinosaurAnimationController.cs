@@ -154,7 +154,7 @@ public class VelociraptorDinosaurAnimationController : DinosaurAnimationControll
             RagdollRoot ragdollRoot = (RagdollRoot) RagdollInstance.GetComponent(typeof (RagdollRoot));
             ragdollRoot.RagdollRootBone.AddForce(direction*20.0f, ForceMode.Impulse);
             StartCoroutine("Freeze");
-            StartCoroutine("DestroyRagdoll", 30);
+            StartCoroutine("DestroyRagdoll", 30f);
         }
     }
 

@@ -188,7 +188,6 @@ public class WalkingDinosaurAIController : DinosaurAIController
       switch (_state)
       {
         case DinosaurState.Idle:
-        case DinosaurState.Sense:
           if (_AITimerFired)
           {
             AIChangeState(_state, DinosaurState.Wander);
@@ -200,6 +199,7 @@ public class WalkingDinosaurAIController : DinosaurAIController
             AIChangeState(_state, DinosaurState.Idle);
           }
           break;
+        case DinosaurState.Sense:
         case DinosaurState.Chase:
           AIChangeState(_state, DinosaurState.Idle);
 

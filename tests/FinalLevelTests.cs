@@ -85,9 +85,12 @@ public class FinalLevelTests
         EvilCaveManController caveman = CaveMan;
         for (int i = 0; i < 10 && State != EvilCaveManAIState.ShortRangeAttack; i++) run.Do("wait 0.5");
         Aim(run, caveman.transform.position - new Vector3(0, 0.2f, 0));
+        AudioSource voice = caveman.GetComponent<EvilCavemanAudioController>().EvilCavemanAudioSource;
         run.Do("press AttackButton", "wait 1");
         Assert.Contains("bar EvilCaveManHealthBar = 0.4", run.Screen);
+        Assert.Equal("Hurt", voice.clip.name);
         run.Do("press AttackButton", "wait 5");
+        Assert.Equal("Death", voice.clip.name);
         Assert.Contains("button WinnerMenuButton", run.Screen);
         Assert.Contains("music GameComplete", run.Screen);
         Assert.Equal(5, PersistenceManager.LoadGameState().LevelCompleted);

@@ -48,26 +48,45 @@ public class HuntTests
     }
 
     [Fact]
-    public void PterodactylFliesItsPathUntilItSeesThePlayer()
+    public void VelociraptorSmellingThePlayerBehindItGivesUpOnceHeIsOutOfReach()
     {
-        using HostRun run = StartLevel(2);
-        DinosaurController ptero = Nearest(DinosaurType.Pterodactyl);
-        Vector3 start = ptero.transform.position;
-        run.Do("wait 2");
-        Vector3 later = ptero.transform.position;
-        Assert.Equal(DinosaurState.Fly, ptero.DinoAIController._state);
-        Assert.True(Vector3.Distance(start, later) > 1, start + " " + later);
-        Assert.InRange(later.y, 11, 13);
-        Assert.True(Mathf.Abs(later.x) > 59 || Mathf.Abs(later.z) > 59, "on the square path: " + later);
-        WalkTo(run, () => ptero.transform.position, 20);
+        using HostRun run = StartLevel(1);
+        DinosaurController raptor = Raptor;
+        WalkTo(run, () => raptor.transform.position - raptor.transform.forward * 8, 1);
+        run.Do("wait 0.5");
+        Assert.Equal(DinosaurState.Sense, raptor.DinoAIController._state);
+        WalkTo(run, () => raptor.transform.position + (Hero.position - raptor.transform.position).normalized * 15, 1);
         run.Do("wait 1");
-        Assert.Equal(DinosaurState.Chase, ptero.DinoAIController._state);
+        Assert.Equal(DinosaurState.Idle, raptor.DinoAIController._state);
+        run.Do("wait 5");
+        Assert.Equal(DinosaurState.Wander, raptor.DinoAIController._state);
     }
 
-    /// <summary>Walks up to the nearest T-Rex and stands until it has eaten the player; the failure screen follows.</summary>
+    [Fact]
+    public void PterodactylFliesItsPathUntilItSeesThePlayer()
+    {
+        using HostRun run = ToStory(2);
+        run.Do("press StoryCloseButton", "wait 0.03");
+        DinosaurController ptero = Nearest(DinosaurType.Pterodactyl);
+        Vector3 seenFrom = ptero.transform.position;
+        for (int i = 0; i < 300 && ptero.DinoAIController._state == DinosaurState.Fly; i++)
+        {
+            seenFrom = ptero.transform.position;
+            Assert.InRange(seenFrom.y, 11, 13);
+            Assert.True(Mathf.Abs(seenFrom.x) > 59 || Mathf.Abs(seenFrom.z) > 59, "on the square path: " + seenFrom);
+            run.Do("wait 0.03");
+        }
+        Assert.Equal(DinosaurState.Chase, ptero.DinoAIController._state);
+        Assert.True(Distance(seenFrom) > 55, "seen from afar: " + seenFrom);
+        run.Do("wait 2");
+        Assert.True(Distance(ptero.transform.position) < 20, "came at him: " + ptero.transform.position);
+    }
+
+    /// <summary>Walks into the view of the nearest T-Rex and stands while it comes to eat him; the failure screen follows.</summary>
     static void Die(HostRun run)
     {
-        Meet(run, Nearest(DinosaurType.TRex));
+        DinosaurController trex = Nearest(DinosaurType.TRex);
+        WalkTo(run, () => trex.transform.position + trex.transform.forward * 8, 1);
         for (int i = 0; i < 30 && Game.GameState.Health > 0; i++) run.Do("wait 1");
         run.Do("wait 4");
         Assert.Contains("button FailureRestartButton", run.Screen);
