@@ -21,7 +21,7 @@ public class AnimationPreviewController : MonoBehaviour
         _animationComponent = Target.GetComponent<Animation>();
 		if (_animationComponent == null)
 		{
-			_animationComponent = GetComponentInChildren<Animation>();
+			_animationComponent = Target.GetComponentInChildren<Animation>();
 		}
 
         _numAnimations = 0;

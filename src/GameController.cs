@@ -417,11 +417,11 @@ public class GameController : MonoBehaviour {
                 dc.DinoAIController.DisableAI();
             }
             this.GameState.CumulativeLevelStats.NumberOfKills += _noOfKillsInCurrentLevel;
-            _noOfKillsInCurrentLevel = 0;
             this.GameState.LevelCompleted++;
             this.GameState.DinoBonesCurrentLevel = 0f;
             this.GameState.GoalPercentage = 0f;
             this.UpdateStats();
+            _noOfKillsInCurrentLevel = 0;
             _hudController.HideHUD();
             _hudController.HideButtons();
             _inputController.Disable();
@@ -899,7 +899,10 @@ public class GameController : MonoBehaviour {
             ShowWeapon();
         }
 
-        _hudController.ShowInventory();
+        if (!_playerController.IsBridgeModeActive)
+        {
+            _hudController.ShowInventory();
+        }
 	}
 
 	public void PlayerController_PlayerDead (object sender, EventArgs eventArgs)
@@ -1222,6 +1225,8 @@ public class GameController : MonoBehaviour {
         _playerController.PlayerGameObject.GetComponent<CharacterController>().detectCollisions = true;
         _gameCameraController.SwitchToMode (CameraViewType.FirstPerson, true);
         _playerController.SwitchToFirstPerson();
+        // A kill that completed the level leaves input and buttons off for the next story.
+        if (this.GameState.DinoBonesCurrentLevel == 0f) yield break;
         _inputController.Enable();
 		_hudController.DisplayAttackButton();;
 		_hudController.EnableAttackButton();
@@ -1273,6 +1278,7 @@ public class GameController : MonoBehaviour {
         _noOfHits = 0;
         _noOfTries = 0;
         _accuracy = 0;
+        _noOfKillsInCurrentLevel = 0;
 	}
 
     private void SetSfxVolume()
@@ -1442,7 +1448,7 @@ public class GameController : MonoBehaviour {
 
     private void CalculateKillPercentage()
     {
-        var currentKillPercent = ((float)this.GameState.CumulativeLevelStats.NumberOfKills / (float)_noOfDinosInCurrentLevel) * 100;
+        var currentKillPercent = ((float)_noOfKillsInCurrentLevel / (float)_noOfDinosInCurrentLevel) * 100;
         
         if (this.GameState.LevelCompleted == 1)
         {

@@ -25,9 +25,10 @@ public class GameStatsController :MonoBehaviour {
 	float _stealthStep;
 	float _ratingsStep;
 	float _transitionTime;
+	float _stepTime;
 	float _levelsStep;
 	float _displayPoints;
-	int _displayKills;
+	float _displayKills;
 	int _displayTime;
 	float _displayAccuracy;
 	float _displayStealth;
@@ -96,9 +97,11 @@ public class GameStatsController :MonoBehaviour {
 	}
 
 	void Update () {
-		if (_isTransition && _transitionTime < STATSANIMTIME) {
+		// Ten steps a second, whatever the frame rate: the count takes STATSANIMTIME seconds.
+		if (_isTransition && _transitionTime < STATSANIMTIME && (_stepTime += Time.deltaTime) >= 0.1f) {
 			UpdateUIElements ();
 			_transitionTime+=0.1f;
+			_stepTime -= 0.1f;
 		}
 
 		if (_isTransition && _transitionTime >= STATSANIMTIME){
@@ -183,8 +186,8 @@ public class GameStatsController :MonoBehaviour {
 	}
 
 	void UpdateUIElements(){
-		_displayKills += (int)_killsStep;
-		int kills = _displayKills;
+		_displayKills += _killsStep;
+		int kills = (int)_displayKills;
 		KillsValue.Text = kills.ToString();
 		AccuracyValue.Text = string.Format("{0:0.#}",(_displayAccuracy += _accuracyStep))+"%";
 		StealthValue.Text = string.Format("{0:0.#}",(_displayStealth += _stealthStep))+"%";

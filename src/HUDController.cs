@@ -417,7 +417,7 @@ public class HUDController : MonoBehaviour {
                 SprayEffect.SetActiveRecursively(true );
                 _isSprayActive = true;
                 _sprayActiveTime = SPRAY_TIME_MAX;
-                breathMeter.Value = _sprayActiveTime;
+                InvisiSprayBar.Value = _sprayActiveTime / SPRAY_TIME_MAX;
             }
         }
 

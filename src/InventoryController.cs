@@ -185,6 +185,7 @@ public class InventoryController : MonoBehaviour {
     /// </summary>
     public void DisplayInventory()
     {
+        StopCoroutine("HideInventoryScreenWithDelay");
         RefreshInventory();
         _isScreenVisible = true;
         DimScreen.SetActiveRecursively(true);

@@ -145,6 +145,11 @@ using System.Collections;
     }
 
     public void DisplayStats() {
+        // Dropped first, so that a call after Start, or a second call, subscribes each handler once.
+        _settingsController.ScreenDismissed -= new ScreenDismissedEventHandler(ScreenDismissed);
+        _helpController.ScreenDismissed -= new ScreenDismissedEventHandler(ScreenDismissed);
+        _gameStatsController.ScreenDismissed -= new ScreenDismissedEventHandler(ScreenDismissed);
+        _menuController.MenuItemSelected -= new MenuItemSelectedEventHandler(MenuController_MenuItemSelected);
         _settingsController.ScreenDismissed += new ScreenDismissedEventHandler(ScreenDismissed);
         _helpController.ScreenDismissed += new ScreenDismissedEventHandler(ScreenDismissed);
         _gameStatsController.ScreenDismissed += new ScreenDismissedEventHandler(ScreenDismissed);

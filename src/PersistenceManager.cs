@@ -40,6 +40,7 @@ public class PersistenceManager
 			
 			UnityEngine.AndroidJavaObject settingsAccessHelper = new UnityEngine.AndroidJavaObject("com.belnovo.trexhunt.SettingsDataAccessHelper");
 			settingsAccessHelper.Call("saveGameSettings",ssettings);
+			settingsAccessHelper.Dispose();
 		}
 	}
 
@@ -50,6 +51,7 @@ public class PersistenceManager
 		
 		UnityEngine.AndroidJavaObject settingsAccessHelper = new UnityEngine.AndroidJavaObject("com.belnovo.trexhunt.SettingsDataAccessHelper");
 		string s =settingsAccessHelper.Call<string>("getGameSettings");
+		settingsAccessHelper.Dispose();
 		THGameSettings settings = LitJson.JsonMapper.ToObject<THGameSettings>(s);
 		
 		settingsData.MusicVolume = (float)settings.musicVolume;
@@ -102,6 +104,7 @@ public class PersistenceManager
 			
 		UnityEngine.AndroidJavaObject gameStateAccessHelper = new UnityEngine.AndroidJavaObject("com.belnovo.trexhunt.GameStateDataAccessHelper");
 		gameStateAccessHelper.Call("saveGameState",sgameState);
+		gameStateAccessHelper.Dispose();
 	}
 
 	public static GameState LoadGameState() 
@@ -112,6 +115,7 @@ public class PersistenceManager
 		
 		UnityEngine.AndroidJavaObject gameStateAccessHelper = new UnityEngine.AndroidJavaObject("com.belnovo.trexhunt.GameStateDataAccessHelper");
 		string s = gameStateAccessHelper.Call<string>("getGameState");
+		gameStateAccessHelper.Dispose();
 		THGameState thGameState = LitJson.JsonMapper.ToObject<THGameState>(s);
 		UnityEngine.Debug.Log("Received from JSON on UNITY Side:"+s.ToString());
 		gameState.LevelCompleted = thGameState.levelCompleted;

@@ -13,8 +13,8 @@ public class SeaSurfEffect : MonoBehaviour
     private Hashtable _waveToShoreArgs;
     private Hashtable _increaseAlphaArgs;
     
-    private static string _waveToShoreAnim = "waveToShore";
-    private static string _increaseAlphaAnim = "increaseAlphaAnim";
+    private string _waveToShoreAnim = "waveToShore";
+    private string _increaseAlphaAnim = "increaseAlphaAnim";
     /// <summary>
     /// White with zero alpha, the colour each fade-in starts from.
     /// </summary>

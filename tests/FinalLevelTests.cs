@@ -80,6 +80,8 @@ public class FinalLevelTests
     public void KillingTheCaveManWinsAndSavesTheGameAsComplete()
     {
         using HostRun run = StartLevel(5, 1, 0, 0, 0, 0, 1, 0, 0, 2);
+        Game.GameState.CumulativeLevelStats.NumberOfKills = 30;  // as four levels leave them
+        Game.GameState.CumulativeLevelStats.KillPercentage = 60;
         Use(run, InventoryItemType.RageBroadHeadTipArrow);
         Climb(run);
         EvilCaveManController caveman = CaveMan;
@@ -93,7 +95,9 @@ public class FinalLevelTests
         Assert.Equal("Death", voice.clip.name);
         Assert.Contains("button WinnerMenuButton", run.Screen);
         Assert.Contains("music GameComplete", run.Screen);
-        Assert.Equal(5, PersistenceManager.LoadGameState().LevelCompleted);
+        GameState saved = PersistenceManager.LoadGameState();
+        Assert.Equal(5, saved.LevelCompleted);
+        Assert.Equal(30f, saved.CumulativeLevelStats.KillPercentage);  // no dinosaur killed on this level
         run.Do("press WinnerMenuButton", "wait 4", "press PlayButton", "wait 1");
         Assert.Contains("Reset the game in settings to Play Again", run.Screen);
     }

@@ -125,9 +125,9 @@ namespace UnityEngine
     }
 
     /// <summary>Creates the program's class whose full name is the Java class name, and calls its methods by name.</summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
-        readonly object target;
+        object target;
         public AndroidJavaObject(string className, params object[] args)
         {
             Type t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).FirstOrDefault(x => x != null);
@@ -137,6 +137,8 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args) { Method(methodName).Invoke(target, args); }
         public T Call<T>(string methodName, params object[] args) { return (T)Method(methodName).Invoke(target, args); }
         MethodInfo Method(string name) { return target.GetType().GetMethod(name) ?? throw new Exception("java.lang.NoSuchMethodError: " + name); }
+        /// <summary>Lets go of the object, as the bridge releases its Java reference.</summary>
+        public void Dispose() { target = null; }
     }
 }
 
