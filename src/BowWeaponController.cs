@@ -137,7 +137,7 @@ public class BowWeaponController: WeaponController {
 		UnityEngine.GameObject projectileGameObject = null;
 		// When the pool is empty, a fresh instance goes straight onto the running list.
 		if( _availableObjects.Count == 0 ) {
-			projectileGameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(ProjectilePrefab) as UnityEngine.GameObject;
+			projectileGameObject = UnityEngine.Object.Instantiate(ProjectilePrefab) as UnityEngine.GameObject;
 			// Note: do not move the prefab, as it needs the CamereShootingController to be the parent.
 			_runningObjects.Add(projectileGameObject);
 		} else {
@@ -146,7 +146,7 @@ public class BowWeaponController: WeaponController {
 			// A destroyed object in the idle list compares equal to null in Unity, so a new
 			// instance is made in its place.
 			if( projectileGameObject == null ) {
-				projectileGameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(ProjectilePrefab) as UnityEngine.GameObject;
+				projectileGameObject = UnityEngine.Object.Instantiate(ProjectilePrefab) as UnityEngine.GameObject;
 				projectileGameObject.transform.parent = null;
 			} else {
 				_availableObjects.RemoveAt(count-1);
@@ -184,8 +184,7 @@ public class BowWeaponController: WeaponController {
 			case InventoryItemType.RagePremiumFireTipArrow: {
 				// Fire-tip particles are switched back to local space while the arrow sits idle;
 				// LaunchProjectile switches them to world space when the arrow flies.
-				UnityEngine.ParticleEmitter particles = null;
-				particles = projectileController.GetComponentInChildren<UnityEngine.ParticleEmitter>();
+				UnityEngine.ParticleEmitter particles = projectileController.GetComponentInChildren<UnityEngine.ParticleEmitter>();
 				if( particles != null ) {
 					 particles.useWorldSpace = false;
 				}
@@ -373,17 +372,15 @@ public class BowWeaponController: WeaponController {
 		
 		yield return new UnityEngine.WaitForSeconds(_weaponTime);
 		
-		UnityEngine.GameObject projectileGameObject = weapon;
 		// Detached so the arrow flies in world space instead of following its parent.
-		projectileGameObject.transform.parent = null;
+		weapon.transform.parent = null;
 		
-		ProjectileController projectile = projectileGameObject.GetComponent<ProjectileController>();
+		ProjectileController projectile = weapon.GetComponent<ProjectileController>();
 		projectile.Delegate = this;
 		projectile.WeaponInventoryType = _currentArrowType;
 		
 		if( _currentArrowType == InventoryItemType.RagePremiumFireTipArrow ) {
-			UnityEngine.ParticleEmitter particleEmitter = null;
-			particleEmitter = projectileGameObject.GetComponentInChildren<UnityEngine.ParticleEmitter>();
+			UnityEngine.ParticleEmitter particleEmitter = weapon.GetComponentInChildren<UnityEngine.ParticleEmitter>();
 			if( particleEmitter != null ) {
 				 // World-space particles stay where they were emitted, leaving a fire trail behind
 				 // the moving arrow.
@@ -391,7 +388,7 @@ public class BowWeaponController: WeaponController {
 			}
 		}
 		
-		UnityEngine.TrailRenderer projectileTrailRenderer = projectileGameObject.GetComponentInChildren<UnityEngine.TrailRenderer>();
+		UnityEngine.TrailRenderer projectileTrailRenderer = weapon.GetComponentInChildren<UnityEngine.TrailRenderer>();
 		if( projectileTrailRenderer != null ) {
 			projectileTrailRenderer.enabled = true;
 		}

@@ -70,8 +70,8 @@ public class InventoryController : MonoBehaviour {
     /// Relative moves of exactly one slot, left for next and right for previous, matching
     /// ITEM_OFFSET.
     /// </summary>
-    private Vector3 _nextMovingVector = new Vector3(-80, 0, 0);
-    private Vector3 _previousMovingVector = new Vector3(80, 0, 0);
+    private Vector3 _nextMovingVector = new Vector3(-ITEM_OFFSET, 0, 0);
+    private Vector3 _previousMovingVector = new Vector3(ITEM_OFFSET, 0, 0);
     
 
 	// Use this for initialization
@@ -190,7 +190,7 @@ public class InventoryController : MonoBehaviour {
         _isScreenVisible = true;
         DimScreen.SetActiveRecursively(true);
         InventoryScreen.SetActiveRecursively(true);
-        AnimatePosition anim = AnimatePosition.Do(InventoryScreen, EZAnimation.ANIM_MODE.To, new Vector3(0, 0,-15.0f), EZAnimation.linear, 0.3f, 0, null, null);
+        AnimatePosition.Do(InventoryScreen, EZAnimation.ANIM_MODE.To, new Vector3(0, 0,-15.0f), EZAnimation.linear, 0.3f, 0, null, null);
     }
 
     /// <summary>
@@ -199,7 +199,7 @@ public class InventoryController : MonoBehaviour {
     /// </summary>
     public void HideInventory()
     {
-        AnimatePosition anim = AnimatePosition.Do(InventoryScreen, EZAnimation.ANIM_MODE.To, new Vector3(0, 135, -15.0f), EZAnimation.linear, 0.3f, 0, null, null);
+        AnimatePosition.Do(InventoryScreen, EZAnimation.ANIM_MODE.To, new Vector3(0, 135, -15.0f), EZAnimation.linear, 0.3f, 0, null, null);
         DimScreen.SetActiveRecursively(false);
         StartCoroutine("HideInventoryScreenWithDelay"); 
         _isScreenVisible = false;
@@ -503,7 +503,7 @@ public class InventoryController : MonoBehaviour {
                     InventoryDisplayItem item = (InventoryDisplayItem)_availableInventoryItemList[i];
                     Vector3 position = item.transform.position;
                     position.x -= ITEM_OFFSET;
-                    AnimatePosition anim = AnimatePosition.Do(item.gameObject, EZAnimation.ANIM_MODE.By, _nextMovingVector, EZAnimation.linear, _animationDelay, 0, null, null);
+                    AnimatePosition.Do(item.gameObject, EZAnimation.ANIM_MODE.By, _nextMovingVector, EZAnimation.linear, _animationDelay, 0, null, null);
                     SetVisibilityForItem(item.InventoryProgressBar, position);
                     if (item.InventoryProgressBar.IsHidden())
                     {
@@ -563,7 +563,7 @@ public class InventoryController : MonoBehaviour {
                     InventoryDisplayItem item = (InventoryDisplayItem)_availableInventoryItemList[i];
                     Vector3 position = item.transform.position;
                     position.x += ITEM_OFFSET;
-                    AnimatePosition anim = AnimatePosition.Do(item.gameObject, EZAnimation.ANIM_MODE.By, _previousMovingVector, EZAnimation.linear, _animationDelay, 0, null, null);
+                    AnimatePosition.Do(item.gameObject, EZAnimation.ANIM_MODE.By, _previousMovingVector, EZAnimation.linear, _animationDelay, 0, null, null);
                     SetVisibilityForItem(item.InventoryProgressBar, position);
                     if (item.InventoryProgressBar.IsHidden())
                     {

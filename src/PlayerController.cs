@@ -461,16 +461,16 @@ public class PlayerController : MonoBehaviour {
 	private WeaponController ConstructWeaponController(WeaponType weaponType)
 	{
 		WeaponController weaponController = null;
-		GameObject weaponControllerPrefab = null;
+		GameObject weaponControllerGameObject = null;
 
 		switch (weaponType)
 		{
 			case WeaponType.Bow:
-				weaponControllerPrefab = Instantiate(BowWeaponControllerPrefab) as GameObject;
+				weaponControllerGameObject = Instantiate(BowWeaponControllerPrefab) as GameObject;
 				
-				if (weaponControllerPrefab != null)
+				if (weaponControllerGameObject != null)
 				{
-					BowWeaponController weaponControllerInstance = weaponControllerPrefab.GetComponent<BowWeaponController>();
+					BowWeaponController weaponControllerInstance = weaponControllerGameObject.GetComponent<BowWeaponController>();
 					weaponControllerInstance.WeaponAudioController = AllWeaponsAudioController;
 
 					// Weapons have references to particle systems as children so do references.
@@ -483,11 +483,11 @@ public class PlayerController : MonoBehaviour {
 				break;
 
 			case WeaponType.Rock: 
-				weaponControllerPrefab = Instantiate(RockWeaponControllerPrefab) as GameObject; 
+				weaponControllerGameObject = Instantiate(RockWeaponControllerPrefab) as GameObject; 
 				
-				if (weaponControllerPrefab != null)
+				if (weaponControllerGameObject != null)
 				{
-					RockWeaponController weaponControllerInstance = weaponControllerPrefab.GetComponent<RockWeaponController>();
+					RockWeaponController weaponControllerInstance = weaponControllerGameObject.GetComponent<RockWeaponController>();
 					weaponControllerInstance.WeaponAudioController = AllWeaponsAudioController;
 					weaponController = weaponControllerInstance;
 				}
@@ -495,11 +495,11 @@ public class PlayerController : MonoBehaviour {
 				break;
 
 			case WeaponType.Spear: 
-				weaponControllerPrefab = Instantiate(SpearWeaponControllerPrefab) as GameObject; 
+				weaponControllerGameObject = Instantiate(SpearWeaponControllerPrefab) as GameObject; 
 				
-				if (weaponControllerPrefab != null)
+				if (weaponControllerGameObject != null)
 				{
-					SpearWeaponController weaponControllerInstance = weaponControllerPrefab.GetComponent<SpearWeaponController>();
+					SpearWeaponController weaponControllerInstance = weaponControllerGameObject.GetComponent<SpearWeaponController>();
 					weaponControllerInstance.WeaponAudioController = AllWeaponsAudioController;
 					weaponController = weaponControllerInstance;
 				}
@@ -507,11 +507,11 @@ public class PlayerController : MonoBehaviour {
 				break;
 
 			case WeaponType.StoneClub: 
-				weaponControllerPrefab = Instantiate(ClubWeaponControllerPrefab) as GameObject; 
+				weaponControllerGameObject = Instantiate(ClubWeaponControllerPrefab) as GameObject; 
 				
-				if (weaponControllerPrefab != null)
+				if (weaponControllerGameObject != null)
 				{
-					ClubWeaponController weaponControllerInstance = weaponControllerPrefab.GetComponent<ClubWeaponController>();
+					ClubWeaponController weaponControllerInstance = weaponControllerGameObject.GetComponent<ClubWeaponController>();
 					weaponControllerInstance.WeaponAudioController = AllWeaponsAudioController;
 					weaponController = weaponControllerInstance;
 					weaponController.WeaponHit += WeaponController_WeaponHit;

@@ -142,7 +142,6 @@ public class ProjectileController : MonoBehaviour
         {
             _isCollisionNotified = true;
             int enemyTypeCount = enemyTagArray.Length;
-            string collNotifyObjectTag = collisionResult.gameObject.tag;
 
             // Pre-decrement walks indices 2, 1, 0 and ends at -1 when no tag matches, falling
             // through to the non-enemy reset below.

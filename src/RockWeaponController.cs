@@ -100,10 +100,6 @@ public class RockWeaponController : WeaponController
 	
 	private void DestroyAllRocksFromPool()
 	{
-		ArrayList arrTemp = new ArrayList(5);
-		ArrayList arrRemove = new ArrayList(5);
-		Object objTemp = new Object();
-		
 		// Destroys the pooled rocks (the idle ones are inactive, which the tag search misses) and
 		// every object tagged Weapons whose ProjectileController is rock-typed, then empties both
 		// lists so neither keeps destroyed rocks.

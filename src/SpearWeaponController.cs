@@ -82,7 +82,6 @@ public class SpearWeaponController : WeaponController
     {
         System.Collections.ArrayList availableObjectsCopy = new System.Collections.ArrayList(5);
         System.Collections.ArrayList runningObjectsCopy = new System.Collections.ArrayList(5);
-        Object deleteObject = new Object();
         
         foreach(Object obj in _runningObjects)
         {
@@ -94,15 +93,13 @@ public class SpearWeaponController : WeaponController
         }
         foreach(Object obj in runningObjectsCopy)
         {
-            deleteObject = obj;
             _runningObjects.Remove(obj);
-            Destroy(deleteObject);
+            Destroy(obj);
         }
         foreach(Object obj in availableObjectsCopy)
         {
-            deleteObject = obj;
             _availableObjects.Remove(obj);
-            Destroy(deleteObject);
+            Destroy(obj);
         }
         GameObject[] objects = GameObject.FindGameObjectsWithTag("Weapons");
         foreach(GameObject obj in objects)
