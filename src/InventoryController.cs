@@ -43,7 +43,7 @@ public class InventoryController : MonoBehaviour {
     /// GameState.Inventory[i] (0 Club through 8 the broadhead arrow), an order that load, add and
     /// remove all hard-code.
     /// </summary>
-    private InventoryDisplayItem[] _inventoryItemLIst;
+    private InventoryDisplayItem[] _inventoryItemList;
     /// <summary>
     /// Available slots currently in the strip, kept in slot order, so its first and last entries
     /// mark the two ends that navigation checks.
@@ -81,13 +81,13 @@ public class InventoryController : MonoBehaviour {
         _isNavigationEnabled = true;
         _selectedItemType = InventoryItemType.Club;
 
-        _inventoryItemLIst = new InventoryDisplayItem[InventoryItemGameObjectList.Length];
+        _inventoryItemList = new InventoryDisplayItem[InventoryItemGameObjectList.Length];
         for (int i = 0; i < InventoryItemGameObjectList.Length; i++)
         {
             // Each slot object is expected to carry an InventoryDisplayItem, since the next lines
             // use its fields.
             InventoryDisplayItem item = (InventoryDisplayItem)InventoryItemGameObjectList[i].GetComponent(typeof(InventoryDisplayItem));
-            _inventoryItemLIst[i] = item;
+            _inventoryItemList[i] = item;
             // Hides the bar of any slot whose scene position lies outside the visible window.
             SetVisibilityForItem(item.InventoryProgressBar, item.transform.position);
         }
@@ -115,46 +115,46 @@ public class InventoryController : MonoBehaviour {
         if (InventoryGameStateRef != null)
         {
             // Club
-            _inventoryItemLIst[0].ItemData = new InventoryItem(InventoryItemType.Club, InventoryGameStateRef.Inventory[0].Count);
+            _inventoryItemList[0].ItemData = new InventoryItem(InventoryItemType.Club, InventoryGameStateRef.Inventory[0].Count);
             // Rock
-            _inventoryItemLIst[1].ItemData = new InventoryItem(InventoryItemType.Rock, InventoryGameStateRef.Inventory[1].Count);
+            _inventoryItemList[1].ItemData = new InventoryItem(InventoryItemType.Rock, InventoryGameStateRef.Inventory[1].Count);
             // Spear
-            _inventoryItemLIst[2].ItemData = new InventoryItem(InventoryItemType.Spear, InventoryGameStateRef.Inventory[2].Count);
+            _inventoryItemList[2].ItemData = new InventoryItem(InventoryItemType.Spear, InventoryGameStateRef.Inventory[2].Count);
             // Healing Herb
-            _inventoryItemLIst[3].ItemData = new InventoryItem(InventoryItemType.HealingHerb, InventoryGameStateRef.Inventory[3].Count);
+            _inventoryItemList[3].ItemData = new InventoryItem(InventoryItemType.HealingHerb, InventoryGameStateRef.Inventory[3].Count);
             // Scent Killer
-            _inventoryItemLIst[4].ItemData = new InventoryItem(InventoryItemType.ScentKiller, InventoryGameStateRef.Inventory[4].Count);
+            _inventoryItemList[4].ItemData = new InventoryItem(InventoryItemType.ScentKiller, InventoryGameStateRef.Inventory[4].Count);
             // Bow
-            _inventoryItemLIst[5].ItemData = new InventoryItem(InventoryItemType.Bow, InventoryGameStateRef.Inventory[5].Count);
+            _inventoryItemList[5].ItemData = new InventoryItem(InventoryItemType.Bow, InventoryGameStateRef.Inventory[5].Count);
             // Normal Arrow
-            _inventoryItemLIst[6].ItemData = new InventoryItem(InventoryItemType.RageArrow, InventoryGameStateRef.Inventory[6].Count);
+            _inventoryItemList[6].ItemData = new InventoryItem(InventoryItemType.RageArrow, InventoryGameStateRef.Inventory[6].Count);
             // Premium Arrow
-            _inventoryItemLIst[7].ItemData = new InventoryItem(InventoryItemType.RagePremiumFireTipArrow, InventoryGameStateRef.Inventory[7].Count);
+            _inventoryItemList[7].ItemData = new InventoryItem(InventoryItemType.RagePremiumFireTipArrow, InventoryGameStateRef.Inventory[7].Count);
             // Broadhead Arrow
-            _inventoryItemLIst[8].ItemData = new InventoryItem(InventoryItemType.RageBroadHeadTipArrow, InventoryGameStateRef.Inventory[8].Count);
+            _inventoryItemList[8].ItemData = new InventoryItem(InventoryItemType.RageBroadHeadTipArrow, InventoryGameStateRef.Inventory[8].Count);
 
             // Club and Bow slots show a blank label instead of a number.
-            _inventoryItemLIst[0].Count.Text = " ";             // Club
-            _inventoryItemLIst[1].Count.Text = _inventoryItemLIst[1].ItemData.Count.ToString();         // Rock
-            _inventoryItemLIst[2].Count.Text = _inventoryItemLIst[2].ItemData.Count.ToString();         // Spear
-            _inventoryItemLIst[3].Count.Text = _inventoryItemLIst[3].ItemData.Count.ToString();         // Healing Herb
-            _inventoryItemLIst[4].Count.Text = _inventoryItemLIst[4].ItemData.Count.ToString();         // Scent Killer
-            _inventoryItemLIst[5].Count.Text = " ";             // Bow
-            _inventoryItemLIst[6].Count.Text = _inventoryItemLIst[6].ItemData.Count.ToString();         // Normal Arrow
-            _inventoryItemLIst[7].Count.Text = _inventoryItemLIst[7].ItemData.Count.ToString();         // Premium Arrow
-            _inventoryItemLIst[8].Count.Text = _inventoryItemLIst[8].ItemData.Count.ToString();         // Broadhead Arrow
+            _inventoryItemList[0].Count.Text = " ";             // Club
+            _inventoryItemList[1].Count.Text = _inventoryItemList[1].ItemData.Count.ToString();         // Rock
+            _inventoryItemList[2].Count.Text = _inventoryItemList[2].ItemData.Count.ToString();         // Spear
+            _inventoryItemList[3].Count.Text = _inventoryItemList[3].ItemData.Count.ToString();         // Healing Herb
+            _inventoryItemList[4].Count.Text = _inventoryItemList[4].ItemData.Count.ToString();         // Scent Killer
+            _inventoryItemList[5].Count.Text = " ";             // Bow
+            _inventoryItemList[6].Count.Text = _inventoryItemList[6].ItemData.Count.ToString();         // Normal Arrow
+            _inventoryItemList[7].Count.Text = _inventoryItemList[7].ItemData.Count.ToString();         // Premium Arrow
+            _inventoryItemList[8].Count.Text = _inventoryItemList[8].ItemData.Count.ToString();         // Broadhead Arrow
 
             // A slot is available only with a positive count, and the Bow slot never is; for
             // example Rock at 0 is left out and Spear at 3 is kept.
-            for (int i = 0; i < _inventoryItemLIst.Length; i++ )
+            for (int i = 0; i < _inventoryItemList.Length; i++ )
             {
-                if (_inventoryItemLIst[i].ItemData.Count > 0 && _inventoryItemLIst[i].InventoryItemType != InventoryItemType.Bow)
+                if (_inventoryItemList[i].ItemData.Count > 0 && _inventoryItemList[i].InventoryItemType != InventoryItemType.Bow)
                 {
-                    _inventoryItemLIst[i].IsAvailable = true;
+                    _inventoryItemList[i].IsAvailable = true;
                 }
                 else
                 {
-                    _inventoryItemLIst[i].IsAvailable = false;
+                    _inventoryItemList[i].IsAvailable = false;
                 }
             }
         }
@@ -216,20 +216,20 @@ public class InventoryController : MonoBehaviour {
     {
         // Collect and add items in the list        
         _availableInventoryItemList.Clear();
-		for (int i = 0; i < _inventoryItemLIst.Length; i++) {
-            if (_inventoryItemLIst[i].IsAvailable && _inventoryItemLIst[i].InventoryItemType != InventoryItemType.Bow )
+		for (int i = 0; i < _inventoryItemList.Length; i++) {
+            if (_inventoryItemList[i].IsAvailable && _inventoryItemList[i].InventoryItemType != InventoryItemType.Bow )
             {
-                _availableInventoryItemList.Add(_inventoryItemLIst[i]);
-                if (_inventoryItemLIst[i].InventoryItemType != InventoryItemType.Club)
+                _availableInventoryItemList.Add(_inventoryItemList[i]);
+                if (_inventoryItemList[i].InventoryItemType != InventoryItemType.Club)
                 {
                     // The Club slot never has its count shown.
-                    _inventoryItemLIst[i].Count.Hide(false);
+                    _inventoryItemList[i].Count.Hide(false);
                 }
             }
 			else                //remove item from the list
             {
-                _inventoryItemLIst[i].InventoryProgressBar.Hide(true);
-                _inventoryItemLIst[i].Count.Hide(true);
+                _inventoryItemList[i].InventoryProgressBar.Hide(true);
+                _inventoryItemList[i].Count.Hide(true);
             }                
 		}
 
@@ -331,15 +331,15 @@ public class InventoryController : MonoBehaviour {
         // Gaining the Bow marks slot 5 available and sets its GameState count to 1.
         if (item == InventoryItemType.Bow)
         {
-            _inventoryItemLIst[5].IsAvailable = true;
+            _inventoryItemList[5].IsAvailable = true;
             InventoryGameStateRef.Inventory[5].Count = 1;
         }
 
         // An item appearing for the first time rebuilds the strip, which also resets scrolling and
         // the selection; its label is updated afterwards.
-        if (!_inventoryItemLIst[itemIndex].IsAvailable)
+        if (!_inventoryItemList[itemIndex].IsAvailable)
         {
-            _inventoryItemLIst[itemIndex].IsAvailable = true;
+            _inventoryItemList[itemIndex].IsAvailable = true;
             RefreshInventory();
         }
 
@@ -348,13 +348,13 @@ public class InventoryController : MonoBehaviour {
         InventoryGameStateRef.Inventory[itemIndex].Count = itemCount;
         
         // The Club label is cleared rather than given a number.
-        if (_inventoryItemLIst[itemIndex].InventoryItemType != InventoryItemType.Club)
+        if (_inventoryItemList[itemIndex].InventoryItemType != InventoryItemType.Club)
         {
-            _inventoryItemLIst[itemIndex].Count.Text = InventoryGameStateRef.Inventory[itemIndex].Count.ToString();
+            _inventoryItemList[itemIndex].Count.Text = InventoryGameStateRef.Inventory[itemIndex].Count.ToString();
         }
         else
         {
-            _inventoryItemLIst[itemIndex].Count.Text = string.Empty;
+            _inventoryItemList[itemIndex].Count.Text = string.Empty;
         }
     }
     
@@ -397,15 +397,15 @@ public class InventoryController : MonoBehaviour {
 
         // Reads ItemData, which LoadInventoryFromGameState sets, so loading must happen before any
         // removal.
-        if (_inventoryItemLIst[itemIndex].ItemData.ItemType != InventoryItemType.Club)
+        if (_inventoryItemList[itemIndex].ItemData.ItemType != InventoryItemType.Club)
         {
             InventoryGameStateRef.Inventory[itemIndex].Count--;
             if (InventoryGameStateRef.Inventory[itemIndex].Count == 0)
             {
-                _inventoryItemLIst[itemIndex].IsAvailable = false;
+                _inventoryItemList[itemIndex].IsAvailable = false;
                 RefreshInventory(); 
             }
-            _inventoryItemLIst[itemIndex].Count.Text = InventoryGameStateRef.Inventory[itemIndex].Count.ToString();
+            _inventoryItemList[itemIndex].Count.Text = InventoryGameStateRef.Inventory[itemIndex].Count.ToString();
         }
     }
 

@@ -61,7 +61,7 @@ public class PlayerController : MonoBehaviour {
 
     private SettingsData _currentSettings;
 
-	public PlayerStatus _playerCurrentStaus = PlayerStatus.None;
+	public PlayerStatus _playerCurrentStatus = PlayerStatus.None;
 	private Hashtable _weaponControllers = new Hashtable();
 
     private float MAX_WALK_SPEED;
@@ -149,7 +149,7 @@ public class PlayerController : MonoBehaviour {
 		_character = PlayerGameObject.GetComponent<CharacterController>();
 		_playerTransform = PlayerGameObject.transform;
 
-		_playerCurrentStaus = PlayerStatus.None;
+		_playerCurrentStatus = PlayerStatus.None;
 	}
 
 	private void ChangeSpeedBasedOnResolution()
@@ -250,31 +250,31 @@ public class PlayerController : MonoBehaviour {
 			
 			if (_character.velocity.sqrMagnitude < MIN_WALK_SPEED)
 			{
-				if (_playerCurrentStaus != PlayerStatus.None)
+				if (_playerCurrentStatus != PlayerStatus.None)
 				{
-					if (_playerCurrentStaus != PlayerStatus.UnderWater)
+					if (_playerCurrentStatus != PlayerStatus.UnderWater)
 					{
 						PlayerAudioController.StopSound();
 					}
 					
-					_playerCurrentStaus = PlayerStatus.None;
+					_playerCurrentStatus = PlayerStatus.None;
 					PlayerAudioController.PlayerAudioSource.pitch = 1f;
 				}
 			}
 			else if (_character.velocity.sqrMagnitude < MAX_WALK_SPEED)
 			{
-				if (_playerCurrentStaus == PlayerStatus.None || _playerCurrentStaus == PlayerStatus.Runnig || _playerCurrentStaus == PlayerStatus.Jogging)
+				if (_playerCurrentStatus == PlayerStatus.None || _playerCurrentStatus == PlayerStatus.Runnig || _playerCurrentStatus == PlayerStatus.Jogging)
 				{
-					_playerCurrentStaus = PlayerStatus.Walking;
+					_playerCurrentStatus = PlayerStatus.Walking;
 					PlayerAudioController.PlayerAudioSource.pitch = 1f;
 					PlayerAudioController.PlaySound(PlayerSound.Walk);
 				}
 			}
 			else if (_character.velocity.sqrMagnitude < MAX_JOG_SPEED)
 			{
-				if (_playerCurrentStaus == PlayerStatus.None || _playerCurrentStaus == PlayerStatus.Walking || _playerCurrentStaus == PlayerStatus.Runnig)
+				if (_playerCurrentStatus == PlayerStatus.None || _playerCurrentStatus == PlayerStatus.Walking || _playerCurrentStatus == PlayerStatus.Runnig)
 				{
-					_playerCurrentStaus = PlayerStatus.Jogging;					
+					_playerCurrentStatus = PlayerStatus.Jogging;					
                     PlayerAudioController.StopSound();
 				}
 				PlayerAudioController.PlayerAudioSource.pitch = 1f;
@@ -287,9 +287,9 @@ public class PlayerController : MonoBehaviour {
 			else if (((_character.velocity.sqrMagnitude > MAX_JOG_SPEED && 
 				_character.velocity.sqrMagnitude < MAX_RUN_SPEED)))
 			{
-				if (_playerCurrentStaus == PlayerStatus.None || _playerCurrentStaus == PlayerStatus.Walking || _playerCurrentStaus == PlayerStatus.Jogging)
+				if (_playerCurrentStatus == PlayerStatus.None || _playerCurrentStatus == PlayerStatus.Walking || _playerCurrentStatus == PlayerStatus.Jogging)
 				{
-					_playerCurrentStaus = PlayerStatus.Runnig;						
+					_playerCurrentStatus = PlayerStatus.Runnig;						
 				}
 				PlayerAudioController.PlayerAudioSource.pitch = 1f;
 
@@ -300,9 +300,9 @@ public class PlayerController : MonoBehaviour {
 			}
 			else if (_character.velocity.sqrMagnitude > MAX_RUN_SPEED)
 			{
-				if (_playerCurrentStaus == PlayerStatus.None || _playerCurrentStaus == PlayerStatus.Walking || _playerCurrentStaus == PlayerStatus.Jogging)
+				if (_playerCurrentStatus == PlayerStatus.None || _playerCurrentStatus == PlayerStatus.Walking || _playerCurrentStatus == PlayerStatus.Jogging)
 				{
-                    _playerCurrentStaus = PlayerStatus.Runnig;
+                    _playerCurrentStatus = PlayerStatus.Runnig;
 				}
 				PlayerAudioController.PlayerAudioSource.pitch = 1f;
 
@@ -343,7 +343,7 @@ public class PlayerController : MonoBehaviour {
 
 				OnPlayerDead(EventArgs.Empty);
 				
-				_playerCurrentStaus = PlayerStatus.None;
+				_playerCurrentStatus = PlayerStatus.None;
 
                 PlayerAudioController.StopSound();
                 PlayerAudioController.UnderWaterSoundSource.Stop();
@@ -774,9 +774,9 @@ public class PlayerController : MonoBehaviour {
 		{
 			OnUnderWaterModeEntered(EventArgs.Empty);
 			
-			if (_playerCurrentStaus != PlayerStatus.UnderWater)
+			if (_playerCurrentStatus != PlayerStatus.UnderWater)
 			{
-				_playerCurrentStaus = PlayerStatus.UnderWater;
+				_playerCurrentStatus = PlayerStatus.UnderWater;
 				
 				MovementSpeedFactorX = MovementSpeedFactorX * UNDERWATER_DECELERATION;
 				MovementSpeedFactorY = MovementSpeedFactorY * UNDERWATER_DECELERATION;
@@ -793,7 +793,7 @@ public class PlayerController : MonoBehaviour {
 			PlayerAudioController.UnderWaterSoundSource.Stop();
             PlayerAudioController.PlaySound(PlayerSound.Run);
 
-			_playerCurrentStaus = PlayerStatus.None;
+			_playerCurrentStatus = PlayerStatus.None;
 			
 			SetLookAndMoveSpeed();
 			
@@ -951,7 +951,7 @@ public class PlayerController : MonoBehaviour {
 		_playerUnderwaterSince = 0;
         IsBridgeModeActive = false;
 		
-		_playerCurrentStaus = PlayerStatus.None;
+		_playerCurrentStatus = PlayerStatus.None;
 		_playerAnimationController.Reset();
 
 		Enable ();
