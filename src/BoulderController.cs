@@ -30,7 +30,7 @@ public class BoulderController: UnityEngine.MonoBehaviour {
 		 UnityEngine.GameObject boulderGameObject = null;
 		 // When the pool is empty, a fresh instance is created and placed at the scene root.
 		 if( _availableBoulderObjects.Count == 0 ) {
-			boulderGameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(BoulderPrefab) as UnityEngine.GameObject;
+			boulderGameObject = UnityEngine.Object.Instantiate(BoulderPrefab) as UnityEngine.GameObject;
 			boulderGameObject.transform.parent = null;
 			_runningBoulderObjects.Add(boulderGameObject);
 		} else {

@@ -110,7 +110,7 @@ public class CompsognathusDinosaurAnimationController : DinosaurAnimationControl
         yield return new WaitForSeconds(5);
         //loop thru the rigidbody components contained in the ragdoll
         //and freeze their motion
-        Rigidbody[] rigidBodies = (Rigidbody[])RagdollInstance.GetComponentsInChildren<Rigidbody>();
+        Rigidbody[] rigidBodies = RagdollInstance.GetComponentsInChildren<Rigidbody>();
 
         for (int index = 0; index < rigidBodies.Length; index++)
         {
@@ -143,9 +143,6 @@ public class CompsognathusDinosaurAnimationController : DinosaurAnimationControl
         {
             //deactivate the dinosaur game object
             DinosaurGameObject.SetActiveRecursively(false);
-
-            //get the root of the ragdoll
-            RagdollRoot ragDollRootBone = (RagdollRoot)RagdollInstance.GetComponent(typeof(RagdollRoot));
 
             StartCoroutine("Freeze");
             StartCoroutine("DestroyRagdoll", 30f);

@@ -69,7 +69,7 @@ public class DinosaurAIController : MonoBehaviour
             return this.Stealth;
         }
 
-        return 100.0;
+        return kDefaultStealthValue;
     }
 
     public virtual void EnableAI()

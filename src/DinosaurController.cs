@@ -180,18 +180,18 @@ public class DinosaurController : MonoBehaviour
 	
     public void SetSpeed()
     {
-		float mvf;
+		float speedRatio;
         if (DinoAIController.CurrentSpeed > DinoAIController.WalkSpeed) 
         {
         
-        	mvf = DinoAIController.CurrentSpeed/DinoAIController.RunSpeed;
-            _dinosaurAnimationController.SetSpeed(DinosaurWanderState.Run, mvf);
+        	speedRatio = DinoAIController.CurrentSpeed/DinoAIController.RunSpeed;
+            _dinosaurAnimationController.SetSpeed(DinosaurWanderState.Run, speedRatio);
         }
         else 
         {
        	
-            mvf = DinoAIController.CurrentSpeed/DinoAIController.WalkSpeed;
-            _dinosaurAnimationController.SetSpeed(DinosaurWanderState.Walk, mvf);
+            speedRatio = DinoAIController.CurrentSpeed/DinoAIController.WalkSpeed;
+            _dinosaurAnimationController.SetSpeed(DinosaurWanderState.Walk, speedRatio);
         }
     }
     
@@ -205,7 +205,7 @@ public class DinosaurController : MonoBehaviour
 		_dinosaurAnimationController.Stop();
 	}
 	
-	public void EatPalyer()
+	public void EatPlayer()
 	{
 		DinoAIController.IsPlayerDead = true;
         _dinosaurAnimationController.EatPlayer();
@@ -420,8 +420,6 @@ public class DinosaurController : MonoBehaviour
     {
         yield return new WaitForSeconds(_kDeathDuration);
 
-        Quaternion ragdollRotation = Quaternion.identity;
-        
         _dinosaurAnimationController.MakeRagdoll(direction, _dinosaurAnimationController.DinosaurGameObject.transform.rotation);
         
         OnDeathEnded(System.EventArgs.Empty);

@@ -8,13 +8,13 @@ public class EnemySensor : MonoBehaviour
     private EvilCaveManController _evilCavemanController;
     private CaveWomanController _caveWomanController;
     OcclusionHelper _currentObject;
-    public GameObject EnmyOcclusionObj;
+    public GameObject EnemyOcclusionObject;
 	// Use this for initialization
 	
 	void Start ()
 	{
-		EnmyOcclusionObj = GameObject.Find("ManualEnemyOcclusion");
-		Physics.IgnoreCollision(gameObject.collider ,EnmyOcclusionObj.collider,true);
+		EnemyOcclusionObject = GameObject.Find("ManualEnemyOcclusion");
+		Physics.IgnoreCollision(gameObject.collider ,EnemyOcclusionObject.collider,true);
 	}
 	
 	void OnTriggerEnter(Collider other)

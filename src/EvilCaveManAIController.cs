@@ -342,8 +342,6 @@ public class EvilCaveManAIController : MonoBehaviour {
 		if (!isInWaypointsLine) {
 			ProjectPlayerPosOnWaypointLine();
 			_currentSpeed = RunSpeed;
-			Vector3 direction = _playerPointOnWaypointLine - _caveManTransform.position;
-			Vector3 step = direction.normalized * RunSpeed * Time.deltaTime;
 			isInWaypointsLine = true;
 			_isWeaponActive = true;
 			
@@ -384,8 +382,7 @@ public class EvilCaveManAIController : MonoBehaviour {
 	
 	private void ProjectPlayerPosOnWaypointLine() {
 		Vector3 direction = (_playerTransform.position - _waypoint0Position);
-		Vector3 onSegment = _waypointLine;
-		_playerPointOnWaypointLine = _waypoint0Position + Vector3.Project(direction, onSegment);
+		_playerPointOnWaypointLine = _waypoint0Position + Vector3.Project(direction, _waypointLine);
 		// Check they are not on the same side
 		if (Vector3.Distance(_playerPointOnWaypointLine, _waypointMidPosition) > _waypointLineHalfLength) {
 			if (_waypointMidPlane.GetSide(_playerPointOnWaypointLine)) {

@@ -15,7 +15,7 @@ public class FlyingDinoAIController : DinosaurAIController
 		
 	private Vector3 _positionInPath = new Vector3(1000, 1000, 1000);
 	private bool _isEnabled = true;
-	public bool _isRetunToPath = false;
+	public bool _isReturnToPath = false;
 	/// <summary>
 	/// Vertical gap, in world units, under which AIChaseStep switches from lerped flight to the
 	/// Agent.
@@ -156,10 +156,10 @@ public class FlyingDinoAIController : DinosaurAIController
 		}
 		
 		Vector3 vectorFromPlayer = Target.position - transform.position;
-		float distance = vectorFromPlayer.sqrMagnitude;
+		float sqrDistance = vectorFromPlayer.sqrMagnitude;
 		heightFromPlayer = vectorFromPlayer.y;
 		
-		if(distance < SightDistance * SightDistance)
+		if(sqrDistance < SightDistance * SightDistance)
 		{
 			// The view cone spans 180 degrees, half on each side of forward.
 			if(Mathf.Abs(Vector3.Angle(transform.forward, vectorFromPlayer)) <= kHalfFOVAngle) {
@@ -172,7 +172,7 @@ public class FlyingDinoAIController : DinosaurAIController
 		
 		if(_canSee) {
 			// With ArriveDistance 4, attack starts when the squared distance is at most 16.
-			if(distance <= ArriveDistance * ArriveDistance && !IsPlayerDead) { // In range, and can see Player
+			if(sqrDistance <= ArriveDistance * ArriveDistance && !IsPlayerDead) { // In range, and can see Player
 				if(_state != DinosaurState.Attack) {
 					AIChangeState(_state, DinosaurState.Attack);
 				}
@@ -270,7 +270,7 @@ public class FlyingDinoAIController : DinosaurAIController
 		{
 			return Stealth;	
 		}
-		return 100;
+		return kDefaultStealthValue;
 	}
 	
 	// Events

@@ -1130,7 +1130,7 @@ public class GameController : MonoBehaviour {
                 _playerController.OtherDinosEatingPlayer();
             }
 
-            _lastBitingDino.EatPalyer();
+            _lastBitingDino.EatPlayer();
 
             foreach(DinosaurController dinoController in _dinosaurControllers)
             {

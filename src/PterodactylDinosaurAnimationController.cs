@@ -122,8 +122,6 @@ public class PterodactylDinosaurAnimationController : DinosaurAnimationControlle
             // Hides the whole animated model so only the ragdoll is seen.
             DinosaurGameObject.SetActiveRecursively(false);
 
-            RagdollRoot root = (RagdollRoot)_ragdoll.GetComponent(typeof(RagdollRoot));
-
             StartCoroutine("Freeze");
 
             // 30 is the delay in seconds before the ragdoll is destroyed.

@@ -114,7 +114,6 @@ public class StegosaurusDinosaurAnimationController : DinosaurAnimationControlle
 
         if (RagdollInstance != null) {
             DinosaurGameObject.SetActiveRecursively(false);
-            RagdollRoot rgdlRoot = (RagdollRoot)RagdollInstance.GetComponent (typeof(RagdollRoot));
             StartCoroutine("Freeze");
             
             StartCoroutine ("DestroyRagdoll", 30f);

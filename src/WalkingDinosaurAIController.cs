@@ -281,8 +281,8 @@ public class WalkingDinosaurAIController : DinosaurAIController
 
   private void AIWanderStep()
   {
-    float squredDistance = (transform.position - _waypoint).sqrMagnitude;
-    if (squredDistance <= 0.0f || _waypoint.Equals(Vector3.zero) || !Agent.hasPath)
+    float squaredDistance = (transform.position - _waypoint).sqrMagnitude;
+    if (squaredDistance <= 0.0f || _waypoint.Equals(Vector3.zero) || !Agent.hasPath)
     {
       UpdateWanderTarget();
       Agent.SetDestination(_waypoint);
