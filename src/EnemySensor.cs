@@ -8,13 +8,13 @@ public class EnemySensor : MonoBehaviour
     private EvilCaveManController _evilCavemanController;
     private CaveWomanController _caveWomanController;
     OcclusionHelper _currentObject;
-    public GameObject EnemyOcclusionObject;
+    public GameObject EnmyOcclusionObj;
 	// Use this for initialization
 	
 	void Start ()
 	{
-		EnemyOcclusionObject = GameObject.Find("ManualEnemyOcclusion");
-		Physics.IgnoreCollision(gameObject.collider ,EnemyOcclusionObject.collider,true);
+		EnmyOcclusionObj = GameObject.Find("ManualEnemyOcclusion");
+		Physics.IgnoreCollision(gameObject.collider ,EnmyOcclusionObj.collider,true);
 	}
 	
 	void OnTriggerEnter(Collider other)

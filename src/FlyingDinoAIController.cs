@@ -15,7 +15,7 @@ public class FlyingDinoAIController : DinosaurAIController
 		
 	private Vector3 _positionInPath = new Vector3(1000, 1000, 1000);
 	private bool _isEnabled = true;
-	public bool _isReturnToPath = false;
+	public bool _isRetunToPath = false;
 	/// <summary>
 	/// Vertical gap, in world units, under which AIChaseStep switches from lerped flight to the
 	/// Agent.

@@ -61,7 +61,7 @@ public class PlayerController : MonoBehaviour {
 
     private SettingsData _currentSettings;
 
-	public PlayerStatus _playerCurrentStatus = PlayerStatus.None;
+	public PlayerStatus _playerCurrentStaus = PlayerStatus.None;
 	private Hashtable _weaponControllers = new Hashtable();
 
     private float MAX_WALK_SPEED;
@@ -149,7 +149,7 @@ public class PlayerController : MonoBehaviour {
 		_character = PlayerGameObject.GetComponent<CharacterController>();
 		_playerTransform = PlayerGameObject.transform;
 
-		_playerCurrentStatus = PlayerStatus.None;
+		_playerCurrentStaus = PlayerStatus.None;
 	}
 
 	private void ChangeSpeedBasedOnResolution()
@@ -250,31 +250,31 @@ public class PlayerController : MonoBehaviour {
 			
 			if (_character.velocity.sqrMagnitude < MIN_WALK_SPEED)
 			{
-				if (_playerCurrentStatus != PlayerStatus.None)
+				if (_playerCurrentStaus != PlayerStatus.None)
 				{
-					if (_playerCurrentStatus != PlayerStatus.UnderWater)
+					if (_playerCurrentStaus != PlayerStatus.UnderWater)
 					{
 						PlayerAudioController.StopSound();
 					}
 					
-					_playerCurrentStatus = PlayerStatus.None;
+					_playerCurrentStaus = PlayerStatus.None;
 					PlayerAudioController.PlayerAudioSource.pitch = 1f;
 				}
 			}
 			else if (_character.velocity.sqrMagnitude < MAX_WALK_SPEED)
 			{
-				if (_playerCurrentStatus == PlayerStatus.None || _playerCurrentStatus == PlayerStatus.Runnig || _playerCurrentStatus == PlayerStatus.Jogging)
+				if (_playerCurrentStaus == PlayerStatus.None || _playerCurrentStaus == PlayerStatus.Runnig || _playerCurrentStaus == PlayerStatus.Jogging)
 				{
-					_playerCurrentStatus = PlayerStatus.Walking;
+					_playerCurrentStaus = PlayerStatus.Walking;
 					PlayerAudioController.PlayerAudioSource.pitch = 1f;
 					PlayerAudioController.PlaySound(PlayerSound.Walk);
 				}
 			}
 			else if (_character.velocity.sqrMagnitude < MAX_JOG_SPEED)
 			{
-				if (_playerCurrentStatus == PlayerStatus.None || _playerCurrentStatus == PlayerStatus.Walking || _playerCurrentStatus == PlayerStatus.Runnig)
+				if (_playerCurrentStaus == PlayerStatus.None || _playerCurrentStaus == PlayerStatus.Walking || _playerCurrentStaus == PlayerStatus.Runnig)
 				{
-					_playerCurrentStatus = PlayerStatus.Jogging;					
+					_playerCurrentStaus = PlayerStatus.Jogging;					
                     PlayerAudioController.StopSound();
 				}
 				PlayerAudioController.PlayerAudioSource.pitch = 1f;
@@ -287,9 +287,9 @@ public class PlayerController : MonoBehaviour {
 			else if (((_character.velocity.sqrMagnitude > MAX_JOG_SPEED && 
 				_character.velocity.sqrMagnitude < MAX_RUN_SPEED)))
 			{
-				if (_playerCurrentStatus == PlayerStatus.None || _playerCurrentStatus == PlayerStatus.Walking || _playerCurrentStatus == PlayerStatus.Jogging)
+				if (_playerCurrentStaus == PlayerStatus.None || _playerCurrentStaus == PlayerStatus.Walking || _playerCurrentStaus == PlayerStatus.Jogging)
 				{
-					_playerCurrentStatus = PlayerStatus.Runnig;						
+					_playerCurrentStaus = PlayerStatus.Runnig;						
 				}
 				PlayerAudioController.PlayerAudioSource.pitch = 1f;
 
@@ -300,9 +300,9 @@ public class PlayerController : MonoBehaviour {
 			}
 			else if (_character.velocity.sqrMagnitude > MAX_RUN_SPEED)
 			{
-				if (_playerCurrentStatus == PlayerStatus.None || _playerCurrentStatus == PlayerStatus.Walking || _playerCurrentStatus == PlayerStatus.Jogging)
+				if (_playerCurrentStaus == PlayerStatus.None || _playerCurrentStaus == PlayerStatus.Walking || _playerCurrentStaus == PlayerStatus.Jogging)
 				{
-                    _playerCurrentStatus = PlayerStatus.Runnig;
+                    _playerCurrentStaus = PlayerStatus.Runnig;
 				}
 				PlayerAudioController.PlayerAudioSource.pitch = 1f;
 
@@ -343,7 +343,7 @@ public class PlayerController : MonoBehaviour {
 
 				OnPlayerDead(EventArgs.Empty);
 				
-				_playerCurrentStatus = PlayerStatus.None;
+				_playerCurrentStaus = PlayerStatus.None;
 
                 PlayerAudioController.StopSound();
                 PlayerAudioController.UnderWaterSoundSource.Stop();
@@ -774,9 +774,9 @@ public class PlayerController : MonoBehaviour {
 		{
 			OnUnderWaterModeEntered(EventArgs.Empty);
 			
-			if (_playerCurrentStatus != PlayerStatus.UnderWater)
+			if (_playerCurrentStaus != PlayerStatus.UnderWater)
 			{
-				_playerCurrentStatus = PlayerStatus.UnderWater;
+				_playerCurrentStaus = PlayerStatus.UnderWater;
 				
 				MovementSpeedFactorX = MovementSpeedFactorX * UNDERWATER_DECELERATION;
 				MovementSpeedFactorY = MovementSpeedFactorY * UNDERWATER_DECELERATION;
@@ -793,7 +793,7 @@ public class PlayerController : MonoBehaviour {
 			PlayerAudioController.UnderWaterSoundSource.Stop();
             PlayerAudioController.PlaySound(PlayerSound.Run);
 
-			_playerCurrentStatus = PlayerStatus.None;
+			_playerCurrentStaus = PlayerStatus.None;
 			
 			SetLookAndMoveSpeed();
 			
@@ -951,7 +951,7 @@ public class PlayerController : MonoBehaviour {
 		_playerUnderwaterSince = 0;
         IsBridgeModeActive = false;
 		
-		_playerCurrentStatus = PlayerStatus.None;
+		_playerCurrentStaus = PlayerStatus.None;
 		_playerAnimationController.Reset();
 
 		Enable ();
