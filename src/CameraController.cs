@@ -127,8 +127,7 @@ public class CameraController : MonoBehaviour
 
                 this.mTransform.position -= currentRotation * Vector3.forward * distanceToPlayer;
 
-                float cameraHeight = this.ThirdPersonHeight;
-                cameraHeight = this.mtarget.position.y + this.ThirdPersonHeight;
+                float cameraHeight = this.mtarget.position.y + this.ThirdPersonHeight;
 
                 this.mTransform.position = new Vector3(this.mTransform.position.x, cameraHeight, this.mTransform.position.z);
                 this.mTransform.LookAt(new Vector3(mtarget.position.x, mtarget.position.y + ThirdPersonHeight + PitchAngle, mtarget.position.z));

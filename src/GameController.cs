@@ -311,8 +311,6 @@ public class GameController : MonoBehaviour {
 
     private IEnumerator _ToggleCameraView()
     {
-        var currentCameraType = this.CameraType;
-        
         yield return new WaitForSeconds(0.75f);
         
         _inputController.SetupControls(this.CameraType);
@@ -967,7 +965,7 @@ public class GameController : MonoBehaviour {
         {
             // else look for another weapon
             // in our game we are checking in reverse - natural weapons order
-            InventoryItem[] pendingNaturelInventoryItem = new InventoryItem[INVENTORY_WEAPONS_COUNT];
+            InventoryItem[] pendingNaturalInventoryItem = new InventoryItem[INVENTORY_WEAPONS_COUNT];
             int index = 0;
             int[] pendingIndices = new int[INVENTORY_WEAPONS_COUNT];
             for (int i = _gameState.Inventory.Length - 1; i >= 0; i--)
@@ -976,12 +974,12 @@ public class GameController : MonoBehaviour {
                      _gameState.Inventory[i].ItemType != InventoryItemType.ScentKiller &&
                         _gameState.Inventory[i].ItemType != InventoryItemType.Bow)
                 {
-                    if (pendingNaturelInventoryItem[index] == null)
+                    if (pendingNaturalInventoryItem[index] == null)
                     {
-                        pendingNaturelInventoryItem[index] = new InventoryItem(_gameState.Inventory[i].ItemType, _gameState.Inventory[i].Count);
+                        pendingNaturalInventoryItem[index] = new InventoryItem(_gameState.Inventory[i].ItemType, _gameState.Inventory[i].Count);
                     }
-                    pendingNaturelInventoryItem[index].ItemType = _gameState.Inventory[i].ItemType;
-                    pendingNaturelInventoryItem[index].Count = _gameState.Inventory[i].Count;
+                    pendingNaturalInventoryItem[index].ItemType = _gameState.Inventory[i].ItemType;
+                    pendingNaturalInventoryItem[index].Count = _gameState.Inventory[i].Count;
                     pendingIndices[index] = i;
                     index++;
 
@@ -990,9 +988,9 @@ public class GameController : MonoBehaviour {
 
             // now see which of the weapons have ammo in a reverse order
             // as we need to show arrow before rage arrows
-            for (int i = 0; i < pendingNaturelInventoryItem.Length; i++)
+            for (int i = 0; i < pendingNaturalInventoryItem.Length; i++)
             {
-                if ((pendingNaturelInventoryItem != null) && pendingNaturelInventoryItem[i].Count > 0)
+                if ((pendingNaturalInventoryItem != null) && pendingNaturalInventoryItem[i].Count > 0)
                 {
                     index = 5;
                     var selectedItemIndex = pendingIndices[i];
@@ -1083,8 +1081,6 @@ public class GameController : MonoBehaviour {
 
 	private IEnumerator RisePlayerDead(float time)
 	{
-        Vector3 PlayerLocalRotation = new Vector3(0, 174.192f, 0);
-		
         _playerController.Disable();
 
         if (_playerController.IsNonDinoDeath == true)
@@ -1360,7 +1356,6 @@ public class GameController : MonoBehaviour {
     public void CalculateTotalPointsWithRating()
     {
         float[] POINTS_FOR_EACH_LEVEL = new float[5];
-        float CUMULITVE_POINTS = 0f;
         float STEALTH_WEIGHTEDAGE = 0.25f;
         float ACCURACY_WEIGHTEDAGE = 0.25f;
         float TIMEPERCENTAGE_WEIGHTEDAGE = 0.25f;
@@ -1370,18 +1365,18 @@ public class GameController : MonoBehaviour {
         POINTS_FOR_EACH_LEVEL[2] = 3000;
         POINTS_FOR_EACH_LEVEL[3] = 4000;
         POINTS_FOR_EACH_LEVEL[4] = 5000;
-        float POINTS_FOR_ALLTHELVELS = 0;
+        float POINTS_FOR_ALLTHELEVELS = 0;
         for (int i = 0; i < this.GameState.LevelCompleted; i++)
         {
-            POINTS_FOR_ALLTHELVELS += POINTS_FOR_EACH_LEVEL[i];
+            POINTS_FOR_ALLTHELEVELS += POINTS_FOR_EACH_LEVEL[i];
         }
 
-        float STEALTH_WEIGTEDPOINTS = POINTS_FOR_ALLTHELVELS * STEALTH_WEIGHTEDAGE;
-        float ACCURACY_WEIGHTEDPOINTS = POINTS_FOR_ALLTHELVELS * ACCURACY_WEIGHTEDAGE;
-        float TIMEPERCENTAGE_WEIGHTEDPOINTS = POINTS_FOR_ALLTHELVELS * TIMEPERCENTAGE_WEIGHTEDAGE;
-        float KILLPERCENTAGE_WEIGHTEDPOINTS = POINTS_FOR_ALLTHELVELS * KILLPERCENTAGE_WEIGHTEDAGE;
-        this.GameState.CumulativeLevelStats.Points = ((STEALTH_WEIGTEDPOINTS * _gameState.CumulativeLevelStats.KillPercentage) + (ACCURACY_WEIGHTEDPOINTS * _gameState.CumulativeLevelStats.Stealth) + (TIMEPERCENTAGE_WEIGHTEDPOINTS * _gameState.CumulativeLevelStats.Accuracy) + (KILLPERCENTAGE_WEIGHTEDPOINTS * (100 - _gameState.CumulativeLevelStats.TimePercentage))) / 100;
-        this.GameState.CumulativeLevelStats.Rating = this.GameState.CumulativeLevelStats.Points / POINTS_FOR_ALLTHELVELS;
+        float STEALTH_WEIGHTEDPOINTS = POINTS_FOR_ALLTHELEVELS * STEALTH_WEIGHTEDAGE;
+        float ACCURACY_WEIGHTEDPOINTS = POINTS_FOR_ALLTHELEVELS * ACCURACY_WEIGHTEDAGE;
+        float TIMEPERCENTAGE_WEIGHTEDPOINTS = POINTS_FOR_ALLTHELEVELS * TIMEPERCENTAGE_WEIGHTEDAGE;
+        float KILLPERCENTAGE_WEIGHTEDPOINTS = POINTS_FOR_ALLTHELEVELS * KILLPERCENTAGE_WEIGHTEDAGE;
+        this.GameState.CumulativeLevelStats.Points = ((STEALTH_WEIGHTEDPOINTS * _gameState.CumulativeLevelStats.KillPercentage) + (ACCURACY_WEIGHTEDPOINTS * _gameState.CumulativeLevelStats.Stealth) + (TIMEPERCENTAGE_WEIGHTEDPOINTS * _gameState.CumulativeLevelStats.Accuracy) + (KILLPERCENTAGE_WEIGHTEDPOINTS * (100 - _gameState.CumulativeLevelStats.TimePercentage))) / 100;
+        this.GameState.CumulativeLevelStats.Rating = this.GameState.CumulativeLevelStats.Points / POINTS_FOR_ALLTHELEVELS;
     }
 
     private void CalculateOverallStealth()
@@ -1408,7 +1403,7 @@ public class GameController : MonoBehaviour {
     {
 
         float[] TIMETAKEN_FOR_EACH_LEVEL = new float[5];
-        float TOTALTIMETAKEN_FOR_ALLTHELVELATMINUTES = 0;
+        float TOTALTIMETAKEN_FOR_ALLTHELEVELS = 0;
 
         TIMETAKEN_FOR_EACH_LEVEL[0] = 1200;
         TIMETAKEN_FOR_EACH_LEVEL[1] = 1200;
@@ -1418,13 +1413,13 @@ public class GameController : MonoBehaviour {
 
         for (int i = 0; i < this.GameState.LevelCompleted; i++)
         {
-            TOTALTIMETAKEN_FOR_ALLTHELVELATMINUTES += TIMETAKEN_FOR_EACH_LEVEL[i];
+            TOTALTIMETAKEN_FOR_ALLTHELEVELS += TIMETAKEN_FOR_EACH_LEVEL[i];
         }
 
 
         
         this.GameState.CumulativeLevelStats.TimeTaken = this.GameState.CumulativeLevelStats.TimeTaken + _timeSpentInLevel; // seconds
-        this.GameState.CumulativeLevelStats.TimePercentage = (float)(this.GameState.CumulativeLevelStats.TimeTaken / TOTALTIMETAKEN_FOR_ALLTHELVELATMINUTES) * 100;
+        this.GameState.CumulativeLevelStats.TimePercentage = (float)(this.GameState.CumulativeLevelStats.TimeTaken / TOTALTIMETAKEN_FOR_ALLTHELEVELS) * 100;
     }
 
     private void CalculateAccuracyPercentage()
@@ -1448,7 +1443,7 @@ public class GameController : MonoBehaviour {
 
     private void CalculateKillPercentage()
     {
-        var currentKillPercent = ((float)_noOfKillsInCurrentLevel / (float)_noOfDinosInCurrentLevel) * 100;
+        var currentKillPercent = ((float)_noOfKillsInCurrentLevel / _noOfDinosInCurrentLevel) * 100;
         
         if (this.GameState.LevelCompleted == 1)
         {

@@ -168,18 +168,18 @@ public class GameStatsController :MonoBehaviour {
 	}
 
 	IEnumerator CalculateSteps(){
-		_killsStep = (float)_gameState.CumulativeLevelStats.NumberOfKills/ (STATSANIMTIME * 10);
-		_accuracyStep = (float)_gameState.CumulativeLevelStats.Accuracy/ (STATSANIMTIME * 10);
-		_stealthStep = (float)_gameState.CumulativeLevelStats.Stealth/ (STATSANIMTIME * 10);
-		_pointsStep = (float)_gameState.CumulativeLevelStats.Points/ (STATSANIMTIME * 10);
+		_killsStep = _gameState.CumulativeLevelStats.NumberOfKills/ (STATSANIMTIME * 10);
+		_accuracyStep = _gameState.CumulativeLevelStats.Accuracy/ (STATSANIMTIME * 10);
+		_stealthStep = _gameState.CumulativeLevelStats.Stealth/ (STATSANIMTIME * 10);
+		_pointsStep = _gameState.CumulativeLevelStats.Points/ (STATSANIMTIME * 10);
 		_secondsStep = _gameState.CumulativeLevelStats.TimeTaken/ (STATSANIMTIME * 10);
 		
 		if(_secondsStep < 1){
 			_secondsStep = 1;
 		}
 
-		_ratingsStep = (float)_gameState.CumulativeLevelStats.Rating/ (STATSANIMTIME * 10);
-		_levelsStep = (float)_gameState.LevelCompleted/ (STATSANIMTIME * 50);
+		_ratingsStep = _gameState.CumulativeLevelStats.Rating/ (STATSANIMTIME * 10);
+		_levelsStep = _gameState.LevelCompleted/ (STATSANIMTIME * 50);
 		_transitionTime = 0f;
 		yield return new UnityEngine.WaitForSeconds(3);
 		_isTransition = true;

@@ -8,7 +8,7 @@ public class GameStatsData
 
     private int _numberOfKills;
     private float killPercentage;
-    private double _timeTakenMinutes;
+    private double _timeTakenSeconds;
     private float _timePercentage;
     private float _accuracy;
     private float _stealth;
@@ -75,8 +75,8 @@ public class GameStatsData
 
     public double TimeTaken
     {
-        get { return _timeTakenMinutes; }
-        set { _timeTakenMinutes = value; }
+        get { return _timeTakenSeconds; }
+        set { _timeTakenSeconds = value; }
     }
 
     public int Level

@@ -68,7 +68,7 @@ public class GameStoryController : MonoBehaviour
     // GameStory State Members
     private UIPanel _currentStoryScreenPanel;
     private UIPanelManager _currentStoryPageManager;
-    private int _gameLevl;
+    private int _gameLevel;
     private int _panelIndex;
     private GameObject _currentStoryScreen;
 
@@ -260,10 +260,10 @@ public class GameStoryController : MonoBehaviour
 
     public void DisplayStory()
     {
-        GameState gameLevel = PersistenceManager.LoadGameState();
+        GameState gameState = PersistenceManager.LoadGameState();
 
-        _gameLevl = gameLevel.LevelCompleted + 1;
-        _panelIndex = _gameLevl - 1;
+        _gameLevel = gameState.LevelCompleted + 1;
+        _panelIndex = _gameLevel - 1;
 
         _currentStoryScreen = StoryLevlScreens[_panelIndex];
         _currentStoryScreen.SetActiveRecursively(true);
@@ -271,10 +271,10 @@ public class GameStoryController : MonoBehaviour
         DisplayBackgroundSprites();
         DisplayStoryScreenControls();
 
-        NextButton.SetState(0);
+        NextButton.SetState((int)UIButton.CONTROL_STATE.NORMAL);
         NextButton.controlIsEnabled = true;
 
-        PrevButton.SetState(3);
+        PrevButton.SetState((int)UIButton.CONTROL_STATE.DISABLED);
         PrevButton.controlIsEnabled = false;
 
         // Bring-in Story.
@@ -324,21 +324,21 @@ public class GameStoryController : MonoBehaviour
         if (_currentStoryPageManager != null)
         {
             // Move screen Forward.
-            bool _couldMove = _currentStoryPageManager.MoveForward();
+            bool couldMove = _currentStoryPageManager.MoveForward();
 
-            if (_couldMove)
+            if (couldMove)
             {
                 NextButton.controlIsEnabled = true;
-                NextButton.SetState(0);
+                NextButton.SetState((int)UIButton.CONTROL_STATE.NORMAL);
             }
             else
             {
                 NextButton.controlIsEnabled = false;
-                NextButton.SetState(3);
+                NextButton.SetState((int)UIButton.CONTROL_STATE.DISABLED);
             }
 
             PrevButton.controlIsEnabled = true;
-            PrevButton.SetState(0);
+            PrevButton.SetState((int)UIButton.CONTROL_STATE.NORMAL);
         }
     }
 
@@ -350,21 +350,21 @@ public class GameStoryController : MonoBehaviour
         if (_currentStoryPageManager != null)
         {
             // Move screen Back.
-            bool _couldMove = _currentStoryPageManager.MoveBack();
+            bool couldMove = _currentStoryPageManager.MoveBack();
 
-            if (_couldMove)
+            if (couldMove)
             {
                 PrevButton.controlIsEnabled = true;
-                PrevButton.SetState(0);
+                PrevButton.SetState((int)UIButton.CONTROL_STATE.NORMAL);
             }
             else
             {
                 PrevButton.controlIsEnabled = false;
-                PrevButton.SetState(3);
+                PrevButton.SetState((int)UIButton.CONTROL_STATE.DISABLED);
             }
 
             NextButton.controlIsEnabled = true;
-            NextButton.SetState(0);
+            NextButton.SetState((int)UIButton.CONTROL_STATE.NORMAL);
         }
     }
 
@@ -384,7 +384,7 @@ public class GameStoryController : MonoBehaviour
         _audioController.PlaySound(AudioClipItem.ButtonClick);
 
         _currentStoryScreen.SetActiveRecursively(false);
-        HideBackgoundSprites();
+        HideBackgroundSprites();
         HideStoryScreenControls();
 
         OnScreenDismissed(EventArgs.Empty);
@@ -405,7 +405,7 @@ public class GameStoryController : MonoBehaviour
                 storyScreen.SetActiveRecursively(false);
         }
 
-        HideBackgoundSprites();
+        HideBackgroundSprites();
         HideStoryScreenControls();
     }
 
@@ -433,7 +433,7 @@ public class GameStoryController : MonoBehaviour
         }
     }
 
-    public void HideBackgoundSprites()
+    public void HideBackgroundSprites()
     {
         foreach (GameObject background in BackgroundSprites)
         {

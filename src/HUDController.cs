@@ -144,7 +144,7 @@ public class HUDController : MonoBehaviour {
             script.rectRelativeTo.relativeRectangle = new Rect(44, 592, 932, 50);
             script.PositionOnScreen();
 
-            PackedSprite packedSpriteComponent = (PackedSprite) HurtFlash.GetComponent<PackedSprite>();
+            PackedSprite packedSpriteComponent = HurtFlash.GetComponent<PackedSprite>();
             packedSpriteComponent.width = 360;
             UnderwaterTint.width = 360;
             ScentKillerTint.width = 360;
@@ -206,7 +206,7 @@ public class HUDController : MonoBehaviour {
             script.rectRelativeTo.relativeRectangle = new Rect(30, 450, 730, 40);
             script.PositionOnScreen();
 
-            PackedSprite packedSpriteComponent = (PackedSprite) HurtFlash.GetComponent<PackedSprite>();
+            PackedSprite packedSpriteComponent = HurtFlash.GetComponent<PackedSprite>();
             packedSpriteComponent.width = 358;
             UnderwaterTint.width = 358;
             ScentKillerTint.width = 358;
@@ -239,7 +239,7 @@ public class HUDController : MonoBehaviour {
             script.rectRelativeTo.relativeRectangle = new Rect(30, 450, 676, 40);
             script.PositionOnScreen();
             
-            PackedSprite packedSpriteComponent = (PackedSprite) HurtFlash.GetComponent<PackedSprite>();
+            PackedSprite packedSpriteComponent = HurtFlash.GetComponent<PackedSprite>();
             packedSpriteComponent.width = 340;
             UnderwaterTint.width = 340;
             ScentKillerTint.width = 340;
@@ -272,7 +272,7 @@ public class HUDController : MonoBehaviour {
             script.rectRelativeTo.relativeRectangle = new Rect(40, 506, 810, 40);
             script.PositionOnScreen();
             
-            PackedSprite packedSpriteComponent = (PackedSprite) HurtFlash.GetComponent<PackedSprite>();
+            PackedSprite packedSpriteComponent = HurtFlash.GetComponent<PackedSprite>();
             packedSpriteComponent.width = 360;
             UnderwaterTint.width = 360;
             ScentKillerTint.width = 360;
@@ -305,7 +305,7 @@ public class HUDController : MonoBehaviour {
             script.rectRelativeTo.relativeRectangle = new Rect(50, 660, 1090, 40);
             script.PositionOnScreen();
             
-            PackedSprite packedSpriteComponent = (PackedSprite) HurtFlash.GetComponent<PackedSprite>();
+            PackedSprite packedSpriteComponent = HurtFlash.GetComponent<PackedSprite>();
             packedSpriteComponent.width = 360;
             UnderwaterTint.width = 360;
             ScentKillerTint.width = 360;
@@ -398,7 +398,7 @@ public class HUDController : MonoBehaviour {
     #region UPDATE LIFELEVEL & GOALLEVEL
         public void UpdateHealthLevel() {
             _currentHealth = GameState.Health;
-            LifeBar.Value = (float)_currentHealth / 100;
+            LifeBar.Value = _currentHealth / 100;
         }
 
         public void UpdateGoalLevel() {
@@ -549,11 +549,11 @@ public class HUDController : MonoBehaviour {
     }
 
     public void EnableAttackButton() {
-        ((UIButton) AttackButton.GetComponent<UIButton>()).controlIsEnabled = true;
+        AttackButton.GetComponent<UIButton>().controlIsEnabled = true;
     }
 
     public void DisableAttackButton() {
-       ((UIButton) AttackButton.GetComponent<UIButton>()).controlIsEnabled = false;
+       AttackButton.GetComponent<UIButton>().controlIsEnabled = false;
     }
 
     public void HideAttackButton() {

@@ -36,10 +36,10 @@ public class PersistenceManager
 			settings.sfxVolume = settingsData.SFXVolume;
 			settings.musicVolume = settingsData.MusicVolume;
 			settings.sensitivity = settingsData.Sensitivity;
-			string ssettings = LitJson.JsonMapper.ToJson(settings);
+			string settingsJson = LitJson.JsonMapper.ToJson(settings);
 			
 			UnityEngine.AndroidJavaObject settingsAccessHelper = new UnityEngine.AndroidJavaObject("com.belnovo.trexhunt.SettingsDataAccessHelper");
-			settingsAccessHelper.Call("saveGameSettings",ssettings);
+			settingsAccessHelper.Call("saveGameSettings",settingsJson);
 			settingsAccessHelper.Dispose();
 		}
 	}
@@ -50,9 +50,9 @@ public class PersistenceManager
 		
 		
 		UnityEngine.AndroidJavaObject settingsAccessHelper = new UnityEngine.AndroidJavaObject("com.belnovo.trexhunt.SettingsDataAccessHelper");
-		string s =settingsAccessHelper.Call<string>("getGameSettings");
+		string settingsJson =settingsAccessHelper.Call<string>("getGameSettings");
 		settingsAccessHelper.Dispose();
-		THGameSettings settings = LitJson.JsonMapper.ToObject<THGameSettings>(s);
+		THGameSettings settings = LitJson.JsonMapper.ToObject<THGameSettings>(settingsJson);
 		
 		settingsData.MusicVolume = (float)settings.musicVolume;
 		settingsData.SFXVolume = (float)settings.sfxVolume;
@@ -100,10 +100,10 @@ public class PersistenceManager
 		thGameState.inventory[8].count=gameState.Inventory[8].Count;
 		
 			
-		string sgameState = LitJson.JsonMapper.ToJson(thGameState);
+		string gameStateJson = LitJson.JsonMapper.ToJson(thGameState);
 			
 		UnityEngine.AndroidJavaObject gameStateAccessHelper = new UnityEngine.AndroidJavaObject("com.belnovo.trexhunt.GameStateDataAccessHelper");
-		gameStateAccessHelper.Call("saveGameState",sgameState);
+		gameStateAccessHelper.Call("saveGameState",gameStateJson);
 		gameStateAccessHelper.Dispose();
 	}
 
@@ -114,10 +114,10 @@ public class PersistenceManager
 		
 		
 		UnityEngine.AndroidJavaObject gameStateAccessHelper = new UnityEngine.AndroidJavaObject("com.belnovo.trexhunt.GameStateDataAccessHelper");
-		string s = gameStateAccessHelper.Call<string>("getGameState");
+		string gameStateJson = gameStateAccessHelper.Call<string>("getGameState");
 		gameStateAccessHelper.Dispose();
-		THGameState thGameState = LitJson.JsonMapper.ToObject<THGameState>(s);
-		UnityEngine.Debug.Log("Received from JSON on UNITY Side:"+s.ToString());
+		THGameState thGameState = LitJson.JsonMapper.ToObject<THGameState>(gameStateJson);
+		UnityEngine.Debug.Log("Received from JSON on UNITY Side:"+gameStateJson);
 		gameState.LevelCompleted = thGameState.levelCompleted;
 		gameState.CumulativeLevelStats = new GameStatsData();
 		gameState.CumulativeLevelStats.NumberOfKills = thGameState.gameStats.numberOfKills;
@@ -129,7 +129,7 @@ public class PersistenceManager
 		gameState.CumulativeLevelStats.Points = (float)thGameState.gameStats.points;
 		gameState.CumulativeLevelStats.Rating = (float)thGameState.gameStats.rating;
 		
-		gameState.Inventory = new InventoryItem[9];
+		gameState.Inventory = new InventoryItem[INVENTORY_ITEMS_COUNT];
 		gameState.Inventory[0] = new InventoryItem(InventoryItemType.Club,thGameState.inventory[0].count);
 		gameState.Inventory[1] = new InventoryItem(InventoryItemType.Rock,thGameState.inventory[1].count);
 		gameState.Inventory[2] = new InventoryItem(InventoryItemType.Spear,thGameState.inventory[2].count);
