@@ -286,7 +286,6 @@ public class InventoryController : MonoBehaviour {
     {        
         int itemIndex = -1;
         int itemValue = 0;
-        int itemCount = 0;
 
         switch (item)
         {
@@ -343,9 +342,7 @@ public class InventoryController : MonoBehaviour {
             RefreshInventory();
         }
 
-        itemCount = InventoryGameStateRef.Inventory[itemIndex].Count;
-        itemCount += itemValue;
-        InventoryGameStateRef.Inventory[itemIndex].Count = itemCount;
+        InventoryGameStateRef.Inventory[itemIndex].Count += itemValue;
         
         // The Club label is cleared rather than given a number.
         if (_inventoryItemList[itemIndex].InventoryItemType != InventoryItemType.Club)
