@@ -67,7 +67,6 @@ public class AnimationPreviewController : MonoBehaviour
             
 			try
 			{
-				val = 0;
 				val = Mathf.Clamp(int.Parse(_strEdit),0,_numAnimations-1);
 				onChange = true;
 			}
@@ -97,7 +96,6 @@ public class AnimationPreviewController : MonoBehaviour
         if (onChange)
         {
             UpdateAnimation();
-            onChange = false;
         }
 
         GUI.Label(new Rect(10,80,220,20), _strName);

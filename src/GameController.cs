@@ -992,7 +992,6 @@ public class GameController : MonoBehaviour {
             {
                 if ((pendingNaturalInventoryItem != null) && pendingNaturalInventoryItem[i].Count > 0)
                 {
-                    index = 5;
                     var selectedItemIndex = pendingIndices[i];
                     _gameState.CurrentWeapon = _gameState.Inventory[selectedItemIndex];
                     _playerController.SwitchToWeapon(_gameState.CurrentWeapon.ItemType);
