@@ -896,11 +896,6 @@ public class GameController : MonoBehaviour {
 
             ShowWeapon();
         }
-
-        if (!_playerController.IsBridgeModeActive)
-        {
-            _hudController.ShowInventory();
-        }
 	}
 
 	public void PlayerController_PlayerDead (object sender, EventArgs eventArgs)
